@@ -1,0 +1,6 @@
+/// <summary>
+/// Destroys an object at once, as opposed to any gradual removal.
+/// </summary>
+public interface IDestroyInstant {
+	void InstantDestroy();
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Receives the EnergyUser the implementer draws energy through.
+/// </summary>
+public interface IEnergyUser {
+	void GetEnergy(EnergyUser energyUser);
+}

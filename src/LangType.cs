@@ -1,0 +1,8 @@
+/// <summary>
+/// Selects which set of localized text is used.
+/// </summary>
+public enum LangType
+{
+    Menu, 
+    Tutorial
+}
