@@ -230,7 +230,7 @@ public class BuildingMode : MonoBehaviour
     {
         Vector3 pos = cursorPos;
 
-        if (gridType == GridType.full)
+        if (gridType == GridType.one)
         {
             //set a rounded position to the grid
             int xPos = Mathf.RoundToInt(cursorPos.x / 1);

@@ -52,10 +52,10 @@ public class ConnectionPreview : MonoBehaviour
                 // A store connects only to normal items and users, and those connect only to
                 // stores, so the preview never pairs like with like.
                 if (connectionType == ConnectionType.EnergyStore) {
-                    if (item.connectionType == ConnectionType.EnergyNormal || item.connectionType == ConnectionType.EnergyUser) {
+                    if (item.connectionType == ConnectionType.EnergyProducer || item.connectionType == ConnectionType.EnergyUser) {
                         items.Add(col.gameObject);
                     }
-                } else if (connectionType == ConnectionType.EnergyNormal || connectionType == ConnectionType.EnergyUser) {
+                } else if (connectionType == ConnectionType.EnergyProducer || connectionType == ConnectionType.EnergyUser) {
                     if (item.connectionType == ConnectionType.EnergyStore) {
                         items.Add(col.gameObject);
                     }

@@ -96,7 +96,7 @@ public class SeedMakerInteraction : Interactable
 
         int amountAdded = 0;
         // CanAddItem reports through amountAdded how many fit when not all do.
-        if (ItemManager.CanAddItem(inventory.slotsParent, item, amount, ref amountAdded))
+        if (ItemManager.CanAddItem(inventory.slotsParent, item, amount, out amountAdded))
         {
             string text = "+" + amount + " " + item.GetName();
             notification.AddNotification(text, item.icon);

@@ -147,7 +147,7 @@ public class TableMenu : MonoBehaviour {
 			int freeSlot = 0;
 			// freeSlot is needed only for the ref parameter; the item itself is added through
 			// AddItemToInventory.
-			if (ItemManager.CanAddItem(inventory.slotsParent, reward, 1, ref freeSlot)) {
+			if (ItemManager.CanAddItem(inventory.slotsParent, reward, 1, out freeSlot)) {
 				inventory.AddItemToInventory(reward, 1, 100);
 			} else {
 				DropTablePackage(reward);

@@ -34,7 +34,7 @@ public class TakeItem : Interactable, IName , ISave
     {
         // CanAddItem fills this with the amount that fits when the whole package does not.
         int freeSpace = 0; //how many free spaces do I have 
-        if (ItemManager.CanAddItem(playerInventory.slotsParent, itemPackage.item, itemPackage.amount , ref freeSpace))
+        if (ItemManager.CanAddItem(playerInventory.slotsParent, itemPackage.item, itemPackage.amount , out freeSpace))
         {
             //added to the end
             if(itemPackage.amount > 0)

@@ -1,0 +1,67 @@
+// Stand-in for UnityEngine.AI: a NavMeshAgent moves straight toward its destination at its
+// speed; NavMesh.SamplePosition returns the point it is given.
+using UnityEngine;
+
+namespace UnityEngine.AI
+{
+    public struct NavMeshHit
+    {
+        public Vector3 position, normal;
+        public float distance;
+        public bool hit;
+    }
+
+    public static class NavMesh
+    {
+        public const int AllAreas = -1;
+        public static bool SamplePosition(Vector3 source, out NavMeshHit hit, float maxDistance, int areaMask)
+        {
+            hit = new NavMeshHit { position = source, hit = true };
+            return true;
+        }
+    }
+
+    public class NavMeshAgent : Behaviour
+    {
+        public float speed = 3.5f, angularSpeed = 120, acceleration = 8, stoppingDistance, radius = 0.5f, height = 2, baseOffset;
+        public bool updatePosition = true, updateRotation = true, autoBraking = true;
+        public bool isStopped;
+        Vector3 sim, target, vel;
+        bool hasTarget, placed;
+
+        Vector3 Sim { get { if (!placed) { sim = transform.position; placed = true; } return sim; } set { sim = value; placed = true; } }
+        public Vector3 nextPosition { get => Sim; set => Sim = value; }
+        public Vector3 destination { get => hasTarget ? target : Sim; set => SetDestination(value); }
+        public bool SetDestination(Vector3 p) { target = p; hasTarget = true; return true; }
+        public void ResetPath() { hasTarget = false; }
+        public bool hasPath => hasTarget;
+        public bool pathPending => false;
+        public bool isOnNavMesh => true;
+        public Vector3 velocity { get => vel; set => vel = value; }
+        public Vector3 desiredVelocity => hasTarget && !isStopped ? (target - Sim).normalized * speed : Vector3.zero;
+        public float remainingDistance => hasTarget ? Vector3.Distance(Sim, target) : 0;
+        public bool Warp(Vector3 p) { Sim = p; transform.position = p; return true; }
+        public void Move(Vector3 offset) { Sim += offset; if (updatePosition) transform.position = Sim; }
+
+        void OnEnable() { placed = false; }
+
+        void Update()
+        {
+            vel = Vector3.zero;
+            if (hasTarget && !isStopped)
+            {
+                Vector3 from = Sim, to = target;
+                float left = Vector3.Distance(from, to) - stoppingDistance;
+                if (left > 0)
+                {
+                    Sim = Vector3.MoveTowards(from, to, Mathf.Min(speed * Time.deltaTime, left));
+                    if (Time.deltaTime > 0) vel = (Sim - from) / Time.deltaTime;
+                    if (updateRotation && vel.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(new Vector3(vel.x, 0, vel.z));
+                }
+            }
+            if (updatePosition) transform.position = Sim;
+        }
+    }
+
+    public class NavMeshObstacle : Behaviour { public bool carving; }
+}

@@ -1,0 +1,175 @@
+// Stand-in for UnityEngine.Animator and the audio types (AudioSource, AudioClip, AudioMixer).
+// Plain: the Animator holds its parameters and plays no clips; audio holds values and plays
+// nothing. Clips are art, so the scene code tells an Animator (AddClip) which state and which
+// animation events follow a trigger or a bool turning true; the Animator then calls those
+// methods on its object at their times, as Unity's animation events do.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
+    public enum AnimatorCullingMode { AlwaysAnimate, CullUpdateTransforms, CullCompletely }
+
+    public struct AnimatorStateInfo
+    {
+        internal string stateName, stateTag;
+        internal float len, elapsed;
+        public bool IsTag(string tag) => stateTag == tag;
+        public bool IsName(string name) => stateName == name;
+        public float normalizedTime => len > 0 ? elapsed / len : 0;
+        public float length => len;
+        public int tagHash => (stateTag ?? "").GetHashCode();
+        public int shortNameHash => (stateName ?? "").GetHashCode();
+    }
+
+    public class RuntimeAnimatorController : Object { }
+    public class Avatar : Object { }
+
+    public class Animator : Behaviour
+    {
+        class Clip { public string parameter, tag; public float length; public (float time, string method)[] events; }
+        class Playing { public Clip clip; public float elapsed; public int nextEvent; }
+
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        readonly HashSet<string> triggers = new HashSet<string>();
+        readonly List<Clip> clips = new List<Clip>();
+        readonly List<Playing> playing = new List<Playing>();
+        readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
+        public readonly List<string> layerNames = new List<string> { "Base Layer" };
+        public float speed = 1;
+        public bool applyRootMotion;
+        public RuntimeAnimatorController runtimeAnimatorController;
+        public Avatar avatar;
+        public AnimatorCullingMode cullingMode;
+        public Vector3 rootPosition { get => transform.position; set => transform.position = value; }
+        public Quaternion rootRotation { get => transform.rotation; set => transform.rotation = value; }
+        public string lastPlayed;
+
+        /// <summary>Scene data: when `parameter` (a trigger, or a bool turning true) is set, the
+        /// state tagged `stateTag` runs for `length` seconds and calls each event's method on this
+        /// object at its time.</summary>
+        public void AddClip(string parameter, float length, string stateTag = null, params (float time, string method)[] events)
+        {
+            clips.Add(new Clip { parameter = parameter, length = length, tag = stateTag, events = events.OrderBy(e => e.time).ToArray() });
+        }
+
+        void StartClips(string parameter)
+        {
+            foreach (var c in clips.Where(c => c.parameter == parameter))
+            {
+                playing.RemoveAll(p => p.clip == c);
+                playing.Add(new Playing { clip = c });
+                triggers.Remove(parameter);
+            }
+        }
+
+        void Update()
+        {
+            float dt = Time.deltaTime * speed;
+            foreach (var p in playing.ToArray())
+            {
+                p.elapsed += dt;
+                while (p.nextEvent < p.clip.events.Length && p.clip.events[p.nextEvent].time <= p.elapsed + 1e-5f)
+                {
+                    string m = p.clip.events[p.nextEvent++].method;
+                    gameObject.SendMessage(m);
+                }
+                if (p.elapsed >= p.clip.length) playing.Remove(p);
+            }
+        }
+
+        void OnAnimatorIKPass()
+        {
+            foreach (var mb in GetComponents<MonoBehaviour>()) if (Engine.Has(mb, "OnAnimatorIK")) Engine.Message(mb, "OnAnimatorIK", 0);
+        }
+        void LateUpdate() => OnAnimatorIKPass();
+
+        public void SetTrigger(string name) { triggers.Add(name); StartClips(name); }
+        public void SetTrigger(int id) { }
+        public void ResetTrigger(string name) => triggers.Remove(name);
+        public void SetBool(string name, bool v)
+        {
+            bool was = GetBool(name);
+            parameters[name] = v;
+            if (v && !was) StartClips(name);
+            if (!v) playing.RemoveAll(p => p.clip.parameter == name);
+        }
+        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) ? v is bool b && b : triggers.Contains(name);
+        public void SetFloat(string name, float v) => parameters[name] = v;
+        public void SetFloat(string name, float v, float dampTime, float dt) => parameters[name] = v;
+        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
+        public void SetInteger(string name, int v) => parameters[name] = v;
+        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
+        public bool IsTriggerSet(string name) => triggers.Contains(name);
+
+        public int layerCount => layerNames.Count;
+        public int GetLayerIndex(string name) => layerNames.IndexOf(name);
+        public void SetLayerWeight(int layer, float w) => layerWeights[layer] = w;
+        public float GetLayerWeight(int layer) => layerWeights.TryGetValue(layer, out var w) ? w : layer == 0 ? 1 : 0;
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
+        {
+            var p = playing.LastOrDefault();
+            return p == null ? new AnimatorStateInfo { stateName = "Idle" } : new AnimatorStateInfo { stateName = p.clip.parameter, stateTag = p.clip.tag, len = p.clip.length, elapsed = p.elapsed };
+        }
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) => default;
+        public bool IsInTransition(int layer) => false;
+        public void Play(string state) { lastPlayed = state; StartClips(state); }
+        public void Play(string state, int layer) => Play(state);
+        public void Play(string state, int layer, float normalizedTime) => Play(state);
+        public void CrossFade(string state, float t) => Play(state);
+        public void Rebind() { parameters.Clear(); triggers.Clear(); playing.Clear(); }
+        public void Update(float dt) { }
+
+        readonly Dictionary<AvatarIKGoal, (Vector3 pos, Quaternion rot, float pw, float rw)> ik = new Dictionary<AvatarIKGoal, (Vector3, Quaternion, float, float)>();
+        (Vector3 pos, Quaternion rot, float pw, float rw) IK(AvatarIKGoal g) => ik.TryGetValue(g, out var v) ? v : (Vector3.zero, Quaternion.identity, 0, 0);
+        public void SetIKPosition(AvatarIKGoal g, Vector3 p) { var v = IK(g); v.pos = p; ik[g] = v; }
+        public void SetIKRotation(AvatarIKGoal g, Quaternion r) { var v = IK(g); v.rot = r; ik[g] = v; }
+        public void SetIKPositionWeight(AvatarIKGoal g, float w) { var v = IK(g); v.pw = w; ik[g] = v; }
+        public void SetIKRotationWeight(AvatarIKGoal g, float w) { var v = IK(g); v.rw = w; ik[g] = v; }
+        public Vector3 GetIKPosition(AvatarIKGoal g) => IK(g).pos;
+        public float GetIKPositionWeight(AvatarIKGoal g) => IK(g).pw;
+        public void SetLookAtPosition(Vector3 p) { }
+        public void SetLookAtWeight(float w) { }
+    }
+
+    public class AudioClip : Object { public float length = 1; }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1, pitch = 1, spatialBlend, time, minDistance = 1, maxDistance = 500;
+        public bool loop, mute, playOnAwake = true;
+        public Audio.AudioMixerGroup outputAudioMixerGroup;
+        bool playing;
+        public bool isPlaying => playing;
+        public AudioClip lastOneShot;
+        public void Play() { playing = clip != null; }
+        public void Play(ulong delay) => Play();
+        public void PlayDelayed(float d) => Play();
+        public void Stop() { playing = false; }
+        public void Pause() { playing = false; }
+        public void UnPause() { playing = clip != null; }
+        public void PlayOneShot(AudioClip c) { lastOneShot = c; }
+        public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
+        public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
+        public static void PlayClipAtPoint(AudioClip c, Vector3 p, float v) { }
+    }
+
+    public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
+}
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixerGroup : Object { public AudioMixer audioMixer; }
+
+    public class AudioMixer : Object
+    {
+        readonly Dictionary<string, float> values = new Dictionary<string, float>();
+        public bool SetFloat(string name, float v) { values[name] = v; return true; }
+        public bool GetFloat(string name, out float v) => values.TryGetValue(name, out v);
+        public bool ClearFloat(string name) => values.Remove(name);
+    }
+}

@@ -1,0 +1,323 @@
+// Stand-in for UnityEngine's physics: box, sphere and capsule colliders in world space (boxes
+// axis-aligned), Raycast, SphereCast, OverlapSphere, the layer collision matrix, trigger and
+// collision messages found by overlap each fixed step, CharacterController.Move and Rigidbody.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+    public enum CollisionDetectionMode { Discrete, Continuous }
+    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
+    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+
+    public abstract class Collider : Component
+    {
+        bool on = true;
+        public bool enabled { get => on; set => on = value; }
+        public bool isTrigger;
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        internal bool Live => !destroyed && on && gameObject.activeInHierarchy;
+        public abstract Bounds bounds { get; }
+        /// <summary>The point of the collider nearest to p (p itself when inside).</summary>
+        public virtual Vector3 ClosestPoint(Vector3 p) => bounds.ClosestPoint(p);
+        public Vector3 ClosestPointOnBounds(Vector3 p) => bounds.ClosestPoint(p);
+        internal virtual bool RayHit(Ray ray, float max, out float dist, out Vector3 normal)
+        {
+            Bounds b = bounds; dist = 0; normal = Vector3.up;
+            float tmin = 0, tmax = max;
+            for (int i = 0; i < 3; i++)
+            {
+                float o = ray.origin[i], d = ray.direction[i], mn = b.min[i], mx = b.max[i];
+                if (Math.Abs(d) < 1e-8f) { if (o < mn || o > mx) return false; continue; }
+                float t1 = (mn - o) / d, t2 = (mx - o) / d;
+                Vector3 n = Vector3.zero; n[i] = -Math.Sign(d);
+                if (t1 > t2) (t1, t2) = (t2, t1);
+                if (t1 > tmin) { tmin = t1; normal = n; }
+                tmax = Math.Min(tmax, t2);
+                if (tmin > tmax) return false;
+            }
+            dist = tmin;
+            return true;
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+        public override Bounds bounds => new Bounds(transform.TransformPoint(center), Abs(Vector3.Scale(transform.lossyScale, size)));
+        static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f;
+        internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
+        public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.one * WorldRadius * 2);
+        public override Vector3 ClosestPoint(Vector3 p)
+        {
+            Vector3 c = transform.TransformPoint(center), d = p - c;
+            return d.magnitude <= WorldRadius ? p : c + d.normalized * WorldRadius;
+        }
+        internal override bool RayHit(Ray ray, float max, out float dist, out Vector3 normal)
+        {
+            Vector3 c = transform.TransformPoint(center), oc = ray.origin - c;
+            float r = WorldRadius, b = Vector3.Dot(oc, ray.direction), q = oc.sqrMagnitude - r * r, disc = b * b - q;
+            dist = 0; normal = Vector3.up;
+            if (disc < 0) return false;
+            float t = -b - (float)Math.Sqrt(disc);
+            if (t < 0) t = q <= 0 ? 0 : -b + (float)Math.Sqrt(disc);
+            if (t < 0 || t > max) return false;
+            dist = t; normal = (ray.GetPoint(t) - c).normalized;
+            return true;
+        }
+    }
+
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f, height = 2f;
+        public int direction = 1;
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale, size = Vector3.one * radius * 2 * Math.Max(Math.Abs(s.x), Math.Abs(s.z));
+                size[direction] = Math.Max(height * Math.Abs(s[direction]), size[direction]);
+                return new Bounds(transform.TransformPoint(center), size);
+            }
+        }
+    }
+
+    public class MeshCollider : BoxCollider { public bool convex; }
+
+    public class Rigidbody : Component
+    {
+        public bool useGravity = true, isKinematic;
+        public Vector3 velocity, angularVelocity;
+        public float mass = 1, drag, angularDrag = 0.05f;
+        public RigidbodyConstraints constraints;
+        public CollisionDetectionMode collisionDetectionMode;
+        public Vector3 position { get => transform.position; set => transform.position = value; }
+        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
+        public void MovePosition(Vector3 p) => transform.position = p;
+        public void MoveRotation(Quaternion r) => transform.rotation = r;
+        public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
+        public void AddForce(Vector3 f, ForceMode mode) => velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? f / (mode == ForceMode.Impulse ? mass : 1) : f * Time.fixedDeltaTime / mass;
+        public void Sleep() { velocity = Vector3.zero; }
+        public void WakeUp() { }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point, normal;
+        public float distance;
+        public Collider collider;
+        public Transform transform => collider != null ? (collider.attachedRigidbody != null ? collider.attachedRigidbody.transform : collider.transform) : null;
+        public GameObject gameObject => collider?.gameObject;
+        public Rigidbody rigidbody => collider?.attachedRigidbody;
+    }
+
+    public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
+
+    public class Collision
+    {
+        public Collider collider;
+        public ContactPoint[] contacts;
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+        public Rigidbody rigidbody => collider.attachedRigidbody;
+        public Vector3 relativeVelocity;
+        public ContactPoint GetContact(int i) => contacts[i];
+        public int contactCount => contacts.Length;
+    }
+
+    public class ControllerColliderHit
+    {
+        public Collider collider;
+        public CharacterController controller;
+        public Vector3 point, normal, moveDirection;
+        public float moveLength;
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+        public Rigidbody rigidbody => collider.attachedRigidbody;
+    }
+
+    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+
+    public class CharacterController : CapsuleCollider
+    {
+        public float slopeLimit = 45, stepOffset = 0.3f, skinWidth = 0.08f;
+        public bool isGrounded { get; private set; }
+        public Vector3 velocity { get; private set; }
+        public CollisionFlags Move(Vector3 motion)
+        {
+            if (!enabled) return CollisionFlags.None;
+            Vector3 start = transform.position;
+            transform.position = start + motion;
+            isGrounded = false;
+            float half = height * 0.5f * Math.Abs(transform.lossyScale.y);
+            Vector3 bottom = transform.TransformPoint(center) - Vector3.up * half;
+            // Stand on the highest solid surface under the feet within a step.
+            if (motion.y <= 0 && Physics.Raycast(bottom + Vector3.up * (half + stepOffset), Vector3.down, out RaycastHit g, half + stepOffset + skinWidth + 0.01f, ~0, QueryTriggerInteraction.Ignore, this))
+            {
+                if (g.point.y >= bottom.y - skinWidth - 0.01f)
+                {
+                    transform.position += Vector3.up * (g.point.y - bottom.y);
+                    isGrounded = true;
+                }
+            }
+            velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
+            foreach (var c in Physics.OverlapCapsuleOf(this))
+            {
+                if (c.isTrigger) continue;
+                var hit = new ControllerColliderHit { collider = c, controller = this, point = c.ClosestPoint(transform.position), moveDirection = motion.normalized, moveLength = motion.magnitude };
+                gameObject.SendMessage("OnControllerColliderHit", hit);
+            }
+            return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
+        }
+        public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime + Vector3.down * 0.1f); return isGrounded; }
+    }
+
+    public static class Physics
+    {
+        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        public const int DefaultRaycastLayers = ~4;
+        public const int AllLayers = ~0;
+        static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        public static void IgnoreLayerCollision(int a, int b, bool ignore = true)
+        {
+            if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); } else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
+        }
+        public static bool GetIgnoreLayerCollision(int a, int b) => ignored.Contains((a, b));
+
+        static IEnumerable<Collider> All() => Object.FindObjectsOfType<Collider>().Where(c => c.Live);
+        static bool InMask(Collider c, int mask) => (mask & (1 << c.gameObject.layer)) != 0;
+
+        public static bool Raycast(Vector3 origin, Vector3 direction) => Raycast(origin, direction, out _, Mathf.Infinity, DefaultRaycastLayers);
+        public static bool Raycast(Vector3 origin, Vector3 direction, float max) => Raycast(origin, direction, out _, max, DefaultRaycastLayers);
+        public static bool Raycast(Vector3 origin, Vector3 direction, float max, int mask) => Raycast(origin, direction, out _, max, mask);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) => Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float max) => Raycast(origin, direction, out hit, max, DefaultRaycastLayers);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float max, int mask) => Raycast(origin, direction, out hit, max, mask, QueryTriggerInteraction.UseGlobal);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float max, int mask, QueryTriggerInteraction q) => Raycast(origin, direction, out hit, max, mask, q, null);
+        public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity, DefaultRaycastLayers);
+        public static bool Raycast(Ray ray, out RaycastHit hit, float max) => Raycast(ray.origin, ray.direction, out hit, max, DefaultRaycastLayers);
+        public static bool Raycast(Ray ray, out RaycastHit hit, float max, int mask) => Raycast(ray.origin, ray.direction, out hit, max, mask);
+        public static bool Raycast(Ray ray, float max, int mask) => Raycast(ray.origin, ray.direction, out _, max, mask);
+
+        internal static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float max, int mask, QueryTriggerInteraction q, Collider self)
+        {
+            var ray = new Ray(origin, direction);
+            hit = default;
+            float best = float.PositiveInfinity;
+            foreach (var c in All())
+            {
+                if (c == self || !InMask(c, mask) || c.isTrigger && q == QueryTriggerInteraction.Ignore) continue;
+                if (c is CharacterController && self == null && c.bounds.Contains(origin)) continue;
+                if (c.RayHit(ray, max, out float d, out Vector3 n) && d < best)
+                {
+                    best = d;
+                    hit = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = n };
+                }
+            }
+            return hit.collider != null;
+        }
+
+        public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float max, int mask)
+        {
+            // A thick ray: the nearest collider whose surface lies within radius of the ray.
+            hit = default;
+            float best = float.PositiveInfinity;
+            foreach (var c in All())
+            {
+                if (!InMask(c, mask)) continue;
+                Bounds b = c.bounds; b.extents += Vector3.one * radius;
+                var grown = new Bounds(b.center, b.size);
+                if (RayBox(ray, grown, max, out float d) && d < best)
+                {
+                    best = d;
+                    hit = new RaycastHit { collider = c, distance = d, point = c.ClosestPoint(ray.GetPoint(d)), normal = -ray.direction };
+                }
+            }
+            return hit.collider != null;
+        }
+        static bool RayBox(Ray ray, Bounds b, float max, out float dist)
+        {
+            float tmin = 0, tmax = max; dist = 0;
+            for (int i = 0; i < 3; i++)
+            {
+                float o = ray.origin[i], d = ray.direction[i];
+                if (Math.Abs(d) < 1e-8f) { if (o < b.min[i] || o > b.max[i]) return false; continue; }
+                float t1 = (b.min[i] - o) / d, t2 = (b.max[i] - o) / d;
+                if (t1 > t2) (t1, t2) = (t2, t1);
+                tmin = Math.Max(tmin, t1); tmax = Math.Min(tmax, t2);
+                if (tmin > tmax) return false;
+            }
+            dist = tmin;
+            return true;
+        }
+
+        public static Collider[] OverlapSphere(Vector3 p, float radius) => OverlapSphere(p, radius, AllLayers);
+        public static Collider[] OverlapSphere(Vector3 p, float radius, int mask) => OverlapSphere(p, radius, mask, QueryTriggerInteraction.UseGlobal);
+        public static Collider[] OverlapSphere(Vector3 p, float radius, int mask, QueryTriggerInteraction q) =>
+            All().Where(c => InMask(c, mask) && !(c.isTrigger && q == QueryTriggerInteraction.Ignore) && (c.ClosestPoint(p) - p).magnitude <= radius).ToArray();
+
+        internal static IEnumerable<Collider> OverlapCapsuleOf(Collider self) => All().Where(c => c != self && c.transform.root != self.transform.root && c.bounds.Intersects(self.bounds) && !ignored.Contains((c.gameObject.layer, self.gameObject.layer)));
+
+        static bool Moving(Collider c) => c.attachedRigidbody != null || c.GetComponentInParent<CharacterController>() != null;
+
+        internal static void Step()
+        {
+            var cols = All().ToArray();
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < cols.Length; i++)
+                for (int j = i + 1; j < cols.Length; j++)
+                {
+                    Collider a = cols[i], b = cols[j];
+                    if (!Moving(a) && !Moving(b) || ignored.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
+                    if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
+                    if (!a.bounds.Intersects(b.bounds) || !Touch(a, b)) continue;
+                    now.Add((a, b));
+                }
+            foreach (var (a, b) in now)
+            {
+                bool trigger = a.isTrigger || b.isTrigger;
+                bool was = touching.Contains((a, b));
+                if (trigger) { Send(a, b, was ? "OnTriggerStay" : "OnTriggerEnter"); }
+                else if (!was && !(a is CharacterController) && !(b is CharacterController)) { SendCollision(a, b, "OnCollisionEnter"); }
+            }
+            foreach (var (a, b) in touching)
+                if (!now.Contains((a, b)) && a != null && b != null && (a.isTrigger || b.isTrigger)) Send(a, b, "OnTriggerExit");
+            touching = now;
+        }
+        static bool Touch(Collider a, Collider b)
+        {
+            if (a is SphereCollider sa) return (b.ClosestPoint(a.transform.TransformPoint(sa.center)) - a.transform.TransformPoint(sa.center)).magnitude <= sa.WorldRadius;
+            if (b is SphereCollider sb) return (a.ClosestPoint(b.transform.TransformPoint(sb.center)) - b.transform.TransformPoint(sb.center)).magnitude <= sb.WorldRadius;
+            return true;
+        }
+        static void Targets(Collider c, Action<GameObject> act)
+        {
+            act(c.gameObject);
+            var rb = c.attachedRigidbody;
+            if (rb != null && rb.gameObject != c.gameObject) act(rb.gameObject);
+        }
+        static void Send(Collider a, Collider b, string msg)
+        {
+            Targets(a, g => { if (g.activeInHierarchy) g.SendMessage(msg, b); });
+            Targets(b, g => { if (g.activeInHierarchy && a != null && a.Live) g.SendMessage(msg, a); });
+        }
+        static void SendCollision(Collider a, Collider b, string msg)
+        {
+            Vector3 p = a.ClosestPoint(b.bounds.center);
+            Targets(a, g => g.SendMessage(msg, new Collision { collider = b, contacts = new[] { new ContactPoint { point = p, thisCollider = a, otherCollider = b } } }));
+            Targets(b, g => g.SendMessage(msg, new Collision { collider = a, contacts = new[] { new ContactPoint { point = p, thisCollider = b, otherCollider = a } } }));
+        }
+    }
+}

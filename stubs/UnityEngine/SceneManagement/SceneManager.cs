@@ -1,0 +1,32 @@
+// Stand-in for UnityEngine.SceneManagement: loading a scene by name runs the builder that the
+// host registered under that name (Engine.scenes); a load is carried out at the next frame.
+using System;
+using UnityEngine;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        readonly string sceneName;
+        readonly int index;
+        internal Scene(string name, int buildIndex) { sceneName = name; index = buildIndex; }
+        public string name => sceneName;
+        public int buildIndex => index;
+        public bool isLoaded => sceneName != null;
+        public bool IsValid() => !string.IsNullOrEmpty(sceneName);
+    }
+
+    public static class SceneManager
+    {
+        public static Action<Scene, LoadSceneMode> sceneLoaded;
+        internal static void RaiseLoaded(Scene s) => sceneLoaded?.Invoke(s, LoadSceneMode.Single);
+        public static Scene GetActiveScene() => Engine.currentScene;
+        public static int sceneCountInBuildSettings => Engine.sceneOrder.Count;
+        public static void LoadScene(string name) => Engine.RequestLoad(name);
+        public static void LoadScene(int index) => Engine.RequestLoad(Engine.sceneOrder[index]);
+        public static AsyncOperation LoadSceneAsync(string name) => Engine.RequestLoad(name);
+        public static AsyncOperation LoadSceneAsync(int index) => Engine.RequestLoad(Engine.sceneOrder[index]);
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine.UI's graphics (Graphic, MaskableGraphic, Image, RawImage, Text): they hold their values and draw nothing.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField] protected Color m_Color = Color.white;
+        public virtual Color color { get => m_Color; set => m_Color = value; }
+        public RectTransform rectTransform => transform as RectTransform;
+    }
+
+    public abstract class MaskableGraphic : Graphic { }
+
+    public class Image : MaskableGraphic
+    {
+        [SerializeField] Sprite m_Sprite;
+        [SerializeField] float m_FillAmount = 1;
+        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
+        public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField] Texture m_Texture;
+        public Texture texture { get => m_Texture; set => m_Texture = value; }
+    }
+
+    public class Text : MaskableGraphic
+    {
+        [SerializeField] protected string m_Text = "";
+        public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
+    }
+}
