@@ -64,7 +64,7 @@ public class MenuManager : MonoBehaviour {
     public void LoadGame()
     {
         // A null save path makes the game scene start fresh instead of loading a file.
-        SaveSystem.savePath = null;
+        SaveSystem.savePath = SaveManager.GetLastSavePath();
 
         StartCoroutine(EndMusic(1f));
 

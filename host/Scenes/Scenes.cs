@@ -10,7 +10,11 @@ namespace Host
         {
             Engine.scenes.Clear();
             Engine.sceneOrder.Clear();
-            Add("Menu", Menu);
+            Add("Menu", BuildMenu);
+            Add("Load", BuildLoad);
+            Add("Main", BuildMain);
+            Add("Dead", BuildDead);
+            Add("EndProlog", BuildEndProlog);
         }
 
         /// <summary>The Rewired Input Manager of the scenes: the actions and the default keyboard
@@ -35,10 +39,6 @@ namespace Host
         {
             Engine.scenes[name] = build;
             Engine.sceneOrder.Add(name);
-        }
-
-        static void Menu()
-        {
         }
     }
 }

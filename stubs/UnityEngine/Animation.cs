@@ -55,6 +55,9 @@ namespace UnityEngine
             clips.Add(new Clip { parameter = parameter, length = length, tag = stateTag, events = events.OrderBy(e => e.time).ToArray() });
         }
 
+        /// <summary>Enabling an Animator enters its default state afresh: clips added under "Entry" play.</summary>
+        void OnEnable() => StartClips("Entry");
+
         void StartClips(string parameter)
         {
             foreach (var c in clips.Where(c => c.parameter == parameter))
