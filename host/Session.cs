@@ -23,6 +23,7 @@ namespace Host
             Scenes.Register();
             Scenes.ConfigureInput();
             Engine.LoadNow("Menu");
+            Frames(1);
         }
 
         public static readonly string[] help =

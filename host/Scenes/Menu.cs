@@ -70,7 +70,6 @@ namespace Host
             var newGame = manager.AddComponent<MenuNewGame>();
             var v = manager.AddComponent<VideoSettings>();
             var a = manager.AddComponent<AudioSettings>();
-            manager.AddComponent<ControlMapsManager>();
 
             var ui = (m.mainUI = UI("MainUI", canvas)).transform;
             var menu = (m.mainMenu = UI("MainMenu", ui)).transform;
@@ -107,6 +106,7 @@ namespace Host
             v.directionalLight = Obj("Directional Light").AddComponent<Light>();
 
             var controls = (m.controlSettings = Off(UI("ControlsPage", settings))).transform;
+            controls.gameObject.AddComponent<ControlMapsManager>();
             var remapScreen = Off(UI("RemapScreen", controls));
             Label("Prompt", remapScreen.transform, "Press a key");
             var remap = Add<RemapManager>(controls.gameObject, r => { r.remapScreen = remapScreen; r.counter = Label("Counter", remapScreen.transform, "5"); });

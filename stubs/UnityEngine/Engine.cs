@@ -355,6 +355,7 @@ namespace UnityEngine
             deferDepth = 0; fixedAccumulator = 0; pendingLoad = null; errors.Clear();
             currentScene = new Scene("", -1);
             Time.Reset(); Input.Reset(); Resources.Reset();
+            Application.quitRequested = false; Application.openedUrls.Clear();
             SceneManager.sceneLoaded = null;
         }
     }

@@ -302,7 +302,7 @@ namespace UnityEngine
                 foreach (var pair in map.ToArray())
                     if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, pair.Value, map);
                 foreach (var pair in map.ToArray())
-                    if (pair.Key is Transform st) ((Transform)pair.Value).CopyPose(st, pair.Value == clone.transform);
+                    if (pair.Key is Transform st) ((Transform)pair.Value).CopyPose(st, ReferenceEquals(pair.Value, clone.transform));
                 if (parent == null) clone.transform.localScale = srcGo.transform.localScale;
             }
             finally { Engine.EndDefer(); }
