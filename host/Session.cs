@@ -92,7 +92,7 @@ namespace Host
         {
             var maps = Rewired.ReInput.players.GetPlayer(0).controllers.maps;
             int id = Rewired.ReInput.mapping.GetAction(action)?.id ?? throw new ArgumentException("no such action: " + action);
-            foreach (var category in new[] { "Default", "UI" })
+            foreach (var category in new[] { "Default", "UI", "Tutorial" })
             {
                 var element = maps.GetMap(Rewired.ControllerType.Keyboard, 0, category, "Default")?.ElementMapsWithAction(id).FirstOrDefault();
                 if (element != null) return element.keyCode;

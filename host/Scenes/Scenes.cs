@@ -31,7 +31,7 @@ namespace Host
                 .Button("Default", "BuildingMode", KeyCode.B).Button("Default", "FightMode", KeyCode.G)
                 .Button("Default", "CameraRight", KeyCode.X).Button("Default", "CameraLeft", KeyCode.Q)
                 .Button("UI", "Inventory", KeyCode.I).Button("UI", "Journal", KeyCode.J).Button("UI", "Help", KeyCode.H)
-                .Button("UI", "Map", KeyCode.M).Button("UI", "Skip", KeyCode.Space);
+                .Button("UI", "Map", KeyCode.M).Button("Tutorial", "Skip", KeyCode.Space);
             ReInput.Configure(data);
         }
 

@@ -24,6 +24,10 @@ namespace TMPro
     {
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
+        [Serializable] public class SelectionEvent : UnityEvent<string> { }
+        [SerializeField] SelectionEvent m_OnSelect = new SelectionEvent(), m_OnDeselect = new SelectionEvent();
+        public SelectionEvent onSelect { get => m_OnSelect; set => m_OnSelect = value; }
+        public SelectionEvent onDeselect { get => m_OnDeselect; set => m_OnDeselect = value; }
         [SerializeField] protected TMP_Text m_TextComponent;
         [SerializeField] protected string m_Text = "";
         [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
@@ -81,8 +85,8 @@ namespace TMPro
         }
 
         public virtual void OnPointerClick(PointerEventData eventData) { if (eventData.button == PointerEventData.InputButton.Left) ActivateInputField(); }
-        public virtual void OnSelect(BaseEventData eventData) => ActivateInputField();
-        public virtual void OnDeselect(BaseEventData eventData) => DeactivateInputField();
+        public virtual void OnSelect(BaseEventData eventData) { ActivateInputField(); m_OnSelect.Invoke(m_Text); }
+        public virtual void OnDeselect(BaseEventData eventData) { DeactivateInputField(); m_OnDeselect.Invoke(m_Text); }
 
         // Keys reach the focused field through the selected-object update: Return submits, Escape cancels.
         public virtual void OnUpdateSelected(BaseEventData eventData)
