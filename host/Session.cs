@@ -34,7 +34,7 @@ namespace Host
             "hold INPUT | release INPUT",
             "                      INPUT: a key (E, Space, Alpha1, Mouse0...), button:NAME (legacy), action:NAME (Rewired)",
             "mouse X Y | scroll A  move the mouse, turn the wheel",
-            "click PATH | hover PATH | drag PATH PATH   pointer on a UI or world object by its path",
+            "click PATH [right] | hover PATH | drag PATH PATH   pointer on a UI or world object by its path",
             "type PATH TEXT        type into an input field",
             "pick PATH VALUE       choose a dropdown entry (index) or a slider value",
             "show                  print the screen: the active texts and controls",
@@ -62,7 +62,7 @@ namespace Host
                 case "release": Input.SetKey(Key(a[1]), false); Frames(1); return true;
                 case "mouse": Input.SetMousePosition(new Vector2(F(a[1]), F(a[2]))); Frames(1); return true;
                 case "scroll": Input.Scroll(F(a[1])); Frames(1); return true;
-                case "click": Pointer.Click(Find(a[1])); Frames(1); return true;
+                case "click": Pointer.Click(Find(a[1]), a.Length > 2 && a[2] == "right" ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left); Frames(1); return true;
                 case "hover": Pointer.MoveTo(Find(a[1])); Frames(1); return true;
                 case "drag": Pointer.DragAndDrop(Find(a[1]), Find(a[2])); Frames(1); return true;
                 case "type": Pointer.Type(Find(a[1]), rest(2)); Frames(1); return true;

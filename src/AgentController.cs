@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.AI;
 
-public class AgentController : AgentAI
+public class AgentController : AgentAI, IAgent
 {
     public bool hasTarget;
     public GameObject currentTraget;
@@ -12,6 +12,8 @@ public class AgentController : AgentAI
 
     private Vector2 smoothPosition = Vector2.zero;
     private Vector2 velocity = Vector2.zero;
+
+    public Spawner currentSpawner { get; set; }
 
     private void Start()
     {
@@ -31,6 +33,9 @@ public class AgentController : AgentAI
         {
             agent.SetDestination(PlayerController.instance.transform.position);
         }
+
+        // The melee hitboxes hurt only while the player is chased, once per contact.
+        foreach (AgentHit hit in GetComponentsInChildren<AgentHit>()) { hit.agentFight = agentFight; hit.canHit = chasePlayer; }
     }
 
     private void Movement()

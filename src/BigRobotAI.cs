@@ -66,5 +66,6 @@ public class BigRobotAI : BossAI {
 
   public override void StartAttack() {
     Debug.Log("Rozpoczynam Atak!");
+    agent.ResetPath();
   }
 }

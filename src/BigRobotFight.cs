@@ -33,6 +33,7 @@ public class BigRobotFight : BossFight {
     bossAI = GetComponent<BossAI>();
 
     fireAttackParticle.SetActive(false);
+    gunBone.GetComponentInChildren<AttackInfo>().damage = shotDamage;
   }
 
   private void OnEnable() {
@@ -95,6 +96,7 @@ public class BigRobotFight : BossFight {
 
   private void SetPlayerDamage() {
     Debug.Log("gracz dostał :D!");
+    PlayerStats.instance.currentHealth -= fireDamage;
   }
 
   //Coroutines section
@@ -103,6 +105,7 @@ public class BigRobotFight : BossFight {
     nextAttack = false;
     fireAttackParticle.SetActive(true);
     CheckFireAttack();
+    gunBone.GetComponentInChildren<ParticleSystem>().Play();
     yield return new WaitForSeconds(attackTime);
     fireAttackParticle.SetActive(false);
     nextAttack = true;

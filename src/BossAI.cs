@@ -21,6 +21,7 @@ public abstract class BossAI : MonoBehaviour {
         StartAttack();
       }
       _attacking = value;
+      CheckSpawnerList(value);
     }
   }
 

@@ -58,7 +58,7 @@ public class BossSpawner : MonoBehaviour
             return;
         }
         currentEnemy.SetActive(false);
-        BossAI _ai = currentEnemy.GetComponentInChildren<BossAI>();
+        BossAI _ai = currentEnemy.GetComponentInChildren<BossAI>(true);
         _ai.attacking = false;
         // Hiding also clears attacking and puts the boss back at the spawner, so the next Active
         // starts from here.
@@ -85,6 +85,7 @@ public class BossSpawner : MonoBehaviour
         {
             return;
         }
+        canSpawn = bossRaidManager.ActiveRaid();
         if (canSpawn)
         {
             Debug.Log("spawnuje bossa!");

@@ -35,6 +35,7 @@ public class CrushItem : MonoBehaviour, ISave {
         ObjectPooler.instance.Spawn("WoodHit", crushPosition);
 
         DropLoot();
+        Save();
         Destroy(gameObject);
     }
 

@@ -133,6 +133,7 @@ public static class LoadManager
         {
             LoadItem(item);
         }
+        foreach (Vector3 item in dugTrees) LoadItem(item);
     }
 
     /// <summary>

@@ -155,7 +155,7 @@ public class MineItem : Interactable, ISave {
         }
 
         Message message = new Message();
-        message.text = LanguageManager.GetNotification("Pickaxe Required", 10);
+        message.text = LanguageManager.GetNotification("Pickaxe Required", 40);
         message.icon = Notification.instance.Pickaxe;
         Notification.instance.messages.Add(message);
 

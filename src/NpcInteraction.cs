@@ -26,6 +26,7 @@ public class NpcInteraction : Interactable
         }
 
         mark.SetActive(false);
+        StartCoroutine(LookAtPlayer(0.5f, PlayerController.instance.transform.position));
         DialogueManager.instance.StartDialogue(currentDialogue, interactableItem.GetName());
         EndInteraction();
     }

@@ -226,7 +226,7 @@ public class PlayerStats : MonoBehaviour
     while (true)
     {
       // Each second: with no oxygen source oxygen drains 1, otherwise it refills 2.
-      yield return new WaitForSeconds(1f);
+      yield return new WaitForSeconds(1f * gameplayProfile.oxygenTimeMultiplier);
       if (!Oxygen.instance.hasOxygen())
       {
         oxygenAlert.SetBool("ShowAlert", true);

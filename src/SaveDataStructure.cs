@@ -70,6 +70,7 @@ public class CurrentTimeData
     public bool inside;
     public bool isDark;
     public Vector3 lastOutsidePos;
+    public int waitDays;
 }
 
 [Serializable]

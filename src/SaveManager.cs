@@ -150,7 +150,8 @@ public static class SaveManager
             time = dayNight.currentTime,
             inside = dayNight.inside,
             isDark = dayNight.isDark,
-            lastOutsidePos = dayNight.lastOutsidePos
+            lastOutsidePos = dayNight.lastOutsidePos,
+            waitDays = dayNight.waitDays
         };
 
         return timeData;

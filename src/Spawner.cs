@@ -75,7 +75,7 @@ public class Spawner : MonoBehaviour
             StopAllCoroutines();
             enemy.transform.position = transform.position;
             enemy.SetActive(false);
-            AgentAI agentAI = enemy.GetComponentInChildren<AgentAI>();
+            AgentAI agentAI = enemy.GetComponentInChildren<AgentAI>(true);
             agentAI.attacking = false;
             agentAI.chasePlayer = false;
         }

@@ -157,7 +157,11 @@ public class TutorialManager : MonoBehaviour
         // Iterates backwards because deactivating an enemy may remove it from the list.
         for (int i = SpawnerManager.instance.chasingEnemies.Count - 1; i >= 0; i--)
         {
-            SpawnerManager.instance.chasingEnemies[i].GetComponent<IAgent>().currentSpawner.UnactiveEnemy();
+            // Raid enemies and bosses are not a Spawner's agents: each goes back to its own spawner.
+            GameObject enemy = SpawnerManager.instance.chasingEnemies[i];
+            if (enemy.GetComponent<IAgent>() != null) enemy.GetComponent<IAgent>().currentSpawner.UnactiveEnemy();
+            else if (enemy.GetComponent<RaidAgentAI>() != null) enemy.GetComponent<RaidAgentAI>().UnactiveEnemy();
+            else enemy.GetComponent<BossAI>().currentSpawner.UnactiveEnemy();
         }
     }
 

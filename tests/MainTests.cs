@@ -13,7 +13,7 @@ namespace Tests
         void NewGame()
         {
             SaveSystem.savePath = null;
-            GameplayManager.playerName = "Tester";
+            (GameplayManager.playerName, GameplayManager.currentDifficultyLevel, GameplayManager.isLocked) = ("Tester", DifficultyLevel.Normal, false);
             Engine.LoadNow("Main");
         }
 
@@ -36,20 +36,39 @@ namespace Tests
         public void ASaveFromThePauseMenuLoadsBack()
         {
             NewGame();
-            Do("wait 15", "press Escape", "click NewSave", "frames 2");
+            Do("wait 5", "hold Space", "wait 1", "release Space", "wait 1", "hold Space", "wait 1", "release Space");
+            foreach (var item in new[] { "Helmet", "BackpackLamp", "SmallMeal" }) Do("hover World/" + item, "press E");
+            Do("click Inventory/Slots/Slot0 right", "click Inventory/Slots/Slot1 right", "hold W", "wait 1", "release W", "wait 6", "press Escape");
+            Assert.Equal(0, Time.timeScale);
+            Do("click NewSave", "frames 2");
             string file = Directory.GetFiles(Path.Combine(dataDir, "Saves")).Single();
             var saved = JsonUtility.FromJson<DataContainer>(File.ReadAllText(file));
-            Assert.Equal("Tester", saved.saveInfo.playerName);
-            Assert.Equal(98, saved.playerData.hunger);
+            Assert.Equal(("Tester", 98), (saved.saveInfo.playerName, saved.playerData.hunger));
+            Assert.Equal(new[] { 1, 2 }, saved.displayedGuiMessages);
 
-            Do("wait 8", "press Escape");
+            // Over the same slot, after a walk; then the player eats and walks on before loading it.
+            Do("wait 8", "hold D", "wait 1", "release D", "press Escape");
             Assert.Equal(97, PlayerStats.instance.currentHunger);
+            Do("click SaveList/SaveSlot(Clone)", "frames 2");
+            saved = JsonUtility.FromJson<DataContainer>(File.ReadAllText(Directory.GetFiles(Path.Combine(dataDir, "Saves")).Single()));
+            Assert.True(Vector3.Distance(PlayerController.instance.transform.position, saved.playerData.position) < 0.05f);
+            Do("wait 1", "click Inventory/Slots/Slot0 right", "hold D", "wait 1", "release D", "press Escape");
             Assert.Contains("LoadList/SaveSlot(Clone)/Description \"Tester ", Screen());
             Do("click LoadList/SaveSlot(Clone)", "wait 5");
             Assert.Equal("Main", SceneManager.GetActiveScene().name);
             Assert.Equal(file, SaveSystem.savePath);
-            Assert.Equal(98, PlayerStats.instance.currentHunger);
             Assert.True(PlayerController.instance.canMove);
+            var position = PlayerController.instance.transform.position;
+            Assert.Equal((saved.playerData.position.x, saved.playerData.position.z), (position.x, position.z));
+            Assert.Equal(97, PlayerStats.instance.currentHunger);
+            Assert.Equal("Small Meal 3", string.Join(" ", Inventory.instance.items.Select(i => i.item.name + " " + i.amount)));
+            Assert.Equal((5, "Backpack Lamp"), (PlayerArmor.instance.defense, PlayerBackpackExtensions.instance.backpackInventory.items.Single().item.name));
+            Assert.InRange(DayNightCycle.instance.currentTime - saved.currentTime.time, 0, 5 / 1200f);
+            Assert.Null(GameObject.Find("World/Helmet"));
+
+            Do("press Escape", "click LoadList/SaveSlot(Clone)/Delete", "frames 1");
+            Assert.Empty(Directory.GetFiles(Path.Combine(dataDir, "Saves")));
+            Assert.DoesNotContain("LoadList/SaveSlot(Clone)", Screen());
         }
     }
 }

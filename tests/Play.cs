@@ -22,6 +22,13 @@ namespace Tests
             Directory.CreateDirectory(dataDir);
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataDir);
             UnityEngine.Debug.output = TextWriter.Null;
+            // As in a fresh process: the game's statics hold their initial values.
+            GameplayManager.currentDifficultyLevel = DifficultyLevel.Normal;
+            GameplayManager.isLocked = false;
+            GameplayManager.playerName = "ScrapGuy";
+            LanguageManager.lang = "en";
+            PlayerStats.deathType = DeathType.None;
+            SaveSystem.savePath = null;
             session = new Session(output);
         }
 

@@ -313,7 +313,8 @@ namespace Host
 
             // Targeting, cursor and the hover, bar and slot labels share one object.
             var interaction = UI("Interaction", notices);
-            var slotInfo = Hidden(UI("SlotInfo", interaction.transform));
+            // Shown at the start (empty): NotificationInteraction finds its text among active children.
+            var slotInfo = UI("SlotInfo", interaction.transform);
             TextUI("Text", slotInfo.transform);
             Add<NotificationInteraction>(interaction, n =>
             {
@@ -645,7 +646,7 @@ namespace Host
                 tag = tag, maxIntensity = intensity, maxShadows = 1, range = range, angle = angle,
                 lightIntensity = Curve(0, 0, 0.5f, 0, 0.575f, 1, 0.925f, 1, 1, 0), shadowsIntensity = Curve(0, 0, 0.5f, 0, 0.575f, 0.8f, 0.925f, 0.8f, 1, 0),
             };
-            Add<LightManager>(g, l => { l.playerLight = player.transform.Find("PlayerLight").GetComponent<Light>(); l.lightTags = new List<LightManager.LightTag> { Tag("Default", 1.5f, 10, 60), Tag("Lamp", 3, 18, 90) }; });
+            Add<LightManager>(g, l => { (l.playerLight, l.playerLights) = (player.transform.Find("PlayerLight").GetComponent<Light>(), new List<string>()); l.lightTags = new List<LightManager.LightTag> { Tag("Default", 1.5f, 10, 60), Tag("Lamp", 3, 18, 90) }; });
             Add<GameplayProfileManager>(g, p =>
             {
                 (p.peaceful, p.easy, p.normal, p.hard) = (Load<DifficultyLevelAsset>("Difficulty/Peaceful"), Load<DifficultyLevelAsset>("Difficulty/Easy"), Load<DifficultyLevelAsset>("Difficulty/Normal"), Load<DifficultyLevelAsset>("Difficulty/Hard"));
@@ -693,7 +694,7 @@ namespace Host
             package.layer = 12;
             package.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.6f, 0.6f);
             package.AddComponent<Outline>().enabled = false;
-            Add<TakeItem>(package);
+            Add<TakeItem>(package, t => t.getItemName = true);
             Pool("DropItem", package, 10);
             // A floating bubble (child 0) picked up on touch, showing the item's sprite (child 0/0/0).
             var bubble = Prefab("DropCrafting");
@@ -701,7 +702,8 @@ namespace Host
             (take.tag, take.layer) = ("AutoPickUp", 12);
             take.AddComponent<SphereCollider>().isTrigger = true;
             take.AddComponent<Outline>().enabled = false;
-            Add<TakeItem>(take);
+            // Its package is serialized (empty), so the droppers fill it in.
+            Add<TakeItem>(take, t => (t.itemPackage, t.getItemName) = (new ItemPackage(null, 0), true));
             UI("Sprite", UI("Model", take.transform).transform).AddComponent<SpriteRenderer>();
             Pool("DropCrafting", bubble, 10);
         }

@@ -34,7 +34,8 @@ namespace UnityEngine
 
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly HashSet<string> triggers = new HashSet<string>();
-        readonly List<Clip> clips = new List<Clip>();
+        // Not readonly: an instantiated prefab keeps its clips, as a copy keeps its controller.
+        List<Clip> clips = new List<Clip>();
         readonly List<Playing> playing = new List<Playing>();
         readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
         public readonly List<string> layerNames = new List<string> { "Base Layer" };
@@ -87,7 +88,13 @@ namespace UnityEngine
         {
             foreach (var mb in GetComponents<MonoBehaviour>()) if (Engine.Has(mb, "OnAnimatorIK")) Engine.Message(mb, "OnAnimatorIK", 0);
         }
-        void LateUpdate() => OnAnimatorIKPass();
+        // After the state machine each frame: a script's OnAnimatorMove takes the root motion over
+        // (as Unity calls it), then the IK pass.
+        void LateUpdate()
+        {
+            foreach (var mb in GetComponents<MonoBehaviour>()) if (Engine.Has(mb, "OnAnimatorMove")) Engine.Message(mb, "OnAnimatorMove");
+            OnAnimatorIKPass();
+        }
 
         public void SetTrigger(string name) { triggers.Add(name); StartClips(name); }
         public void SetTrigger(int id) { }

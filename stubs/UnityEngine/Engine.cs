@@ -31,15 +31,34 @@ namespace UnityEngine
         public static readonly List<Exception> errors = new List<Exception>();
         internal static Action endOfFrame;
 
-        internal static void Register(GameObject g) => objects.Add(g);
+        /// <summary>Bumped whenever any object's active state, parent or life changes.</summary>
+        internal static int hierarchyVersion;
+        internal static void Register(GameObject g) { objects.Add(g); componentVersion++; }
         internal static IEnumerable<GameObject> AllGameObjects() => objects.Where(g => !g.destroyed && !IsPrefab(g)).ToArray();
         internal static IEnumerable<GameObject> Roots() => objects.Where(g => !g.destroyed && g.tr.parentField == null && !g.isPrefab).ToArray();
         static bool IsPrefab(GameObject g) { for (Transform t = g.tr; t != null; t = t.parentField) if (t.go.isPrefab) return true; return false; }
 
+        /// <summary>Bumped whenever a component is added or destroyed.</summary>
+        internal static int componentVersion;
+        static Component[] liveComponents;
+        static (int, int) liveKey = (-1, -1);
+        /// <summary>The components of the active objects, in object order, kept until the
+        /// hierarchy or the components change.</summary>
+        internal static Component[] LiveComponents()
+        {
+            if (liveKey != (hierarchyVersion, componentVersion))
+            {
+                liveComponents = objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components).Where(c => !c.destroyed).ToArray();
+                liveKey = (hierarchyVersion, componentVersion);
+            }
+            return liveComponents;
+        }
+
         internal static IEnumerable<Object> FindAll(Type type, bool includeInactive)
         {
             if (typeof(ScriptableObject).IsAssignableFrom(type)) return Resources.Loaded().Where(type.IsInstanceOfType);
-            return AllGameObjects().Where(g => includeInactive || g.activeInHierarchy)
+            if (!includeInactive) return LiveComponents().Where(type.IsInstanceOfType).ToArray();
+            return AllGameObjects()
                 .SelectMany(g => g.components)
                 .Where(c => type.IsInstanceOfType(c) && !c.destroyed)
                 .Cast<Object>();
@@ -47,7 +66,7 @@ namespace UnityEngine
 
         /// <summary>Marks a GameObject as a prefab asset: it lives outside every scene, gets no
         /// life-cycle calls, and Instantiate copies it.</summary>
-        public static GameObject MakePrefab(GameObject g) { g.isPrefab = true; return g; }
+        public static GameObject MakePrefab(GameObject g) { g.isPrefab = true; hierarchyVersion++; return g; }
 
         /// <summary>Holds Awake and OnEnable back until the outermost EndDefer, as a scene file
         /// is read whole before its objects wake.</summary>
@@ -62,6 +81,7 @@ namespace UnityEngine
 
         internal static void Added(Component c)
         {
+            componentVersion++;
             if (!(c is Behaviour b)) return;
             if (deferDepth > 0) deferred.Add(b); else Wake(b);
         }
@@ -239,6 +259,7 @@ namespace UnityEngine
                 foreach (var c in g.components.ToArray()) DestroyComponent(c);
                 g.destroyed = true;
                 g.tr.destroyed = true;
+                hierarchyVersion++;
                 g.tr.parentField?.children.Remove(g.tr);
                 objects.Remove(g);
             }
@@ -248,6 +269,7 @@ namespace UnityEngine
         }
         static void DestroyComponent(Component c)
         {
+            componentVersion++;
             if (c is Behaviour b)
             {
                 if (b.onEnabledCalled) Disable(b);
@@ -290,7 +312,7 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        static IEnumerable<Behaviour> Live() => objects.ToArray().Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>().ToArray());
+        static IEnumerable<Behaviour> Live() => LiveComponents().OfType<Behaviour>();
 
         static void RunStarts()
         {
@@ -350,12 +372,13 @@ namespace UnityEngine
         /// <summary>Clears every object and queue: a fresh engine, as at program start.</summary>
         public static void Reset()
         {
-            foreach (var g in objects.ToArray()) if (!g.isPrefab) DestroyNow(g);
+            foreach (var g in objects.ToArray()) if (!IsPrefab(g)) DestroyNow(g);
             objects.Clear(); destroyQueue.Clear(); delayedDestroy.Clear(); invokes.Clear(); coroutines.Clear(); deferred.Clear();
             deferDepth = 0; fixedAccumulator = 0; pendingLoad = null; errors.Clear();
             currentScene = new Scene("", -1);
             Time.Reset(); Input.Reset(); Resources.Reset();
             Application.quitRequested = false; Application.openedUrls.Clear();
+            Random.InitState(12345);
             SceneManager.sceneLoaded = null;
         }
     }

@@ -77,7 +77,14 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() => FindObjectsOfType<T>(false);
         public static T[] FindObjectsOfType<T>(bool includeInactive) => Engine.FindAll(typeof(T), includeInactive).OfType<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type) => Engine.FindAll(type, false).ToArray();
+        // As Unity, the array's element type is the type asked for, so `(T[])FindObjectsOfType(typeof(T))` works.
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = Engine.FindAll(type, false).ToArray();
+            var typed = (Object[])Array.CreateInstance(type, found.Length);
+            Array.Copy(found, typed, found.Length);
+            return typed;
+        }
     }
 
     public class ScriptableObject : Object
@@ -118,7 +125,20 @@ namespace UnityEngine
         public Transform transform => tr;
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfField;
-        public bool activeInHierarchy => !destroyed && !isPrefab && activeSelfField && (tr.parent == null || tr.parent.gameObject.activeInHierarchy);
+        int activeVersion = -1;
+        bool activeCache;
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (activeVersion != Engine.hierarchyVersion)
+                {
+                    activeCache = !destroyed && !isPrefab && activeSelfField && (tr.parent == null || tr.parent.gameObject.activeInHierarchy);
+                    activeVersion = Engine.hierarchyVersion;
+                }
+                return activeCache;
+            }
+        }
         public SceneManagement.Scene scene => sceneField;
         public bool CompareTag(string t) => tag == t;
 
@@ -127,6 +147,7 @@ namespace UnityEngine
             if (activeSelfField == value) return;
             bool before = activeInHierarchy;
             activeSelfField = value;
+            Engine.hierarchyVersion++;
             if (before != activeInHierarchy) Engine.ActiveChanged(this, !before);
         }
 
@@ -138,6 +159,7 @@ namespace UnityEngine
                 var rt = new RectTransform();
                 rt.CopyFrom(tr);
                 components[components.IndexOf(tr)] = rt;
+                Engine.componentVersion++;
                 tr = rt;
                 return rt;
             }
@@ -313,6 +335,7 @@ namespace UnityEngine
         {
             var g = new GameObject(src.name, src.tr is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
             g.tag = src.tag; g.layer = src.layer; g.activeSelfField = src.activeSelfField;
+            Engine.hierarchyVersion++;
             map[src] = g; map[src.tr] = g.tr;
             foreach (var c in src.components)
             {
@@ -367,9 +390,11 @@ namespace UnityEngine
                 foreach (var e in list) nl.Add(CopyValue(e, map));
                 return nl;
             }
-            if (t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            bool plain = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+            // Unity's serializer copies a game's [Serializable] class whatever its constructors.
+            if (t.IsDefined(typeof(SerializableAttribute), false) && (plain || t.Assembly != typeof(object).Assembly))
             {
-                var n = Activator.CreateInstance(t, true);
+                var n = plain ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
                 CopyFields(v, n, map);
                 return n;
             }

@@ -196,7 +196,7 @@ namespace UnityEngine
         }
         public static bool GetIgnoreLayerCollision(int a, int b) => ignored.Contains((a, b));
 
-        static IEnumerable<Collider> All() => Object.FindObjectsOfType<Collider>().Where(c => c.Live);
+        static IEnumerable<Collider> All() => Engine.LiveComponents().OfType<Collider>().Where(c => c.Live);
         static bool InMask(Collider c, int mask) => (mask & (1 << c.gameObject.layer)) != 0;
 
         public static bool Raycast(Vector3 origin, Vector3 direction) => Raycast(origin, direction, out _, Mathf.Infinity, DefaultRaycastLayers);
@@ -270,19 +270,21 @@ namespace UnityEngine
 
         internal static IEnumerable<Collider> OverlapCapsuleOf(Collider self) => All().Where(c => c != self && c.transform.root != self.transform.root && c.bounds.Intersects(self.bounds) && !ignored.Contains((c.gameObject.layer, self.gameObject.layer)));
 
-        static bool Moving(Collider c) => c.attachedRigidbody != null || c.GetComponentInParent<CharacterController>() != null;
-
         internal static void Step()
         {
             var cols = All().ToArray();
+            var bounds = cols.Select(c => c.bounds).ToArray();
+            var bodies = cols.Select(c => c.attachedRigidbody).ToArray();
+            var moving = cols.Select((c, i) => bodies[i] != null || c.GetComponentInParent<CharacterController>() != null).ToArray();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < cols.Length; i++)
                 for (int j = i + 1; j < cols.Length; j++)
                 {
                     Collider a = cols[i], b = cols[j];
-                    if (!Moving(a) && !Moving(b) || ignored.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
-                    if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
-                    if (!a.bounds.Intersects(b.bounds) || !Touch(a, b)) continue;
+                    if (!moving[i] && !moving[j] || !bounds[i].Intersects(bounds[j])) continue;
+                    if (ignored.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
+                    if (bodies[i] != null && bodies[i] == bodies[j]) continue;
+                    if (!Touch(a, b)) continue;
                     now.Add((a, b));
                 }
             foreach (var (a, b) in now)

@@ -154,7 +154,20 @@ namespace UnityEngine
         public float aspect => (float)Screen.width / Screen.height;
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
-        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera") && c.isActiveAndEnabled);
+        static Camera cachedMain;
+        static int cachedFrame = -1;
+        public static Camera main
+        {
+            get
+            {
+                if (cachedFrame != Time.frameCount || cachedMain == null || !cachedMain.isActiveAndEnabled || !cachedMain.CompareTag("MainCamera"))
+                {
+                    cachedMain = Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera") && c.isActiveAndEnabled);
+                    cachedFrame = Time.frameCount;
+                }
+                return cachedMain;
+            }
+        }
         public static Camera current => main;
 
         public Ray ScreenPointToRay(Vector3 p)
@@ -197,13 +210,26 @@ namespace UnityEngine
         internal Color startColorValue = Color.white;
         internal bool loop = true;
         internal float duration = 1, rateOverTime = 10;
+        // Collision module: a particle flies along the system's forward at startSpeed for
+        // startLifetime; the first solid collider on its way gets OnParticleCollision(system's
+        // object), and the system's object gets OnParticleCollision(that collider's object).
+        [SerializeField] internal bool collides;
+        [SerializeField] internal int collidesWith = ~0;
+        [SerializeField] internal float lifetime = 5, speed = 5;
+        public CollisionModule collision => new CollisionModule(this);
+        void Collide()
+        {
+            if (!collides || !gameObject.activeInHierarchy || !Physics.Raycast(transform.position, transform.forward, out RaycastHit hit, speed * lifetime, collidesWith, QueryTriggerInteraction.Ignore)) return;
+            hit.collider.gameObject.SendMessage("OnParticleCollision", gameObject);
+            gameObject.SendMessage("OnParticleCollision", hit.collider.gameObject);
+        }
         public void Play() => Play(true);
-        public void Play(bool withChildren) { playing = true; if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.playing = true; }
+        public void Play(bool withChildren) { playing = true; Collide(); if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.playing = true; }
         public void Stop() => Stop(true);
         public void Stop(bool withChildren) { playing = false; if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.playing = false; }
         public void Pause() { playing = false; }
         public void Clear() { }
-        public void Emit(int count) { }
+        public void Emit(int count) { for (int i = 0; i < count; i++) Collide(); }
         public void Simulate(float t) { }
 
         public struct MinMaxGradient
@@ -225,10 +251,17 @@ namespace UnityEngine
             public MinMaxGradient startColor { get => new MinMaxGradient(ps.startColorValue); set => ps.startColorValue = value.color; }
             public bool loop { get => ps.loop; set => ps.loop = value; }
             public float duration { get => ps.duration; set => ps.duration = value; }
-            public MinMaxCurve startLifetime { get; set; }
-            public MinMaxCurve startSpeed { get; set; }
+            public MinMaxCurve startLifetime { get => ps.lifetime; set => ps.lifetime = value.constant; }
+            public MinMaxCurve startSpeed { get => ps.speed; set => ps.speed = value.constant; }
             public MinMaxCurve startSize { get; set; }
             public float simulationSpeed { get; set; }
+        }
+        public struct CollisionModule
+        {
+            readonly ParticleSystem ps;
+            internal CollisionModule(ParticleSystem p) { ps = p; }
+            public bool enabled { get => ps.collides; set => ps.collides = value; }
+            public LayerMask collidesWith { get => ps.collidesWith; set => ps.collidesWith = value; }
         }
         public struct EmissionModule
         {

@@ -172,7 +172,9 @@ namespace UnityEngine
         {
             if (info.Kind != JsonTypeInfoKind.Object || typeof(Object).IsAssignableFrom(info.Type)) return;
             info.Properties.Clear();
-            info.CreateObject = () => Activator.CreateInstance(info.Type, true);
+            // Like Unity, a class without a parameterless constructor is made without running one.
+            bool plain = info.Type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+            info.CreateObject = () => plain ? Activator.CreateInstance(info.Type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(info.Type);
             foreach (var f in Cloner.SerializedFields(info.Type))
             {
                 var p = info.CreateJsonPropertyInfo(f.FieldType, f.Name);

@@ -15,6 +15,23 @@ namespace UnityEngine
         Vector3 localPos;
         Quaternion localRot = Quaternion.identity;
         Vector3 localScl = Vector3.one;
+        // World pose cache: valid while no transform anywhere has changed since it was computed.
+        internal static int version;
+        int cacheVersion = -1;
+        Vector3 worldPos, worldScl;
+        Quaternion worldRot;
+        void Refresh()
+        {
+            if (cacheVersion == version) return;
+            if (parentField == null) { worldPos = localPos; worldRot = localRot; worldScl = localScl; }
+            else
+            {
+                worldScl = Vector3.Scale(parentField.lossyScale, localScl);
+                worldRot = parentField.rotation * localRot;
+                worldPos = parentField.TransformPoint(localPos);
+            }
+            cacheVersion = version;
+        }
 
         public Transform parent { get => parentField; set => SetParent(value, true); }
         public void SetParent(Transform p) => SetParent(p, true);
@@ -25,34 +42,37 @@ namespace UnityEngine
             bool wasActive = gameObject.activeInHierarchy;
             parentField?.children.Remove(this);
             parentField = p;
+            version++;
+            Engine.hierarchyVersion++;
             p?.children.Add(this);
             if (worldPositionStays)
             {
                 position = wp; rotation = wr;
                 Vector3 ps = p != null ? p.lossyScale : Vector3.one;
                 localScl = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
+                version++;
             }
             if (wasActive != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject, !wasActive);
         }
         static float Div(float a, float b) => b == 0 ? a : a / b;
 
-        public Vector3 localPosition { get => localPos; set => localPos = value; }
-        public Quaternion localRotation { get => localRot; set => localRot = value.normalized; }
-        public Vector3 localScale { get => localScl; set => localScl = value; }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
+        public Vector3 localPosition { get => localPos; set { localPos = value; version++; } }
+        public Quaternion localRotation { get => localRot; set { localRot = value.normalized; version++; } }
+        public Vector3 localScale { get => localScl; set { localScl = value; version++; } }
+        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public Vector3 position
         {
-            get => parentField == null ? localPos : parentField.TransformPoint(localPos);
-            set => localPos = parentField == null ? value : parentField.InverseTransformPoint(value);
+            get { Refresh(); return worldPos; }
+            set => localPosition = parentField == null ? value : parentField.InverseTransformPoint(value);
         }
         public Quaternion rotation
         {
-            get => parentField == null ? localRot : parentField.rotation * localRot;
-            set => localRot = (parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value).normalized;
+            get { Refresh(); return worldRot; }
+            set => localRotation = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 lossyScale => parentField == null ? localScl : Vector3.Scale(parentField.lossyScale, localScl);
+        public Vector3 lossyScale { get { Refresh(); return worldScl; } }
 
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
         public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
@@ -129,6 +149,8 @@ namespace UnityEngine
         {
             localPos = o.localPos; localRot = o.localRot; localScl = o.localScl;
             parentField = o.parentField;
+            version++;
+            Engine.hierarchyVersion++;
             if (parentField != null) parentField.children[parentField.children.IndexOf(o)] = this;
             children.AddRange(o.children);
             foreach (var c in children) c.parentField = this;
@@ -138,6 +160,7 @@ namespace UnityEngine
         {
             if (!isRoot) { localPos = o.localPos; localRot = o.localRot; }
             localScl = o.localScl;
+            version++;
         }
     }
 

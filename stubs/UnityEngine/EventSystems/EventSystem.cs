@@ -152,6 +152,13 @@ namespace UnityEngine.EventSystems
             GameObject over = pointer.pointerEnter;
             if (over != null && (!Pointer.Hittable(over) || (Vector2)Input.mousePosition != pointer.position))
                 Pointer.MoveTo(null, Input.mousePosition);
+            // The mouse wheel scrolls the object under the pointer.
+            else if (over != null && Input.mouseScrollDelta != Vector2.zero)
+            {
+                pointer.scrollDelta = Input.mouseScrollDelta;
+                ExecuteEvents.ExecuteHierarchy<IScrollHandler>(over, pointer, (h, d) => h.OnScroll((PointerEventData)d));
+                pointer.scrollDelta = Vector2.zero;
+            }
         }
     }
 }

@@ -118,7 +118,8 @@ namespace UnityEngine.EventSystems
 
         internal static bool Hittable(GameObject g)
         {
-            if (g == null || !g.activeInHierarchy) return false;
+            // Only UI is hit: the scenes have no PhysicsRaycaster, so world objects get no pointer events.
+            if (g == null || !g.activeInHierarchy || g.GetComponentInParent<Canvas>() == null) return false;
             for (Transform t = g.transform; t != null; t = t.parent)
                 foreach (var group in t.GetComponents<CanvasGroup>())
                 {

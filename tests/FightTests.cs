@@ -1,0 +1,181 @@
+// Scene "Main", jobs 32-35: fight mode against a robot, a spawner's robot that hunts the player,
+// a camp's raid held off by a turret, and the boss of a raid day; played west of the start.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Tests
+{
+    public class FightTests : Play
+    {
+        static Transform Player => PlayerController.instance.transform;
+        static int Health => PlayerStats.instance.currentHealth;
+
+        /// <summary>A new game past its intro and tutorial windows.</summary>
+        void Start()
+        {
+            (SaveSystem.savePath, GameplayManager.currentDifficultyLevel) = (null, DifficultyLevel.Normal);
+            Engine.LoadNow("Main");
+            Do("wait 5", "hold Space", "wait 1", "release Space", "wait 1", "hold Space", "wait 1", "release Space");
+        }
+
+        static void Give(string item, int amount = 1) => Inventory.instance.AddItemToInventory(Resources.Load<Item>(item), amount, 100);
+
+        /// <summary>Fight mode needs a weapon in hand and a quest item.</summary>
+        void Armed()
+        {
+            Start();
+            Give("Items/Sword");
+            QuestInventory.instance.questItems.Add(Resources.Load<Item>("Quests/Items/TeleportKey"));
+        }
+
+        /// <summary>Puts the player somewhere, as a teleport does.</summary>
+        static void Warp(Vector3 position)
+        {
+            var controller = Player.GetComponent<CharacterController>();
+            controller.enabled = false;
+            Player.position = position;
+            controller.enabled = true;
+        }
+
+        /// <summary>The player's health losses over the next seconds.</summary>
+        List<int> Hits(float seconds, List<string> screens = null)
+        {
+            var hits = new List<int>();
+            for (int i = 0, hp = Health; i < seconds * 50; i++, hp = Health)
+            {
+                Do("frames 1");
+                if (Health < hp) hits.Add(hp - Health);
+                if (i % 10 == 0) screens?.Add(Screen());
+            }
+            return hits;
+        }
+
+        [Fact]
+        public void FightModeSwingsHitARobotUntilItDiesAndDropsItsLoot()
+        {
+            Armed();
+            Warp(new Vector3(-40, 0, 86.8f));
+            Do("mouse 960 900", "press G");
+            var robot = At("MeleeRobot(Clone)").GetComponent<AgentStats>();
+            Assert.True(FightMode.instance.isActive && At("Player/Shield").activeSelf);
+            // Each swing opens the hit window as the player steps into the robot, whose arm hits back.
+            for (int swing = 0; swing < 2; swing++)
+            {
+                Warp(new Vector3(-40, 0, 86.8f));
+                Do("hold W");
+                while (Player.position.z < 87.3f) Do("frames 1");
+                Do("press Mouse0", "wait 0.8", "release W", "wait 0.5");
+                if (swing == 0) Assert.Equal((15, 85), (robot.currentHealth, Health));
+            }
+            Assert.True(robot == null);
+            Assert.True(Inventory.instance.items[0].damaged < 100);
+            // The loot bubble is picked up on touch once fight mode is off.
+            Do("press G", "hold W", "wait 1.5", "release W");
+            Assert.Contains(Inventory.instance.items, i => LootManager.instance.lootObjects.Contains(i.item));
+        }
+
+        [Fact]
+        public void ASpawnersRobotPatrolsSeesChasesAndShootsArmourAndShieldLowerTheHits()
+        {
+            Armed();
+            Give("Armor/ChestArmor");
+            Give("Items/ArmorPotion");
+            Warp(new Vector3(-40, 0, 25));
+            Do("wait 16");
+            var robot = At("WheelRobot(Clone)").transform;
+            Assert.NotEqual(new Vector3(-40, 0, 40), robot.position);
+            Assert.Empty(SpawnerManager.instance.chasingEnemies);
+
+            Warp(robot.position - new Vector3(0, 0, 9.5f));
+            Do("hover WheelRobot(Clone)");
+            var bare = Hits(3);
+            Assert.Contains(robot.gameObject, SpawnerManager.instance.chasingEnemies);
+            Assert.InRange(Vector3.Distance(robot.position, Player.position), 5, 6.1f);
+            Assert.NotEmpty(bare);
+            Assert.All(bare, h => Assert.InRange(h, 10, 19));
+            // Chest armour (10) and the armour potion (+50) leave 40% of 20, which the float maths
+            // truncates to 7; Random.Range(3, 7) then gives 3 to 6.
+            Do("click Inventory/Slots/Slot1 right", "click Inventory/Slots/Slot2 right");
+            var armoured = Hits(3);
+            Assert.NotEmpty(armoured);
+            Assert.All(armoured, h => Assert.InRange(h, 3, 6));
+            // The raised shield takes the shots: a quarter, less the armour, or none at all.
+            var screens = new List<string>();
+            Do("hover WheelRobot(Clone)", "press G");
+            var shielded = Hits(6, screens);
+            Assert.All(shielded, h => Assert.Equal(4, h));
+            Assert.Contains(screens, s => s.Contains("\"Blocked!\""));
+        }
+
+        [Fact]
+        public void ACampIsFoundAndSwitchedOnItsRaidComesAndABuiltTurretShootsTheRaiders()
+        {
+            Start();
+            Give("Items/Scrap", 3);
+            Give("Items/Electroscrap", 2);
+            var camp = new Vector3(-100, 0, 40);
+            Warp(camp + new Vector3(-1, 0, -2));
+            Do("wait 1", "hover RaiderCamp/Switch", "press E");
+            var buildingBase = At("RaiderCamp/Base").GetComponent<BuildingBase>();
+            Assert.True(buildingBase.isActive && At("RaiderCamp/Switch").GetComponent<BaseInteraction>().isActive);
+            Assert.Contains(Map.instance.discoveredMarkers, m => m.name == "Raider Camp");
+            Assert.Contains("Notification/Window/Text \"New camp discovered\"", Screen());
+
+            // The turret is built beside the camp's battery.
+            Do("press B", "click Categories/Energy");
+            Pointer.Click(At("Crafting/Window/Slots").transform.GetChild(1).gameObject);
+            var spot = Camera.main.WorldToScreenPoint(camp + new Vector3(3, 0, 0));
+            Do($"mouse {spot.x} {spot.y}", "frames 3", "press E", "press B");
+            var turret = At("BuiltItems/Turret(Clone)").GetComponent<BuiltItem>();
+            Assert.Empty(Inventory.instance.items);
+
+            // The countdown: a warning 185 s before, the timer in the last 180 s, then the raid.
+            buildingBase.timeInsideBase = buildingBase.targetAttackTime - 186;
+            Do("wait 1.5");
+            Assert.Contains("RaidWindow/Text \"Raid incoming!\"", Screen());
+            buildingBase.timeInsideBase = buildingBase.targetAttackTime - 3;
+            Do("wait 1");
+            Assert.Contains("BaseNotification/Window/Time \"0:02\"", Screen());
+            Do("wait 2.5");
+            var raider = Object.FindObjectOfType<WheelAgentRaidAI>();
+            Assert.Equal(4, buildingBase.raidSpawner.enemiesQueue.Count);
+            Assert.True(At("RaidLight/Red").activeSelf);
+            Do("wait 7");
+            Assert.True(turret.currentHealth < 150 && raider == null);
+
+            // The next raider comes through the gate where the player stands, and shoots.
+            Warp(camp + new Vector3(9, 0, 4));
+            Do("wait 6");
+            Assert.True(Health < 100);
+        }
+
+        [Fact]
+        public void TheBossComesOnlyOnARaidDayChasesAttacksAndAWindowParksIt()
+        {
+            Start();
+            var spawner = new Vector3(-100, 0, 110);
+            Warp(spawner - new Vector3(0, 0, 17));
+            Do("mouse 960 900", "hold W", "wait 2", "release W", "wait 1");
+            Assert.Null(GameObject.Find("BigRobot"));
+
+            Warp(spawner - new Vector3(0, 0, 17));
+            DayNightCycle.instance.day = 3;
+            Do("hold W", "wait 2", "release W", "wait 1");
+            var boss = GameObject.Find("BigRobot").transform;
+            Assert.True(boss.position.z < spawner.z - 1);
+            Do("wait 4");
+            // Flames (10) and a shot (20, lowered at random) at each attack.
+            Assert.True(boss.GetComponent<BigRobotAI>().attacking);
+            Assert.InRange(Health, 71, 80);
+            Assert.Contains(boss.gameObject, SpawnerManager.instance.chasingEnemies);
+
+            TutorialManager.instance.ShowMessage("Skills");
+            Do("wait 1");
+            Assert.Null(GameObject.Find("BigRobot"));
+            Assert.Empty(SpawnerManager.instance.chasingEnemies);
+        }
+    }
+}

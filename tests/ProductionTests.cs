@@ -1,0 +1,233 @@
+// Scene "Main", jobs 16-24 (chests, crafting, building, energy, cooking, smelting, farming,
+// gathering), played at the camp east of the start.
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class ProductionTests : Play
+    {
+        static Transform Player => PlayerController.instance.transform;
+
+        /// <summary>A new game past its intro and its two tutorial windows.</summary>
+        void NewGame()
+        {
+            SaveSystem.savePath = null;
+            GameplayManager.playerName = "Tester";
+            Engine.LoadNow("Main");
+            Do("wait 5", "hold Space", "wait 1", "release Space", "wait 1", "hold Space", "wait 1", "release Space");
+        }
+
+        /// <summary>A new game with the given items in the inventory's first slots, after a walk
+        /// east to the middle of the camp.</summary>
+        void Start(params (string item, int amount)[] items)
+        {
+            NewGame();
+            foreach (var (item, amount) in items) Inventory.instance.AddItemToInventory(Resources.Load<Item>(item), amount, 100);
+            Do("hold D");
+            while (Player.position.x < 9.7f) Do("frames 1");
+            Do("release D", "wait 0.5");
+        }
+
+        static int Count(string item) => Inventory.instance.items.Where(i => i.item == Resources.Load<Item>(item)).Sum(i => i.amount);
+
+        static bool Exists(string path) => Object.FindObjectsOfType<Transform>().Any(t => Host.Session.PathOf(t.gameObject).EndsWith(path));
+
+        /// <summary>The items of the dropped bubbles within r of p.</summary>
+        static (int, int)[] Drops(Vector3 p, float r) => Object.FindObjectsOfType<TakeItem>().Where(t => t.name == "Bubble" && (t.transform.position - p).magnitude <= r)
+            .Select(t => (t.itemPackage.item.id, t.itemPackage.amount)).ToArray();
+
+        /// <summary>Saves from the pause menu, then loads that save from it.</summary>
+        void SaveAndLoad()
+        {
+            // Saving resumes the game once its screenshot is taken; Escape pauses again for the load list.
+            Do("click NewSave", "frames 2", "press Escape", "click LoadList/SaveSlot(Clone)", "wait 5");
+        }
+
+        [Fact]
+        public void AChestGivesTakesKeepsItsTagAndContentsThroughASave()
+        {
+            Start(("Items/Scrap", 5));
+            Do("hover Camp/Chest", "frames 1");
+            Assert.Contains("HoverLabel \"Chest\"", Screen());
+            Do("press E", "wait 0.5");
+            Assert.True(At("Chest/Window").activeInHierarchy);
+            Do("click Chest/Window/Slots/Slot0");
+            Assert.Equal(3, Count("Items/MetalOre"));
+            Do("click TakeAll");
+            Assert.Equal(2, Count("Items/Electroscrap"));
+            var chest = At("Camp/Chest").GetComponent<CustomItemContainer>();
+            Assert.Empty(chest.items);
+            Do("drag Inventory/Slots/Slot0 Chest/Window/Slots/Slot4", "type Chest/Window/Tag Tools");
+            Assert.Equal(0, Count("Items/Scrap"));
+            Assert.Equal((101, 5, 4), chest.items.Select(i => (i.item.id, i.amount, i.slotID)).Single());
+            // Clicking elsewhere ends the typing, so Escape then closes the chest (and pauses).
+            Do("click Chest/Window/Slots/Slot11", "press Escape", "wait 0.5");
+            Assert.False(At("Menus/Chest").transform.Find("Window").gameObject.activeSelf);
+            SaveAndLoad();
+            chest = At("Camp/Chest").GetComponent<CustomItemContainer>();
+            Assert.Equal((101, 5, 4), chest.items.Select(i => (i.item.id, i.amount, i.slotID)).Single());
+            Do("hover Camp/Chest", "frames 1");
+            Assert.Contains("HoverLabel \"Chest (Tools)\"", Screen());
+        }
+
+        [Fact]
+        public void AWorkbenchCraftsWhenMaterialsAndSkillSufficeAndRefusesOtherwise()
+        {
+            Start(("Items/Wood", 2), ("Items/Scrap", 5), ("Items/Electroscrap", 2));
+            Do("hover Camp/Workbench", "press E");
+            // The radar comes first and needs a technology point the player lacks.
+            Assert.Contains("TableMenu/Window/Name \"Radar\"", Screen());
+            Do("click TableMenu/Window/Craft", "frames 1");
+            Assert.Contains("Notification/Window/Text \"You can't craft it\"", Screen());
+            Assert.Equal((0, 5, 2), (Count("Items/Radar"), Count("Items/Scrap"), Count("Items/Electroscrap")));
+            UnityEngine.EventSystems.Pointer.Click(At("TableMenu/Window/Items").transform.GetChild(1).gameObject);
+            string screen = Screen();
+            Assert.Contains("TableMenu/Window/Name \"Shovel\"", screen);
+            Assert.Contains("Required0/amount \"2 / 2\"", screen);
+            Do("click TableMenu/Window/Craft", "wait 2.5");
+            Assert.Equal((1, 0, 3), (Count("Items/Shovel"), Count("Items/Wood"), Count("Items/Scrap")));
+            Assert.Contains("Required0/amount \"0 / 2\"", Screen());
+            Do("click TableMenu/Window/Craft", "frames 1");
+            Assert.Contains("Notification/Window/Text \"You can't craft it\"", Screen());
+            Assert.Equal(1, Count("Items/Shovel"));
+        }
+
+        [Fact]
+        public void TheRecipeBookShowsThePageOfTheChosenCategory()
+        {
+            NewGame();
+            Do("press H", "wait 1");
+            Assert.True(At("PlayerMenu/Recipes").activeInHierarchy);
+            Do("click Recipes/CookingTab");
+            string screen = Screen();
+            Assert.Contains("Recipes/Cooking \"Cooking recipes\"", screen);
+            Assert.DoesNotContain("Farming recipes", screen);
+            Do("click Recipes/SmeltingTab");
+            Assert.Contains("Recipes/Smelting \"Smelting recipes\"", screen = Screen());
+            Assert.DoesNotContain("Cooking recipes", screen);
+        }
+
+        [Fact]
+        public void BuildingInAnActiveCampPlacesRotatesSpendsAndDestroysAPiece()
+        {
+            Start(("Items/Wood", 2), ("Items/Scrap", 1));
+            Assert.True(At("Camp/Base").GetComponent<BuildingBase>().isActive);
+            Do("hover Camp/CampSwitch", "press E", "press B");
+            Assert.True(At("Camp/CampSwitch").GetComponent<BaseInteraction>().isActive);
+            Assert.True(At("Crafting/Window").activeInHierarchy);
+            Do("click Categories/Walls", "hover CraftingSlot(Clone)");
+            Assert.Contains("Crafting/Window/Info/Name \"Wooden Wall\"", Screen());
+            Do("click CraftingSlot(Clone)");
+            var spot = Camera.main.WorldToScreenPoint(new Vector3(7, 0, -4));
+            Do($"mouse {spot.x} {spot.y}", "frames 3", "scroll 1", "frames 2", "press E");
+            // Placed on the grid, turned by the wheel; its materials spent, so building stops.
+            var wall = At("BuiltItems/WoodenWall(Clone)").transform;
+            Assert.Equal((new Vector3(7, 0, -4), 270f), (wall.position, Mathf.Round(wall.eulerAngles.y)));
+            Assert.Equal((0, 0, false), (Count("Items/Wood"), Count("Items/Scrap"), CraftingMode.instance.buildingMode));
+            Do("click Crafting/Window/Destroy", "hover BuiltItems/WoodenWall(Clone)", "press E");
+            Assert.Empty(At("World/BuiltItems").transform.Cast<Transform>());
+            // Its materials come back as bubbles beside it.
+            Assert.Equal(new[] { (102, 2), (101, 1) }, Drops(new Vector3(7, 1, -4), 1));
+        }
+
+        [Fact]
+        public void AGeneratorChargesTheBatteryThatAMachineAndALampDrawFrom()
+        {
+            Start();
+            var battery = At("Camp/Battery").GetComponent<Battery>();
+            var lamp = At("Camp/Lamp").GetComponent<LampInteraction>();
+            // Charged from empty since the start; each user has taken its charge along a wire.
+            Assert.Equal(100, battery.amount);
+            Assert.True(At("Camp/Furnace").GetComponent<EnergyUser>().hasEnergy && lamp.hasEnergy && At("Camp/WateringMachine").GetComponent<WateringMachineInteraction>().hasEnergy);
+            Assert.Equal(new[] { "Generator", "Lamp", "Furnace", "WateringMachine" }, ConnectionMap.instance.connections.Where(c => c.pointB == battery.gameObject).Select(c => c.pointA.name));
+            // A lit lamp draws 20 a second, more than the generator gives, until the battery is empty.
+            Do("hover Camp/Lamp", "press E", "wait 3");
+            Assert.True(lamp.lightOb.activeSelf);
+            Assert.InRange(battery.amount, 50, 80);
+            Do("wait 8");
+            Assert.False(lamp.lightOb.activeSelf);
+            int drained = battery.amount;
+            Do("wait 3");
+            Assert.True(battery.amount > drained);
+        }
+
+        [Fact]
+        public void ThePotCooksARecipeDishOrTheDefaultMealForAnyOtherMix()
+        {
+            Start(("FarmItems/Tomato", 2), ("FarmItems/Carrot", 1), ("Items/Mushrooms", 3));
+            Do("hover Camp/CookingPot", "press E", "press E", "press Alpha2", "press E");
+            Assert.Equal((0, 0), (Count("FarmItems/Tomato"), Count("FarmItems/Carrot")));
+            Do("wait 20.5", "press E");
+            Assert.Equal(1, Count("Items/VegetableSoup"));
+            // Three mushrooms are 24 food points: no recipe, so the medium meal.
+            Do("press Alpha3", "press E", "press E", "press E", "wait 20.5", "press E");
+            Assert.Equal((1, 0), (Count("Items/MediumMeal"), Count("Items/Mushrooms")));
+        }
+
+        [Fact]
+        public void APoweredFurnaceSmeltsOre()
+        {
+            Start(("Items/MetalOre", 2));
+            var power = At("Camp/Furnace").GetComponent<EnergyUser>();
+            Assert.True(power.hasEnergy);
+            Do("hover Camp/Furnace", "press E");
+            Assert.Equal(1, Count("Items/MetalOre"));
+            Do("wait 20.5");
+            Assert.True(At("Camp/Furnace/ReadyIcon").activeSelf);
+            Do("press E");
+            Assert.Equal(1, Count("Items/MetalBar"));
+            Assert.False(At("Camp/Furnace").transform.Find("ReadyIcon").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void SeedsArePlantedWateredGrownHarvestedAndMadeFromFood()
+        {
+            Start(("FarmItems/CarrotSeeds", 2), ("Items/EmptyBucket", 1));
+            Do("hover Camp/FarmPlot", "press E", "hover Camp/FarmPlot2", "press E");
+            Assert.Equal(0, Count("FarmItems/CarrotSeeds"));
+            // After ten seconds both ask for water: the watering machine waters the plot in its reach.
+            Do("wait 12.5");
+            Assert.Equal((true, false), (At("Camp/FarmPlot/WaterIcon").activeSelf, At("Camp/FarmPlot2").transform.Find("WaterIcon").gameObject.activeSelf));
+            Do("press Alpha2", "hover Camp/Well", "press E");
+            Assert.Equal(1, Count("Items/WaterBucket"));
+            Do("hover Camp/FarmPlot", "press E");
+            Assert.Equal((0, 1), (Count("Items/WaterBucket"), Count("Items/EmptyBucket")));
+            Do("wait 46", "hover Camp/FarmPlot", "press E", "hover Camp/FarmPlot2", "press E");
+            Assert.Equal(2, Count("FarmItems/Carrot"));
+            int seeds = Count("FarmItems/CarrotSeeds");
+            Do("press Alpha1", "hover Camp/SeedMaker", "press E");
+            Assert.Equal((1, seeds + 3), (Count("FarmItems/Carrot"), Count("FarmItems/CarrotSeeds")));
+        }
+
+        [Fact]
+        public void GatheringGivesLootAndWhatIsGatheredStaysGoneAfterALoad()
+        {
+            Start(("Items/Axe", 1), ("Items/Shovel", 1), ("Items/Pickaxe", 1), ("Items/Sword", 1));
+            QuestInventory.instance.questItems.Add(Resources.Load<Item>("Quests/Items/TeleportKey"));
+            var loot = LootManager.instance.lootObjects.Select(i => i.id).ToArray();
+            Vector3 Where(string path) => At(path).transform.position;
+            var (tree, stump, rock, crate) = (Where("Camp/Tree"), Where("Camp/Stump"), Where("Camp/Rock"), Where("Camp/Crate"));
+            // Holding the button with the tool in hand: three strokes each.
+            Do("hover Camp/Tree", "hold Mouse0", "press E", "wait 3.5", "release Mouse0");
+            Do("press Alpha2", "hover Camp/Stump", "hold Mouse0", "press E", "wait 3.5", "release Mouse0");
+            // A rock needs the pickaxe.
+            Do("hover Camp/Rock", "press E", "frames 1");
+            Assert.Contains("Notification/Window/Text \"Pickaxe Required\"", Screen());
+            Do("press Alpha3", "hover Camp/Rock", "hold Mouse0", "press E", "wait 3.5", "release Mouse0");
+            // In fight mode a swing of the sword turned toward the crate breaks it.
+            Do("press Alpha4", "hover Camp/Furnace", "press G", "press Mouse0", "wait 0.3", "hover Camp/CookingPot", "wait 0.5");
+            string[] gathered = { "Camp/Tree", "Camp/Stump", "Camp/Rock", "Camp/Crate" };
+            Assert.All(gathered, p => Assert.False(Exists(p)));
+            Assert.True(Exists("Trunk"));
+            foreach (var (spot, up) in new[] { (tree, 1f), (stump, 1f), (rock, 1f), (crate, 1.5f) })
+                Assert.Contains(Drops(spot + Vector3.up * up, 0.1f).Single(), loot.Select(id => (id, 1)));
+            Do("press Escape");
+            SaveAndLoad();
+            Assert.All(gathered, p => Assert.False(Exists(p)));
+            Assert.True(Exists("Trunk"));
+        }
+    }
+}
