@@ -63,7 +63,7 @@ public class MenuManager : MonoBehaviour {
 
     public void LoadGame()
     {
-        // A null save path makes the game scene start fresh instead of loading a file.
+        // The newest save is loaded; with none the path is null and the game scene starts fresh.
         SaveSystem.savePath = SaveManager.GetLastSavePath();
 
         StartCoroutine(EndMusic(1f));

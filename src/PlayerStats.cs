@@ -225,7 +225,8 @@ public class PlayerStats : MonoBehaviour
   {
     while (true)
     {
-      // Each second: with no oxygen source oxygen drains 1, otherwise it refills 2.
+      // Each tick (a second times the difficulty's oxygen multiplier): with no oxygen source
+      // oxygen drains 1, otherwise it refills 2.
       yield return new WaitForSeconds(1f * gameplayProfile.oxygenTimeMultiplier);
       if (!Oxygen.instance.hasOxygen())
       {

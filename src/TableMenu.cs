@@ -145,7 +145,7 @@ public class TableMenu : MonoBehaviour {
 
 			// Search for slot - > Inventory
 			int freeSlot = 0;
-			// freeSlot is needed only for the ref parameter; the item itself is added through
+			// freeSlot is needed only for the out parameter; the item itself is added through
 			// AddItemToInventory.
 			if (ItemManager.CanAddItem(inventory.slotsParent, reward, 1, out freeSlot)) {
 				inventory.AddItemToInventory(reward, 1, 100);
