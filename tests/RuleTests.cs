@@ -1,0 +1,145 @@
+// Scene "Main": the rules the jobs rest on (save numbering, language fallbacks, cooking, materials
+// and skills, damage taken, pick-ups that do not fit), through the first commit's own code.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class RuleTests : Play
+    {
+        /// <summary>A new game past its intro and its two tutorial windows.</summary>
+        void Begin()
+        {
+            Engine.LoadNow("Main");
+            Do("wait 5", "hold Space", "wait 1", "release Space", "wait 1", "hold Space", "wait 1", "release Space");
+        }
+
+        /// <summary>The scene's objects awake, the intro left playing.</summary>
+        void Open()
+        {
+            Engine.LoadNow("Main");
+            Do("frames 2");
+        }
+
+        static Item Load(string path) => Resources.Load<Item>(path);
+        static bool Noticed(string text) => Notification.instance.notificationText.text == text || Notification.instance.messages.Any(m => m.text == text);
+
+        [Fact]
+        public void NewSavesTakeTheNextFreeNumberAndTheAutosaveIsOneFileOverwritten()
+        {
+            Begin();
+            Do("press Escape", "click NewSave", "frames 2", "press Escape", "click NewSave", "frames 2");
+            SaveSystem.instance.AutoSave();
+            DayNightCycle.instance.time = 600;
+            SaveSystem.instance.AutoSave();
+            string dir = Path.Combine(dataDir, "Saves");
+            Assert.Equal(new[] { "save.json", "save1.json", "save2.json" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(f => f));
+            var auto = JsonUtility.FromJson<DataContainer>(File.ReadAllText(Path.Combine(dir, "save2.json")));
+            Assert.True(auto.saveInfo.autosave);
+            Assert.Equal(600, auto.currentTime.time * 1200, 0);
+            Assert.False(JsonUtility.FromJson<DataContainer>(File.ReadAllText(Path.Combine(dir, "save1.json"))).saveInfo.autosave);
+        }
+
+        [Fact]
+        public void TextsFallBackToTheCallersTextOrToEnglish()
+        {
+            LanguageManager.lang = "de";
+            // Menu id 51 has no German text; 99999 is no id at all.
+            Assert.Equal(("Spieler", "Spieler"), (LanguageManager.GetLangText("Spieler", 51, LangType.Menu), LanguageManager.GetLangText("Spieler", 99999, LangType.Menu)));
+            Assert.Null(LanguageManager.GetLangText(99999, LangType.Menu));
+            Assert.Equal(("Full", "Pickaxe"), (LanguageManager.GetNotification("Full", 99999), LanguageManager.GetItemName(1)));
+            LanguageManager.lang = "pl";
+            Assert.Equal(("Gracz", "Kilof"), (LanguageManager.GetLangText("Player", 51, LangType.Menu), LanguageManager.GetItemName(1)));
+        }
+
+        [Fact]
+        public void ARecipeNeedsEveryIngredientInItElseTheMealFollowsTheFoodPoints()
+        {
+            Open();
+            string Cook(params string[] food) => CookingManager.instance.GetFood(food.Select((f, i) => new InventoryItem(Load(f), 1, i, 100)).ToList()).name;
+            const string tomato = "FarmItems/Tomato", carrot = "FarmItems/Carrot", mushrooms = "Items/Mushrooms";
+            Assert.Equal("VegetableSoup", Cook(tomato, tomato));
+            // 8, 16 (carrot and mushrooms: no recipe), 26 points.
+            Assert.Equal("Small Meal", Cook(mushrooms));
+            Assert.Equal("Medium Meal", Cook(carrot, mushrooms));
+            Assert.Equal("Large Meal", Cook(tomato, mushrooms, mushrooms));
+        }
+
+        [Fact]
+        public void MaterialsAreCountedAndTakenAcrossStacksAndTheSkillMustSuffice()
+        {
+            Begin();
+            var inventory = Inventory.instance;
+            inventory.AddItemToInventory(Load("Items/Scrap"), 22, 100);
+            inventory.AddItemToInventory(Load("Items/Electroscrap"), 2, 100);
+            var radar = Resources.Load<TableItem>("TableItems/Radar");
+            Assert.Equal(22, CheckInventory.CheckItemAmount(Load("Items/Scrap")));
+            Assert.False(CheckInventory.CheckIsAvailable(radar));
+            PlayerSkills.instance.technology = 1;
+            Assert.True(CheckInventory.CheckIsAvailable(radar));
+            // 21 of 20 + 2: the first stack is cleared, the second keeps 1.
+            CheckInventory.TakeItemFromInventory(Load("Items/Scrap"), 21);
+            Assert.Equal("1:Scrapx1 2:Electroscrapx2", string.Join(" ", inventory.items.OrderBy(i => i.slotID).Select(i => i.slotID + ":" + i.item.name + "x" + i.amount)));
+            Assert.False(CheckInventory.CheckIsAvailable(radar));
+        }
+
+        [Fact]
+        public void ArmourLowersAShotByAtMostNinetyPercentAndEveryEnemyShotHurts()
+        {
+            Open();
+            var stats = PlayerStats.instance;
+            var info = new GameObject("Shot").AddComponent<AttackInfo>();
+            int Hit(int damage, bool enemy = true)
+            {
+                (info.damage, info.enemyShot, stats.currentHealth) = (damage, enemy, 100);
+                stats.gameObject.SendMessage("OnParticleCollision", info.gameObject);
+                return 100 - stats.currentHealth;
+            }
+            // 60 of armour and the potion's 50 still leave 10%: 10, lowered at random to 5..9.
+            (PlayerArmor.instance.defense, PlayerArmor.instance.hasActivePotion) = (60, true);
+            for (int i = 0; i < 20; i++) Assert.InRange(Hit(100), 5, 9);
+            Assert.Equal((1, 0), (Hit(1), Hit(100, false)));
+        }
+
+        [Fact]
+        public void APickUpThatDoesNotFullyFitLeavesTheRestOnTheGround()
+        {
+            Begin();
+            Inventory.instance.AddItemToInventory(Load("Items/Axe"), 22, 100);
+            Inventory.instance.AddItemToInventory(Load("Items/Scrap"), 35, 100);
+            var scrap = At("World/Scrap").GetComponent<TakeItem>();
+            Do("hover World/Scrap", "press E", "frames 1");
+            Assert.Equal((25, 40), (scrap.itemPackage.amount, CheckInventory.CheckItemAmount(Load("Items/Scrap"))));
+            Assert.True(Noticed("+5 Scrap"));
+            Do("hover World/Axe", "frames 1", "hover World/Scrap", "frames 1");
+            Assert.Contains("HoverLabel \"Scrap (25)\"", Screen());
+            Do("press E", "frames 1");
+            Assert.True(Noticed("Full Inventory"));
+            Assert.Equal(25, scrap.itemPackage.amount);
+            Assert.NotNull(GameObject.Find("World/Scrap"));
+        }
+
+        [Fact]
+        public void AGeneratorChargesUpToTheLimitAndAMachineDrawsItsWholeNeedFromOneBattery()
+        {
+            Open();
+            Do("wait 6");
+            var battery = At("Camp/Battery").GetComponent<Battery>();
+            var furnace = At("Camp/Furnace").GetComponent<EnergyUser>();
+            battery.amount = 95;
+            Do("wait 1.1");
+            Assert.Equal(100, battery.amount);
+            // Without the generator: 9 is short of the furnace's 10, so nothing is drawn.
+            At("Camp/Generator").SetActive(false);
+            (battery.amount, furnace.hasEnergy) = (9, false);
+            Do("wait 2");
+            Assert.Equal((9, false), (battery.amount, furnace.hasEnergy));
+            battery.amount = 10;
+            Do("wait 1.1");
+            Assert.Equal((0, true, true), (battery.amount, furnace.hasEnergy, battery.boltIcon.activeSelf));
+        }
+    }
+}
