@@ -10,7 +10,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
-    public enum AnimatorCullingMode { AlwaysAnimate, CullUpdateTransforms, CullCompletely }
 
     public struct AnimatorStateInfo
     {
@@ -23,9 +22,6 @@ namespace UnityEngine
         public int tagHash => (stateTag ?? "").GetHashCode();
         public int shortNameHash => (stateName ?? "").GetHashCode();
     }
-
-    public class RuntimeAnimatorController : Object { }
-    public class Avatar : Object { }
 
     public class Animator : Behaviour
     {
@@ -41,9 +37,6 @@ namespace UnityEngine
         public readonly List<string> layerNames = new List<string> { "Base Layer" };
         public float speed = 1;
         public bool applyRootMotion;
-        public RuntimeAnimatorController runtimeAnimatorController;
-        public Avatar avatar;
-        public AnimatorCullingMode cullingMode;
         public Vector3 rootPosition { get => transform.position; set => transform.position = value; }
         public Quaternion rootRotation { get => transform.rotation; set => transform.rotation = value; }
         public string lastPlayed;
@@ -152,7 +145,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1, pitch = 1, spatialBlend, time, minDistance = 1, maxDistance = 500;
         public bool loop, mute, playOnAwake = true;
-        public Audio.AudioMixerGroup outputAudioMixerGroup;
         bool playing;
         public bool isPlaying => playing;
         public AudioClip lastOneShot;
@@ -173,8 +165,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixerGroup : Object { public AudioMixer audioMixer; }
-
     public class AudioMixer : Object
     {
         readonly Dictionary<string, float> values = new Dictionary<string, float>();

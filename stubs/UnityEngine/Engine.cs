@@ -309,7 +309,6 @@ namespace UnityEngine
             var q = destroyQueue.ToArray();
             destroyQueue.Clear();
             foreach (var o in q) DestroyNow(o);
-            Input.EndFrame();
         }
 
         static IEnumerable<Behaviour> Live() => LiveComponents().OfType<Behaviour>();
@@ -366,7 +365,6 @@ namespace UnityEngine
             BeginDefer();
             try { scenes[name](); }
             finally { EndDefer(); }
-            SceneManager.RaiseLoaded(currentScene);
         }
 
         /// <summary>Clears every object and queue: a fresh engine, as at program start.</summary>
@@ -379,7 +377,6 @@ namespace UnityEngine
             Time.Reset(); Input.Reset(); Resources.Reset();
             Application.quitRequested = false; Application.openedUrls.Clear();
             Random.InitState(12345);
-            SceneManager.sceneLoaded = null;
         }
     }
 
@@ -397,7 +394,6 @@ namespace UnityEngine
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }

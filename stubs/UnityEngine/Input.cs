@@ -71,7 +71,6 @@ namespace UnityEngine
             mouse = nextMouse;
             scroll = nextScroll; nextScroll = 0;
         }
-        internal static void EndFrame() { }
         internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); nextHeld.Clear(); taps.Clear(); scroll = nextScroll = 0; }
 
         // ---- the game's side ----

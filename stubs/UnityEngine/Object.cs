@@ -8,8 +8,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
-
     public class Object
     {
         static int nextId = 1;
@@ -19,7 +17,6 @@ namespace UnityEngine
         string objName = "";
 
         public virtual string name { get => objName; set => objName = value; }
-        public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().Name + ")";
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
@@ -325,7 +322,6 @@ namespace UnityEngine
                     if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, pair.Value, map);
                 foreach (var pair in map.ToArray())
                     if (pair.Key is Transform st) ((Transform)pair.Value).CopyPose(st, ReferenceEquals(pair.Value, clone.transform));
-                if (parent == null) clone.transform.localScale = srcGo.transform.localScale;
             }
             finally { Engine.EndDefer(); }
             return original is GameObject ? clone : (Object)map[original];

@@ -8,9 +8,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-    public enum CollisionDetectionMode { Discrete, Continuous }
-    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
     public abstract class Collider : Component
     {
@@ -92,21 +89,15 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : BoxCollider { public bool convex; }
-
     public class Rigidbody : Component
     {
         public bool useGravity = true, isKinematic;
         public Vector3 velocity, angularVelocity;
         public float mass = 1, drag, angularDrag = 0.05f;
-        public RigidbodyConstraints constraints;
-        public CollisionDetectionMode collisionDetectionMode;
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
         public void MovePosition(Vector3 p) => transform.position = p;
         public void MoveRotation(Quaternion r) => transform.rotation = r;
-        public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
-        public void AddForce(Vector3 f, ForceMode mode) => velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? f / (mode == ForceMode.Impulse ? mass : 1) : f * Time.fixedDeltaTime / mass;
         public void Sleep() { velocity = Vector3.zero; }
         public void WakeUp() { }
     }

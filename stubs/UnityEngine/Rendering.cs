@@ -44,11 +44,9 @@ namespace UnityEngine
     }
 
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB = 3 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
 
     public class Texture2D : Texture
     {
-        public FilterMode filterMode;
         public Texture2D() { }
         public Texture2D(int w, int h) { width = w; height = h; }
         public Texture2D(int w, int h, TextureFormat f, bool mip) { width = w; height = h; }
@@ -104,21 +102,17 @@ namespace UnityEngine
         public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
         public bool isVisible => on && gameObject.activeInHierarchy;
-        public Rendering.ShadowCastingMode shadowCastingMode;
         public bool receiveShadows = true;
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh;
         public Transform rootBone;
         public Transform[] bones = new Transform[0];
         readonly Dictionary<int, float> blend = new Dictionary<int, float>();
         public void SetBlendShapeWeight(int i, float w) => blend[i] = w;
         public float GetBlendShapeWeight(int i) => blend.TryGetValue(i, out var w) ? w : 0;
     }
-    public class Mesh : Object { public Bounds bounds; }
-    public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
 
     public class SpriteRenderer : Renderer
     {
@@ -139,16 +133,11 @@ namespace UnityEngine
         public void SetPositions(Vector3[] p) { points = (Vector3[])p.Clone(); }
     }
 
-    public class TrailRenderer : Renderer { public float time = 1; public bool emitting = true; public void Clear() { } }
-
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public class Camera : Behaviour
     {
         public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, orthographicSize = 5, depth;
         public bool orthographic;
         public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public int cullingMask = -1;
         public RenderTexture targetTexture;
         public float aspect => (float)Screen.width / Screen.height;

@@ -62,6 +62,4 @@ namespace UnityEngine.AI
             if (updatePosition) transform.position = Sim;
         }
     }
-
-    public class NavMeshObstacle : Behaviour { public bool carving; }
 }

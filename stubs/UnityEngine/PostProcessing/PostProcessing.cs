@@ -21,7 +21,6 @@ namespace UnityEngine.Rendering.PostProcessing
         public FloatParameter saturation = new FloatParameter(), contrast = new FloatParameter(), postExposure = new FloatParameter();
     }
     public class ChromaticAberration : PostProcessEffectSettings { public FloatParameter intensity = new FloatParameter(); }
-    public class Vignette : PostProcessEffectSettings { public FloatParameter intensity = new FloatParameter(); }
 
     public class PostProcessProfile : ScriptableObject
     {
@@ -37,6 +36,4 @@ namespace UnityEngine.Rendering.PostProcessing
         public bool isGlobal = true;
         public float weight = 1, priority;
     }
-
-    public class PostProcessLayer : MonoBehaviour { }
 }

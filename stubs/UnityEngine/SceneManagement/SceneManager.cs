@@ -5,8 +5,6 @@ using UnityEngine;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
-
     public struct Scene
     {
         readonly string sceneName;
@@ -20,8 +18,6 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static Action<Scene, LoadSceneMode> sceneLoaded;
-        internal static void RaiseLoaded(Scene s) => sceneLoaded?.Invoke(s, LoadSceneMode.Single);
         public static Scene GetActiveScene() => Engine.currentScene;
         public static int sceneCountInBuildSettings => Engine.sceneOrder.Count;
         public static void LoadScene(string name) => Engine.RequestLoad(name);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's layout (AspectRatioFitter, layout groups, ContentSizeFitter, LayoutRebuilder): they hold their values; the fitter sizes its rect.
+// Stand-in for UnityEngine.UI's AspectRatioFitter: it holds its values and sizes its rect.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -25,32 +25,5 @@ namespace UnityEngine.UI
             }
             rt.sizeDelta = size;
         }
-    }
-
-    public abstract class LayoutGroup : UIBehaviour { }
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        public float spacing;
-        public bool childControlWidth, childControlHeight, childForceExpandWidth = true, childForceExpandHeight = true;
-    }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class GridLayoutGroup : LayoutGroup
-    {
-        public Vector2 cellSize = new Vector2(100, 100), spacing;
-        public int constraintCount = 2;
-    }
-
-    public class ContentSizeFitter : UIBehaviour
-    {
-        public enum FitMode { Unconstrained, MinSize, PreferredSize }
-        public FitMode horizontalFit, verticalFit;
-    }
-
-    public static class LayoutRebuilder
-    {
-        // Layout is not computed here (nothing is drawn): rebuilding leaves positions as they are.
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
     }
 }
