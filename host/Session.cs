@@ -34,15 +34,18 @@ namespace Host
             "hold INPUT | release INPUT",
             "                      INPUT: a key (E, Space, Alpha1, Mouse0...), button:NAME (legacy), action:NAME (Rewired)",
             "mouse X Y | scroll A  move the mouse, turn the wheel",
-            "click PATH [right] | hover PATH | drag PATH PATH   pointer on a UI or world object by its path",
+            "click PATH [right] | hover PATH | drag PATH PATH   pointer on a UI or world object by its path;",
+            "                      PATH#N is the N-th of the objects that PATH names (from 1)",
             "type PATH TEXT        type into an input field",
             "pick PATH VALUE       choose a dropdown entry (index) or a slider value",
             "show                  print the screen: the active texts and controls",
             "quit",
         };
 
-        /// <summary>Runs one command; false once the player quits.</summary>
-        public bool Run(string line)
+        /// <summary>Runs one command; false once the player or the game quits.</summary>
+        public bool Run(string line) => Execute(line) && !Application.quitRequested;
+
+        bool Execute(string line)
         {
             string[] a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (a.Length == 0) return true;
@@ -101,13 +104,15 @@ namespace Host
         }
 
         /// <summary>An active object by its path from a root ("Canvas/Menu/Play"), or by the end
-        /// of its path.</summary>
+        /// of its path; "PATH#N" is the N-th active match (from 1, in scene order).</summary>
         public static GameObject Find(string path)
         {
-            var all = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Distinct().ToArray();
-            return all.FirstOrDefault(g => PathOf(g) == path)
-                ?? all.FirstOrDefault(g => PathOf(g).EndsWith("/" + path))
-                ?? throw new ArgumentException("no active object at " + path);
+            int hash = path.LastIndexOf('#'), n = hash > 0 ? int.Parse(path.Substring(hash + 1)) : 1;
+            if (hash > 0) path = path.Substring(0, hash);
+            var all = Active().ToArray();
+            var whole = all.Where(g => PathOf(g) == path).ToArray();
+            return (whole.Length > 0 ? whole : all.Where(g => PathOf(g).EndsWith("/" + path)).ToArray()).ElementAtOrDefault(n - 1)
+                ?? throw new ArgumentException("no active object at " + path + (hash > 0 ? "#" + n : ""));
         }
 
         public static string PathOf(GameObject g)
@@ -117,17 +122,22 @@ namespace Host
             return p;
         }
 
+        /// <summary>The active objects in scene order: the roots in their order, each before its children.</summary>
+        static IEnumerable<GameObject> Active()
+        {
+            IEnumerable<GameObject> Walk(Transform t) => t.gameObject.activeInHierarchy ? t.Cast<Transform>().SelectMany(Walk).Prepend(t.gameObject) : Enumerable.Empty<GameObject>();
+            return Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).OrderBy(t => t.GetSiblingIndex()).SelectMany(Walk);
+        }
+
         /// <summary>Prints the scene, then each active object that shows a text or is a control.</summary>
         public void Show()
         {
             output.WriteLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-            foreach (var root in Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).OrderBy(t => t.GetSiblingIndex()))
-                Walk(root);
+            foreach (var g in Active()) Describe(g.transform);
         }
 
-        void Walk(Transform t)
+        void Describe(Transform t)
         {
-            if (!t.gameObject.activeInHierarchy) return;
             var parts = new List<string>();
             foreach (var c in t.GetComponents<Component>())
             {
@@ -148,7 +158,6 @@ namespace Host
                 }
             }
             if (parts.Count > 0) output.WriteLine(PathOf(t.gameObject) + " " + string.Join(" ", parts));
-            foreach (Transform child in t) Walk(child);
         }
 
         static object Member(object o, string name)

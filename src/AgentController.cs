@@ -9,6 +9,7 @@ public class AgentController : AgentAI, IAgent
     private Animator animator;
     private NavMeshAgent agent;
     private AgentFight agentFight;
+    private AgentHit[] hitboxes;
 
     private Vector2 smoothPosition = Vector2.zero;
     private Vector2 velocity = Vector2.zero;
@@ -23,6 +24,12 @@ public class AgentController : AgentAI, IAgent
 
         agent.updatePosition = false;
         CreateViewTrigger();
+
+        hitboxes = GetComponentsInChildren<AgentHit>();
+        foreach (AgentHit hit in hitboxes)
+        {
+            hit.agentFight = agentFight;
+        }
     }
 
     private void Update()
@@ -35,7 +42,10 @@ public class AgentController : AgentAI, IAgent
         }
 
         // The melee hitboxes hurt only while the player is chased, once per contact.
-        foreach (AgentHit hit in GetComponentsInChildren<AgentHit>()) { hit.agentFight = agentFight; hit.canHit = chasePlayer; }
+        foreach (AgentHit hit in hitboxes)
+        {
+            hit.canHit = chasePlayer;
+        }
     }
 
     private void Movement()

@@ -48,6 +48,8 @@ public class AgentStats : MonoBehaviour
         {
             DropLoot();
         }
+        // A dead enemy chases no more: it leaves the list that parks the chasers and holds autosaves.
+        SpawnerManager.instance.chasingEnemies.Remove(gameObject);
         Destroy(gameObject);
     }
 }

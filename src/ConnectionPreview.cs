@@ -49,7 +49,7 @@ public class ConnectionPreview : MonoBehaviour
         foreach (Collider col in Physics.OverlapSphere(pointer.transform.position, 5f, layerMask)) {
             if (col.gameObject.HasComponent<EnergyItem>()) {
                 EnergyItem item = col.GetComponent<EnergyItem>();
-                // A store connects only to normal items and users, and those connect only to
+                // A store connects only to producers and users, and those connect only to
                 // stores, so the preview never pairs like with like.
                 if (connectionType == ConnectionType.EnergyStore) {
                     if (item.connectionType == ConnectionType.EnergyProducer || item.connectionType == ConnectionType.EnergyUser) {

@@ -133,7 +133,10 @@ public static class LoadManager
         {
             LoadItem(item);
         }
-        foreach (Vector3 item in dugTrees) LoadItem(item);
+        foreach (Vector3 item in dugTrees)
+        {
+            LoadItem(item);
+        }
     }
 
     /// <summary>

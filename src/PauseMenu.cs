@@ -16,6 +16,9 @@ public class PauseMenu : MonoBehaviour
     public bool pause;
 
     private float timeScaleBeforePause = 1f;
+    // Whether an interaction stood open at the end of the last frame: the Escape that ends it
+    // (InteractionInfo's EndInteract) does not pause, as PlayerMenu opens over none either.
+    private bool interacting;
 
     public static PauseMenu instance;
 
@@ -26,11 +29,16 @@ public class PauseMenu : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && !interacting)
         {
             if (pause) Resume();
             else Pause();
         }
+    }
+
+    void LateUpdate()
+    {
+        interacting = InteractionInfo.instance.currentInteraction != null;
     }
 
     public void Pause()

@@ -159,9 +159,18 @@ public class TutorialManager : MonoBehaviour
         {
             // Raid enemies and bosses are not a Spawner's agents: each goes back to its own spawner.
             GameObject enemy = SpawnerManager.instance.chasingEnemies[i];
-            if (enemy.GetComponent<IAgent>() != null) enemy.GetComponent<IAgent>().currentSpawner.UnactiveEnemy();
-            else if (enemy.GetComponent<RaidAgentAI>() != null) enemy.GetComponent<RaidAgentAI>().UnactiveEnemy();
-            else enemy.GetComponent<BossAI>().currentSpawner.UnactiveEnemy();
+            if (enemy.GetComponent<IAgent>() != null)
+            {
+                enemy.GetComponent<IAgent>().currentSpawner.UnactiveEnemy();
+            }
+            else if (enemy.GetComponent<RaidAgentAI>() != null)
+            {
+                enemy.GetComponent<RaidAgentAI>().UnactiveEnemy();
+            }
+            else
+            {
+                enemy.GetComponent<BossAI>().currentSpawner.UnactiveEnemy();
+            }
         }
     }
 

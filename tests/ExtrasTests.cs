@@ -79,11 +79,11 @@ namespace Tests
             Console("insert x");
             Console("fly");
             Assert.EndsWith("> insert 101\n> insert 2\n> Command \"insert x\" not found!\n> Command \"fly\" not found!", console.consoleScreen.text);
-            var drops = ObjectPooler.instance.GetComponentsInChildren<TakeItem>().OrderBy(t => t.transform.position.y).ToArray();
-            var player = PlayerController.instance.transform.position;
-            Assert.Equal(new[] { (101, 10, player.y + 10), (2, 1, player.y + 11) }, drops.Select(t => (t.itemPackage.item.id, t.itemPackage.amount, t.transform.position.y)));
             Do("press Escape");
             Assert.False(console.consoleWindow.activeSelf);
+            // The packages come down beside the player and are taken with E.
+            Do("wait 3", "hover DropItem(Clone)", "press E", "hover DropItem(Clone)", "press E");
+            Assert.Equal(new[] { (2, 1), (101, 10) }, Inventory.instance.items.Select(i => (i.item.id, i.amount)).OrderBy(i => i));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 // Scene "Main", jobs 32-35: fight mode against a robot, a spawner's robot that hunts the player,
 // a camp's raid held off by a turret, and the boss of a raid day; played west of the start.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -54,27 +55,74 @@ namespace Tests
         }
 
         [Fact]
-        public void FightModeSwingsHitARobotUntilItDiesAndDropsItsLoot()
+        public void AMeleeRobotPatrolsThenChasesThePlayerToArmsLengthAndStrikes()
+        {
+            Start();
+            Warp(new Vector3(-40, 0, 70));
+            Do("wait 17");
+            var robot = At("MeleeRobot(Clone)").transform;
+            // It walked to a patrol point on the ground, out of sight of the player.
+            Assert.True(Vector3.Distance(robot.position, new Vector3(-40, 0, 90)) > 1 && robot.position.y == 0);
+            Assert.Equal(100, Health);
+            Warp(robot.position - robot.forward * 6);
+            Do("wait 3");
+            Assert.InRange(Vector3.Distance(robot.position, Player.position), 1.2f, 1.6f);
+            Assert.Equal(85, Health);
+        }
+
+        /// <summary>In fight mode, facing north below the melee robot's spawner, which sees the player.</summary>
+        Transform FacingTheMeleeRobot()
         {
             Armed();
-            Warp(new Vector3(-40, 0, 86.8f));
+            Warp(new Vector3(-40, 0, 84));
             Do("mouse 960 900", "press G");
-            var robot = At("MeleeRobot(Clone)").GetComponent<AgentStats>();
+            return At("MeleeRobot(Clone)").transform;
+        }
+
+        /// <summary>A swing timed so that the blade meets the coming robot while the hit window is open.</summary>
+        void Swing(Transform robot)
+        {
+            while (Vector3.Distance(robot.position, Player.position) > 2.9f) Do("frames 1");
+            Do("press Mouse0", "wait 1");
+        }
+
+        [Fact]
+        public void FightModeSwingsHitARobotUntilItDiesAndDropsItsLoot()
+        {
+            var robot = FacingTheMeleeRobot();
+            var stats = robot.GetComponent<AgentStats>();
             Assert.True(FightMode.instance.isActive && At("Player/Shield").activeSelf);
-            // Each swing opens the hit window as the player steps into the robot, whose arm hits back.
-            for (int swing = 0; swing < 2; swing++)
-            {
-                Warp(new Vector3(-40, 0, 86.8f));
-                Do("hold W");
-                while (Player.position.z < 87.3f) Do("frames 1");
-                Do("press Mouse0", "wait 0.8", "release W", "wait 0.5");
-                if (swing == 0) Assert.Equal((15, 85), (robot.currentHealth, Health));
-            }
-            Assert.True(robot == null);
+            // Hit as it comes, it reaches arm's length and strikes back; a step back lets it come again.
+            Swing(robot);
+            Assert.Equal((15, 85), (stats.currentHealth, Health));
+            Warp(Player.position - new Vector3(0, 0, 4));
+            Swing(robot);
+            Assert.True(stats == null);
             Assert.True(Inventory.instance.items[0].damaged < 100);
             // The loot bubble is picked up on touch once fight mode is off.
             Do("press G", "hold W", "wait 1.5", "release W");
             Assert.Contains(Inventory.instance.items, i => LootManager.instance.lootObjects.Contains(i.item));
+        }
+
+        [Fact]
+        public void AKilledRobotLeavesTheChasersSoTheNextTutorialWindowOpensAndClosesAndTheDayAutosaves()
+        {
+            var robot = FacingTheMeleeRobot();
+            Swing(robot);
+            Warp(Player.position - new Vector3(0, 0, 4));
+            Swing(robot);
+            Assert.True(robot == null);
+            Assert.Empty(SpawnerManager.instance.chasingEnemies);
+            // The old book in the shed gives a skill point and its tutorial window.
+            Do("press G");
+            Warp(new Vector3(-13.5f, 0, -7));
+            Do("wait 1", "hover Quests/OldBook", "press E", "wait 1");
+            Assert.Contains("Tutorial/Skills/Text", Screen());
+            Do("hold Space", "wait 1", "release Space", "wait 1");
+            Assert.True(PlayerController.instance.canMove);
+            DayNightCycle.instance.time = 1199;
+            Do("wait 30");
+            Assert.Single(Directory.GetFiles(Path.Combine(dataDir, "Saves")));
         }
 
         [Fact]
@@ -87,6 +135,7 @@ namespace Tests
             Do("wait 16");
             var robot = At("WheelRobot(Clone)").transform;
             Assert.NotEqual(new Vector3(-40, 0, 40), robot.position);
+            Assert.Equal(0, robot.position.y);
             Assert.Empty(SpawnerManager.instance.chasingEnemies);
 
             Warp(robot.position - new Vector3(0, 0, 9.5f));
@@ -126,7 +175,7 @@ namespace Tests
 
             // The turret is built beside the camp's battery.
             Do("press B", "click Categories/Energy");
-            Pointer.Click(At("Crafting/Window/Slots").transform.GetChild(1).gameObject);
+            Do("click CraftingSlot(Clone)#2");
             var spot = Camera.main.WorldToScreenPoint(camp + new Vector3(3, 0, 0));
             Do($"mouse {spot.x} {spot.y}", "frames 3", "press E", "press B");
             var turret = At("BuiltItems/Turret(Clone)").GetComponent<BuiltItem>();

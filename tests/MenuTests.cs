@@ -76,9 +76,8 @@ namespace Tests
             Assert.DoesNotContain("SettingsMenu", s);
             Do("click Back");
             Assert.Contains("MainMenu/Exit", Screen());
-            Application.quitRequested = false;
-            Do("click Exit");
-            Assert.True(Application.quitRequested);
+            // The host reads no further line.
+            Assert.False(session.Run("click Exit"));
         }
 
         [Fact]
@@ -87,6 +86,8 @@ namespace Tests
             SaveSystem.savePath = "old";
             Do("click NewGame", "wait 0.6");
             Assert.DoesNotContain("MainMenu", Screen());
+            // The window holds the name, the tiles, the lock, Play and Back, and nothing else.
+            Assert.Equal(new[] { "Back", "Difficulty", "NameLabel", "Play", "PlayerName" }, At("CharacterWindow").transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n));
             Do("type PlayerName Ann", "click Hard", "click LockOpen");
             string s = Screen();
             Assert.Contains("DifficultyBar \"- Hard -\"", s);

@@ -62,6 +62,25 @@ namespace Tests
         }
 
         [Fact]
+        public void FootstepsSoundTheGroundUnderThePlayerAndPrintTheDesertSand()
+        {
+            Begin();
+            var (footsteps, audio) = (Player.GetComponent<PlayerFootsteps>(), Player.GetComponent<AudioSource>());
+            int Prints() => Object.FindObjectsOfType<Transform>().Count(t => t.name == "Footprint(Clone)");
+            Do("hold W", "wait 2", "release W");
+            Assert.Contains(audio.lastOneShot, footsteps.grassFootsteps);
+            audio.lastOneShot = null;
+            Do("wait 2");
+            Assert.Null(audio.lastOneShot);
+            Assert.Equal(0, Prints());
+            // South over the desert's border.
+            Do("hold LeftShift", "hold S", "wait 10", "release S", "release LeftShift");
+            Assert.Equal(BiomeType.Desert, DayNightCycle.instance.currentBiome);
+            Assert.Contains(audio.lastOneShot, footsteps.sandFootsteps);
+            Assert.True(Prints() > 0);
+        }
+
+        [Fact]
         public void TutorialWindowsQueueCloseByHoldingSkipAndShowOnce()
         {
             SaveSystem.savePath = null;
@@ -189,6 +208,9 @@ namespace Tests
             Do("drag Inventory/Slots/Slot10 DropSlot", "drag Inventory/Slots/Slot3 Ground", "frames 1");
             Assert.Equal("1:Scrapx20 2:Radarx1", Items());
             Assert.Equal("Axex1 Scrapx10", string.Join(" ", Object.FindObjectsOfType<TakeItem>().Where(t => t.name == "DropItem(Clone)").Select(t => t.itemPackage.item.name + "x" + t.itemPackage.amount).OrderBy(n => n)));
+            // Fallen to the ground, a package is taken back.
+            Do("wait 1", "hover DropItem(Clone)", "press E");
+            Assert.Equal("0:Axex1 1:Scrapx20 2:Radarx1", Items());
 
             // In the camp's chest a right click splits a stack, a click with Shift merges it back.
             Do("hold D", "wait 3", "release D", "hover Camp/Chest", "press E", "wait 0.5");
@@ -199,9 +221,9 @@ namespace Tests
             Assert.Equal(3, chest.Single(i => i.item.name == "Metal Ore").amount);
             // Dragged out as two stacks, restacked into one.
             Do("click Chest/Window/Slots/Slot0 right", "drag Chest/Window/Slots/Slot0 Inventory/Slots/Slot4", "drag Chest/Window/Slots/Slot2 Inventory/Slots/Slot5");
-            Assert.Equal("1:Scrapx20 2:Radarx1 4:Metal Orex2 5:Metal Orex1", Items());
+            Assert.Equal("0:Axex1 1:Scrapx20 2:Radarx1 4:Metal Orex2 5:Metal Orex1", Items());
             Do("click Restack");
-            Assert.Equal("1:Scrapx20 2:Radarx1 4:Metal Orex3", Items());
+            Assert.Equal("0:Axex1 1:Scrapx20 2:Radarx1 4:Metal Orex3", Items());
         }
 
         [Fact]

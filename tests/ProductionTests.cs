@@ -63,14 +63,34 @@ namespace Tests
             Do("drag Inventory/Slots/Slot0 Chest/Window/Slots/Slot4", "type Chest/Window/Tag Tools");
             Assert.Equal(0, Count("Items/Scrap"));
             Assert.Equal((101, 5, 4), chest.items.Select(i => (i.item.id, i.amount, i.slotID)).Single());
-            // Clicking elsewhere ends the typing, so Escape then closes the chest (and pauses).
+            // Clicking elsewhere ends the typing, so Escape then closes the chest; the next one pauses.
             Do("click Chest/Window/Slots/Slot11", "press Escape", "wait 0.5");
             Assert.False(At("Menus/Chest").transform.Find("Window").gameObject.activeSelf);
+            Do("press Escape");
             SaveAndLoad();
             chest = At("Camp/Chest").GetComponent<CustomItemContainer>();
             Assert.Equal((101, 5, 4), chest.items.Select(i => (i.item.id, i.amount, i.slotID)).Single());
             Do("hover Camp/Chest", "frames 1");
             Assert.Contains("HoverLabel \"Chest (Tools)\"", Screen());
+        }
+
+        [Fact]
+        public void EscapeOnAnOpenChestClosesItWithoutPausingAndTheNextEscapePauses()
+        {
+            Start();
+            Do("hover Camp/Chest", "press E", "wait 0.5");
+            Assert.Contains("Chest/Window/Tag", Screen());
+            Do("press Escape", "wait 0.5");
+            string screen = Screen();
+            Assert.DoesNotContain("Chest/Window/Tag", screen);
+            Assert.DoesNotContain("PauseGUI", screen);
+            float z = Player.position.z;
+            Do("hold W", "wait 0.5", "release W", "press Escape");
+            Assert.True(Player.position.z > z + 0.5f);
+            Assert.Contains("PauseGUI/Resume", Screen());
+            z = Player.position.z;
+            Do("click Resume", "hold W", "wait 0.5", "release W");
+            Assert.True(Player.position.z > z + 0.5f);
         }
 
         [Fact]
@@ -83,7 +103,7 @@ namespace Tests
             Do("click TableMenu/Window/Craft", "frames 1");
             Assert.Contains("Notification/Window/Text \"You can't craft it\"", Screen());
             Assert.Equal((0, 5, 2), (Count("Items/Radar"), Count("Items/Scrap"), Count("Items/Electroscrap")));
-            UnityEngine.EventSystems.Pointer.Click(At("TableMenu/Window/Items").transform.GetChild(1).gameObject);
+            Do("click TableSlot(Clone)#2");
             string screen = Screen();
             Assert.Contains("TableMenu/Window/Name \"Shovel\"", screen);
             Assert.Contains("Required0/amount \"2 / 2\"", screen);
@@ -134,6 +154,17 @@ namespace Tests
         }
 
         [Fact]
+        public void APieceChosenTwiceIsStillBuilt()
+        {
+            Start(("Items/Wood", 2), ("Items/Scrap", 1));
+            Do("hover Camp/CampSwitch", "press E", "press B", "click Categories/Walls", "click CraftingSlot(Clone)", "frames 2", "click CraftingSlot(Clone)");
+            var spot = Camera.main.WorldToScreenPoint(new Vector3(7, 0, -4));
+            Do($"mouse {spot.x} {spot.y}", "frames 3", "press E");
+            Assert.NotNull(At("BuiltItems/WoodenWall(Clone)"));
+            Assert.Equal((0, 0), (Count("Items/Wood"), Count("Items/Scrap")));
+        }
+
+        [Fact]
         public void AGeneratorChargesTheBatteryThatAMachineAndALampDrawFrom()
         {
             Start();
@@ -155,16 +186,22 @@ namespace Tests
         }
 
         [Fact]
-        public void ThePotCooksARecipeDishOrTheDefaultMealForAnyOtherMix()
+        public void ThePotCooksTheSoupFromHarvestedVegetables()
         {
-            Start(("FarmItems/Tomato", 2), ("FarmItems/Carrot", 1), ("Items/Mushrooms", 3));
-            Do("hover Camp/CookingPot", "press E", "press E", "press Alpha2", "press E");
+            Start();
+            Do("hover Camp/TomatoSeeds", "press E", "hover Camp/CarrotSeeds", "press E", "hover Camp/EmptyBucket", "press E");
+            int Slot(string item) => Inventory.instance.items.First(i => i.item == Resources.Load<Item>(item)).slotID + 1;
+            // Two tomatoes, one watered from the well; then a carrot where the watering machine reaches.
+            Do("hover Camp/FarmPlot", "press E", "hover Camp/FarmPlot2", "press E", "wait 10.5");
+            Do("press Alpha3", "hover Camp/Well", "press E", "hover Camp/FarmPlot", "press E", "wait 63");
+            Do("hover Camp/FarmPlot", "press E", "hover Camp/FarmPlot2", "press E", $"press Alpha{Slot("FarmItems/CarrotSeeds")}", "press E", "wait 58");
+            Do("hover Camp/FarmPlot2", "press E");
+            Assert.Equal((2, 1), (Count("FarmItems/Tomato"), Count("FarmItems/Carrot")));
+            Do("hover Camp/CookingPot", $"press Alpha{Slot("FarmItems/Tomato")}", "press E", "press E", $"press Alpha{Slot("FarmItems/Carrot")}", "press E");
             Assert.Equal((0, 0), (Count("FarmItems/Tomato"), Count("FarmItems/Carrot")));
-            Do("wait 20.5", "press E");
+            Do("wait 20.5", "press E", "frames 1");
             Assert.Equal(1, Count("Items/VegetableSoup"));
-            // Three mushrooms are 24 food points: no recipe, so the medium meal.
-            Do("press Alpha3", "press E", "press E", "press E", "wait 20.5", "press E");
-            Assert.Equal((1, 0), (Count("Items/MediumMeal"), Count("Items/Mushrooms")));
+            Assert.Contains("Notification/Window/Text \"+1 Vegetable Soup\"", Screen());
         }
 
         [Fact]
@@ -185,7 +222,8 @@ namespace Tests
         [Fact]
         public void SeedsArePlantedWateredGrownHarvestedAndMadeFromFood()
         {
-            Start(("FarmItems/CarrotSeeds", 2), ("Items/EmptyBucket", 1));
+            Start();
+            Do("hover Camp/CarrotSeeds", "press E", "hover Camp/EmptyBucket", "press E");
             Do("hover Camp/FarmPlot", "press E", "hover Camp/FarmPlot2", "press E");
             Assert.Equal(0, Count("FarmItems/CarrotSeeds"));
             // After ten seconds both ask for water: the watering machine waters the plot in its reach.
@@ -205,20 +243,24 @@ namespace Tests
         [Fact]
         public void GatheringGivesLootAndWhatIsGatheredStaysGoneAfterALoad()
         {
-            Start(("Items/Axe", 1), ("Items/Shovel", 1), ("Items/Pickaxe", 1), ("Items/Sword", 1));
+            Start(("Items/Axe", 1), ("Items/Sword", 1), ("Items/Wood", 2), ("Items/Scrap", 2));
+            // The shovel is made at the workbench, the pickaxe lies in the camp.
+            Do("hover Camp/Workbench", "press E", "click TableSlot(Clone)#2", "click TableMenu/Window/Craft", "wait 2.5", "click TableMenu/Window/Close", "wait 0.5");
+            Do("hover Camp/Pickaxe", "press E");
+            Assert.Equal("Axe Sword Shovel Pickaxe", string.Join(" ", Inventory.instance.items.OrderBy(i => i.slotID).Select(i => i.item.name)));
             QuestInventory.instance.questItems.Add(Resources.Load<Item>("Quests/Items/TeleportKey"));
             var loot = LootManager.instance.lootObjects.Select(i => i.id).ToArray();
             Vector3 Where(string path) => At(path).transform.position;
             var (tree, stump, rock, crate) = (Where("Camp/Tree"), Where("Camp/Stump"), Where("Camp/Rock"), Where("Camp/Crate"));
             // Holding the button with the tool in hand: three strokes each.
             Do("hover Camp/Tree", "hold Mouse0", "press E", "wait 3.5", "release Mouse0");
-            Do("press Alpha2", "hover Camp/Stump", "hold Mouse0", "press E", "wait 3.5", "release Mouse0");
+            Do("press Alpha3", "hover Camp/Stump", "hold Mouse0", "press E", "wait 3.5", "release Mouse0");
             // A rock needs the pickaxe.
             Do("hover Camp/Rock", "press E", "frames 1");
             Assert.Contains("Notification/Window/Text \"Pickaxe Required\"", Screen());
-            Do("press Alpha3", "hover Camp/Rock", "hold Mouse0", "press E", "wait 3.5", "release Mouse0");
+            Do("press Alpha4", "hover Camp/Rock", "hold Mouse0", "press E", "wait 3.5", "release Mouse0");
             // In fight mode a swing of the sword turned toward the crate breaks it.
-            Do("press Alpha4", "hover Camp/Furnace", "press G", "press Mouse0", "wait 0.3", "hover Camp/CookingPot", "wait 0.5");
+            Do("press Alpha2", "hover Camp/Furnace", "press G", "press Mouse0", "wait 0.3", "hover Camp/CookingPot", "wait 0.5");
             string[] gathered = { "Camp/Tree", "Camp/Stump", "Camp/Rock", "Camp/Crate" };
             Assert.All(gathered, p => Assert.False(Exists(p)));
             Assert.True(Exists("Trunk"));

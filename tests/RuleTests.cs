@@ -44,13 +44,13 @@ namespace Tests
         }
 
         [Fact]
-        public void TextsFallBackToTheCallersTextOrToEnglish()
+        public void TextsComeInTheChosenLanguageOrFallBackToTheCallersText()
         {
             LanguageManager.lang = "de";
-            // Menu id 51 has no German text; 99999 is no id at all.
-            Assert.Equal(("Spieler", "Spieler"), (LanguageManager.GetLangText("Spieler", 51, LangType.Menu), LanguageManager.GetLangText("Spieler", 99999, LangType.Menu)));
+            // 99999 is no id at all.
+            Assert.Equal(("Spieler", "Player"), (LanguageManager.GetLangText("Player", 51, LangType.Menu), LanguageManager.GetLangText("Player", 99999, LangType.Menu)));
             Assert.Null(LanguageManager.GetLangText(99999, LangType.Menu));
-            Assert.Equal(("Full", "Pickaxe"), (LanguageManager.GetNotification("Full", 99999), LanguageManager.GetItemName(1)));
+            Assert.Equal(("Full", "Spitzhacke"), (LanguageManager.GetNotification("Full", 99999), LanguageManager.GetItemName(1)));
             LanguageManager.lang = "pl";
             Assert.Equal(("Gracz", "Kilof"), (LanguageManager.GetLangText("Player", 51, LangType.Menu), LanguageManager.GetItemName(1)));
         }
@@ -61,7 +61,7 @@ namespace Tests
             Open();
             string Cook(params string[] food) => CookingManager.instance.GetFood(food.Select((f, i) => new InventoryItem(Load(f), 1, i, 100)).ToList()).name;
             const string tomato = "FarmItems/Tomato", carrot = "FarmItems/Carrot", mushrooms = "Items/Mushrooms";
-            Assert.Equal("VegetableSoup", Cook(tomato, tomato));
+            Assert.Equal("Vegetable Soup", Cook(tomato, tomato));
             // 8, 16 (carrot and mushrooms: no recipe), 26 points.
             Assert.Equal("Small Meal", Cook(mushrooms));
             Assert.Equal("Medium Meal", Cook(carrot, mushrooms));

@@ -144,7 +144,11 @@ namespace Host
             var controller = player.AddComponent<CharacterController>();
             (controller.center, controller.height, controller.radius) = (new Vector3(0, 1, 0), 2f, 0.35f);
             // Layer 5 is the head turn (PlayerController); the hand and arm layers are PlayerIK's.
-            player.AddComponent<Animator>().layerNames.AddRange(new[] { "Arm_Mask", "Right_Hand", "Left_Hand", "Fight", "Head" });
+            var animator = player.AddComponent<Animator>();
+            animator.layerNames.AddRange(new[] { "Arm_Mask", "Right_Hand", "Left_Hand", "Fight", "Head" });
+            // The locomotion clips' footstep curves: a foot touches the ground where a curve crosses zero.
+            foreach (var (curve, period) in new[] { ("FootstepWalkLeft", 1f), ("FootstepWalkRight", 1f), ("FootstepLeft", 0.6f), ("FootstepRight", 0.6f) })
+                animator.AddCurve(curve, period, "VelocityX", "VelocityY");
             player.AddComponent<AudioSource>();
             var backpack = Obj("Backpack", p, new Vector3(0, 1.3f, -0.3f));
             backpack.tag = "Bagpack";
@@ -689,10 +693,11 @@ namespace Host
                 w.AddComponent<LineRenderer>();
                 Pool(wire, w, 10);
             }
-            // A package on the ground, taken with Interact.
-            var package = Prefab("DropItem");
+            // A package that falls to the ground, taken with Interact.
+            var package = Engine.MakePrefab(new GameObject("DropItem"));
             package.layer = 12;
             package.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.6f, 0.6f);
+            package.AddComponent<Rigidbody>();
             package.AddComponent<Outline>().enabled = false;
             Add<TakeItem>(package, t => t.getItemName = true);
             Pool("DropItem", package, 10);

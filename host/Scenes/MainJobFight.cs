@@ -73,7 +73,8 @@ namespace Host
             Add<WheelAgentAI>(wheel, a => (a.viewRadius, a.ignoreRadius, a.startAttackDistance, a.endAttackDistance, a.shotPosition, a.viewMask) = (10, 12, 6, 9, muzzle.transform, (1 << 8) | (1 << 11) | (1 << 12) | (1 << 13)));
             Add<WheelAgentFight>(wheel, f => (f.damage, f.rotationSpeed, f.attackTime, f.shotParticle, f.HitSounds, f.HitParticles) = (20, 5, 1.5f, Shot(muzzle.transform, Vector3.zero, true), new AudioClip[0], new GameObject[0]));
             var melee = Robot("MeleeRobot", null, default, 40, 1, true);
-            melee.AddComponent<Animator>();
+            // Its walk clip moves it: root motion forward at the agent's speed, scaled by the blend.
+            melee.AddComponent<Animator>().AddRootMotion("CanMove", 2.5f, "Speed");
             Add<AgentController>(melee, a => (a.viewRadius, a.maxPlayerDistance) = (8, 1.5f));
             Add<AgentFight>(melee, f => (f.damage, f.HitSounds, f.HitParticles) = (15, Many<AudioClip>("Punch", 2), new GameObject[0]));
             var arm = Obj("Arm", melee.transform, new Vector3(0, 1, 0.9f));

@@ -1,7 +1,7 @@
 // Scene "Main", jobs 7-15 (the player): the prefabs the items name (held weapons and radar,
-// armour meshes, the backpack lamp), pick-ups beside the start, a tutorial trigger at the edge of
-// a valley below the oxygen line, and the inventory's restack button, drop area and the select
-// handlers of the armour and backpack slots.
+// armour meshes, the backpack lamp), pick-ups beside the start, the desert's border, a tutorial
+// trigger at the edge of a valley below the oxygen line, and the inventory's restack button, drop
+// area and the select handlers of the armour and backpack slots.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -47,6 +47,18 @@ namespace Host
             Pickup("BackpackItems/BackpackLamp", 1, new Vector3(-2, 0.3f, -1));
             Pickup("Items/Scrap", 30, new Vector3(1, 0.3f, -2));
             Pickup("Items/Wood", 5, new Vector3(0, 0.5f, 6), true);
+
+            // The desert south of the start: its border sets the biome, whose ground the footsteps
+            // sound and print; a border just north of it sets the forest back on the way home.
+            void Border(string name, BiomeType biome, float z)
+            {
+                var g = Obj(name, world.transform, new Vector3(0, 1, z));
+                var box = g.AddComponent<BoxCollider>();
+                (box.isTrigger, box.size) = (true, new Vector3(60, 2, 1));
+                g.AddComponent<BiomeTrigger>().biomeType = biome;
+            }
+            Border("ForestBorder", BiomeType.Forest, -20);
+            Border("DesertBorder", BiomeType.Desert, -24);
 
             // A valley north of the start, 1.5 below the ground: under the first oxygen line.
             // The ground around it is cut into boxes; six steps lead down.

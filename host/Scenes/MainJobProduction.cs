@@ -1,8 +1,9 @@
 // Scene "Main", jobs 16-24: a camp east of the start (its area, map marker, switch and grid) with a
 // chest, a workbench, a cooking pot, a generator charging a battery that a lamp, a furnace and a
-// watering machine draw from, two farm plots, a well, a seed maker, and things to gather (a tree,
-// a stump, a rock, a crate); the crafting items' prefabs, the building menu's tabs and destroy
-// button, the chest's take-all button, the cooking recipes and the player's chop and dig clips.
+// watering machine draw from, two farm plots, a well, a seed maker, a pickaxe, seeds and a bucket,
+// and things to gather (a tree, a stump, a rock, a crate); the crafting items' prefabs, the
+// building menu's tabs and destroy button, the chest's take-all button, the cooking recipes and
+// the player's chop and dig clips.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -161,6 +162,10 @@ namespace Host
             Farm(Place("FarmPlot2", 340, 2.3f, 0.9f, 0.2f));
             Add<WellInteraction>(Place("Well", 60, 2.3f), w => w.waterBucket = Asset<Item>("Items/WaterBucket"));
             Add<SeedMakerInteraction>(Place("SeedMaker", 190, 2.3f));
+
+            // Lying about the camp: the pickaxe for the rock, seeds for the plots and a bucket for the well.
+            foreach (var (item, amount, angle) in new[] { ("Items/Pickaxe", 1, 45f), ("FarmItems/CarrotSeeds", 2, 135f), ("FarmItems/TomatoSeeds", 2, 225f), ("Items/EmptyBucket", 1, 315f) })
+                Add<TakeItem>(Place(item.Substring(item.IndexOf('/') + 1), angle, 1.7f, 0.6f, 0.6f), t => (t.getItemName, t.itemPackage) = (true, new ItemPackage(Asset<Item>(item), amount)));
 
             // To gather: a tree (its stump stays to be dug up), an old stump, a rock and a crate.
             var tree = Place("Tree", 270, 1.3f, 0.6f, 2.5f);

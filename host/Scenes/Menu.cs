@@ -153,7 +153,7 @@ namespace Host
             Label("Text", prologue, "This is the prologue: the first chapter of the story.");
             Btn("Close", prologue, "OK", () => prologue.gameObject.SetActive(false));
 
-            // The new-game window: name, difficulty tiles, lock, descriptions and the in-game difficulty dropdown.
+            // The new-game window: name, difficulty tiles, lock and descriptions.
             var window = (newGame.characterWindow = Off(UI("CharacterWindow", ui))).transform;
             newGame.unactiveAll = new[] { m.mainMenu, links.gameObject };
             Label("NameLabel", window, "Your name");
@@ -194,10 +194,6 @@ namespace Host
                 infos[i] = Label(levels[i] + "Info", description, about[i]).gameObject;
             }
             Add<MenuDifficultyDescription>(description.gameObject, d => (d.peaceful, d.easy, d.normal, d.hard) = (infos[0], infos[1], infos[2], infos[3]));
-            var setting = UI("GameDifficulty", window);
-            var gameplay = setting.AddComponent<GameplayManager>();
-            gameplay.difficultyLevelDropdown = Drop("Dropdown", setting.transform, gameplay.SetDifficultyLevel, levels);
-            Add<DifficultyLevelButton>(setting, b => b.DifficultyLevelDropdown = gameplay.difficultyLevelDropdown);
             Btn("Play", window, "Play", newGame.PlayButton);
             Btn("Back", window, "Back", newGame.BackCharacterMenu);
 

@@ -2,7 +2,8 @@
 // Plain: the Animator holds its parameters and plays no clips; audio holds values and plays
 // nothing. Clips are art, so the scene code tells an Animator (AddClip) which state and which
 // animation events follow a trigger or a bool turning true; the Animator then calls those
-// methods on its object at their times, as Unity's animation events do.
+// methods on its object at their times, as Unity's animation events do. The scene gives the clips'
+// root motion (AddRootMotion) and the curves they write into float parameters (AddCurve) too.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,17 +28,24 @@ namespace UnityEngine
     {
         class Clip { public string parameter, tag; public float length; public (float time, string method)[] events; }
         class Playing { public Clip clip; public float elapsed; public int nextEvent; }
+        class RootMotion { public string whileBool, speedFloat; public float metersPerSecond; }
+        class Curve { public string parameter; public float period; public string[] speedFloats; }
 
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly HashSet<string> triggers = new HashSet<string>();
         // Not readonly: an instantiated prefab keeps its clips, as a copy keeps its controller.
         List<Clip> clips = new List<Clip>();
         readonly List<Playing> playing = new List<Playing>();
+        List<RootMotion> motions = new List<RootMotion>();
+        List<Curve> curves = new List<Curve>();
+        Vector3 rootDelta;
+        float curveTime;
         readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
         public readonly List<string> layerNames = new List<string> { "Base Layer" };
         public float speed = 1;
         public bool applyRootMotion;
-        public Vector3 rootPosition { get => transform.position; set => transform.position = value; }
+        /// <summary>Where this frame's root motion takes the object.</summary>
+        public Vector3 rootPosition { get => transform.position + rootDelta; set => transform.position = value; }
         public Quaternion rootRotation { get => transform.rotation; set => transform.rotation = value; }
         public string lastPlayed;
 
@@ -47,6 +55,22 @@ namespace UnityEngine
         public void AddClip(string parameter, float length, string stateTag = null, params (float time, string method)[] events)
         {
             clips.Add(new Clip { parameter = parameter, length = length, tag = stateTag, events = events.OrderBy(e => e.time).ToArray() });
+        }
+
+        /// <summary>Scene data: the root motion of a state: while bool `whileBool` is true, its clip
+        /// carries the root forward at `metersPerSecond` times float `speedFloat` (the weight of the
+        /// clip in its blend tree, at most 1).</summary>
+        public void AddRootMotion(string whileBool, float metersPerSecond, string speedFloat)
+        {
+            motions.Add(new RootMotion { whileBool = whileBool, metersPerSecond = metersPerSecond, speedFloat = speedFloat });
+        }
+
+        /// <summary>Scene data: a curve of the locomotion clips, written into float `parameter`: a wave
+        /// of `period` seconds while any of the floats `speedFloats` (the blend tree's inputs) is not
+        /// zero, and zero while the state stands.</summary>
+        public void AddCurve(string parameter, float period, params string[] speedFloats)
+        {
+            curves.Add(new Curve { parameter = parameter, period = period, speedFloats = speedFloats });
         }
 
         /// <summary>Enabling an Animator enters its default state afresh: clips added under "Entry" play.</summary>
@@ -65,6 +89,9 @@ namespace UnityEngine
         void Update()
         {
             float dt = Time.deltaTime * speed;
+            bool moving = curves.Any(c => c.speedFloats.Any(f => Math.Abs(GetFloat(f)) > 0.01f));
+            curveTime = moving ? curveTime + dt : 0;
+            foreach (var c in curves) parameters[c.parameter] = moving ? (float)Math.Sin(2 * Math.PI * curveTime / c.period) : 0f;
             foreach (var p in playing.ToArray())
             {
                 p.elapsed += dt;
@@ -85,6 +112,9 @@ namespace UnityEngine
         // (as Unity calls it), then the IK pass.
         void LateUpdate()
         {
+            rootDelta = Vector3.zero;
+            foreach (var m in motions)
+                if (GetBool(m.whileBool)) rootDelta += transform.forward * m.metersPerSecond * Mathf.Clamp01(GetFloat(m.speedFloat)) * Time.deltaTime * speed;
             foreach (var mb in GetComponents<MonoBehaviour>()) if (Engine.Has(mb, "OnAnimatorMove")) Engine.Message(mb, "OnAnimatorMove");
             OnAnimatorIKPass();
         }

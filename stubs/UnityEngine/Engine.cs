@@ -108,6 +108,7 @@ namespace UnityEngine
         internal static void ActiveChanged(GameObject g, bool nowActive)
         {
             if (deferDepth > 0 && nowActive) { foreach (var b in g.GetComponentsInChildren<Behaviour>(true)) if (!deferred.Contains(b)) deferred.Add(b); return; }
+            if (!nowActive) Physics.Forget(g);
             foreach (var b in g.GetComponentsInChildren<Behaviour>(true))
             {
                 if (nowActive) Wake(b);

@@ -71,7 +71,7 @@ namespace UnityEngine
             mouse = nextMouse;
             scroll = nextScroll; nextScroll = 0;
         }
-        internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); nextHeld.Clear(); taps.Clear(); scroll = nextScroll = 0; }
+        internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); nextHeld.Clear(); taps.Clear(); scroll = nextScroll = 0; mouse = nextMouse = mouseDelta = Vector3.zero; }
 
         // ---- the game's side ----
         public static bool GetKey(KeyCode k) => held.Contains(k);

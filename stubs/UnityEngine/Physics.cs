@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's physics: box, sphere and capsule colliders in world space (boxes
 // axis-aligned), Raycast, SphereCast, OverlapSphere, the layer collision matrix, trigger and
-// collision messages found by overlap each fixed step, CharacterController.Move and Rigidbody.
+// collision messages found by overlap each fixed step, CharacterController.Move, and a Rigidbody
+// that falls under gravity until it rests on the collider below it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -261,8 +262,48 @@ namespace UnityEngine
 
         internal static IEnumerable<Collider> OverlapCapsuleOf(Collider self) => All().Where(c => c != self && c.transform.root != self.transform.root && c.bounds.Intersects(self.bounds) && !ignored.Contains((c.gameObject.layer, self.gameObject.layer)));
 
+        /// <summary>Deactivating an object drops the contacts of its hierarchy, with no message: it
+        /// touches afresh when it is shown again.</summary>
+        internal static void Forget(GameObject g) => touching.RemoveWhere(p => p.Item1.transform.IsChildOf(g.transform) || p.Item2.transform.IsChildOf(g.transform));
+
+        /// <summary>A body that is not kinematic and uses gravity falls until the bottom of its solid
+        /// colliders rests on the top of a solid collider under them. A character's round capsule
+        /// sheds it to the side.</summary>
+        static void Fall(Rigidbody body)
+        {
+            var own = body.GetComponentsInChildren<Collider>().Where(c => c.Live && !c.isTrigger && c.attachedRigidbody == body).ToArray();
+            if (own.Length == 0) return;
+            Bounds b = own[0].bounds;
+            foreach (var c in own) b.Encapsulate(c.bounds);
+            body.velocity += gravity * Time.fixedDeltaTime;
+            float drop = -body.velocity.y * Time.fixedDeltaTime, rest = float.NegativeInfinity;
+            Collider under = null;
+            foreach (var c in All())
+            {
+                Bounds o = c.bounds;
+                if (c.isTrigger || c.attachedRigidbody == body || ignored.Contains((c.gameObject.layer, body.gameObject.layer))) continue;
+                if (o.max.y > b.min.y + 0.01f || o.max.y < b.min.y - drop || o.max.x <= b.min.x || o.min.x >= b.max.x || o.max.z <= b.min.z || o.min.z >= b.max.z) continue;
+                if (o.max.y > rest) (rest, under) = (o.max.y, c);
+            }
+            if (under is CharacterController character)
+            {
+                Vector3 away = b.center - character.bounds.center;
+                away.y = 0;
+                if (away.sqrMagnitude < 1e-6f) away = character.transform.forward;
+                body.position += away.normalized * Mathf.Max(0.01f, character.bounds.extents.x + b.extents.x - away.magnitude);
+            }
+            else if (under != null)
+            {
+                body.position += Vector3.up * (rest - b.min.y);
+                body.velocity = Vector3.zero;
+            }
+            else body.position += Vector3.down * drop;
+        }
+
         internal static void Step()
         {
+            foreach (var body in Engine.LiveComponents().OfType<Rigidbody>().ToArray())
+                if (body.useGravity && !body.isKinematic) Fall(body);
             var cols = All().ToArray();
             var bounds = cols.Select(c => c.bounds).ToArray();
             var bodies = cols.Select(c => c.attachedRigidbody).ToArray();

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.AI: a NavMeshAgent moves straight toward its destination at its
-// speed; NavMesh.SamplePosition returns the point it is given.
+// speed; NavMesh.SamplePosition answers the nearest point of the walkable ground.
 using UnityEngine;
 
 namespace UnityEngine.AI
@@ -14,10 +14,22 @@ namespace UnityEngine.AI
     public static class NavMesh
     {
         public const int AllAreas = -1;
+        /// <summary>The nearest point of the walkable ground straight under or over the source: the
+        /// tops of the solid colliders on the ground and floor layers (8 and 13), which the scene's
+        /// navmesh is baked from; false when that is further than maxDistance.</summary>
         public static bool SamplePosition(Vector3 source, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = source, hit = true };
-            return true;
+            hit = default;
+            foreach (var c in Object.FindObjectsOfType<Collider>())
+            {
+                Bounds b = c.bounds;
+                if (c.isTrigger || !c.enabled || c.gameObject.layer != 8 && c.gameObject.layer != 13) continue;
+                if (source.x < b.min.x || source.x > b.max.x || source.z < b.min.z || source.z > b.max.z) continue;
+                float d = Mathf.Abs(b.max.y - source.y);
+                if (d <= maxDistance && (!hit.hit || d < hit.distance))
+                    hit = new NavMeshHit { position = new Vector3(source.x, b.max.y, source.z), normal = Vector3.up, distance = d, hit = true };
+            }
+            return hit.hit;
         }
     }
 
