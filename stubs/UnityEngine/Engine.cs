@@ -281,13 +281,15 @@ namespace UnityEngine
         }
 
         // ---- frame loop ----
-        /// <summary>Runs one frame: scene switch, fixed steps and physics, Start, Update,
+        /// <summary>Runs one frame: scene switch, Start, fixed steps and physics, Start, Update,
         /// coroutines, Invoke, LateUpdate, end of frame, then Destroy.</summary>
         public static void Step()
         {
             ProcessSceneLoad();
             Time.BeginFrame();
             Input.BeginFrame();
+            // Scripts made since the last frame start before its fixed steps, as Unity's player loop has it.
+            RunStarts();
             fixedAccumulator += Time.deltaTime;
             int steps = 0;
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f && steps++ < 5)
