@@ -24,11 +24,11 @@ namespace Tests
 
         static void Give(string item, int amount = 1) => Inventory.instance.AddItemToInventory(Resources.Load<Item>(item), amount, 100);
 
-        /// <summary>Fight mode needs a weapon in hand and a quest item.</summary>
+        /// <summary>Fight mode needs a weapon in hand (the sword beside the start) and a quest item.</summary>
         void Armed()
         {
             Start();
-            Give("Items/Sword");
+            Do("hover World/Sword", "press E");
             QuestInventory.instance.questItems.Add(Resources.Load<Item>("Quests/Items/TeleportKey"));
         }
 

@@ -46,6 +46,7 @@ namespace Host
             Pickup("Armor/Helmet", 1, new Vector3(2, 0.3f, -1));
             Pickup("BackpackItems/BackpackLamp", 1, new Vector3(-2, 0.3f, -1));
             Pickup("Items/Scrap", 30, new Vector3(1, 0.3f, -2));
+            Pickup("Items/Sword", 1, new Vector3(-1, 0.3f, -2));
             Pickup("Items/Wood", 5, new Vector3(0, 0.5f, 6), true);
 
             // The desert south of the start: its border sets the biome, whose ground the footsteps
