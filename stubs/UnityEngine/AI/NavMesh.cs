@@ -22,8 +22,8 @@ namespace UnityEngine.AI
             hit = default;
             foreach (var c in Object.FindObjectsOfType<Collider>())
             {
-                Bounds b = c.bounds;
                 if (c.isTrigger || !c.enabled || c.gameObject.layer != 8 && c.gameObject.layer != 13) continue;
+                Bounds b = c.bounds;
                 if (source.x < b.min.x || source.x > b.max.x || source.z < b.min.z || source.z > b.max.z) continue;
                 float d = Mathf.Abs(b.max.y - source.y);
                 if (d <= maxDistance && (!hit.hit || d < hit.distance))
