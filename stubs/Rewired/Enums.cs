@@ -1,7 +1,7 @@
 // Stand-in for Rewired's enums ControllerType, AxisRange, Pole and InputActionType (Rewired's values).
 namespace Rewired
 {
-    public enum ControllerType { Keyboard = 0, Mouse = 1, Joystick = 2 }
+    public enum ControllerType { Keyboard = 0 }
 
     public enum AxisRange { Full = 0, Positive = 1, Negative = 2 }
 

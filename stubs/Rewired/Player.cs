@@ -19,8 +19,6 @@ namespace Rewired
 
         public bool GetButton(string actionName) => AnyKey(actionName, null, Input.GetKey);
         public bool GetButtonDown(string actionName) => AnyKey(actionName, null, Input.GetKeyDown);
-        public bool GetButtonUp(string actionName) => AnyKey(actionName, null, Input.GetKeyUp) && !GetButton(actionName);
-        public float GetAxis(string actionName) => GetAxisRaw(actionName);
         public float GetAxisRaw(string actionName)
         {
             return (AnyKey(actionName, Pole.Positive, Input.GetKey) ? 1f : 0f) - (AnyKey(actionName, Pole.Negative, Input.GetKey) ? 1f : 0f);

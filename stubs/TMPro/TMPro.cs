@@ -37,14 +37,9 @@ namespace TMPro
         public bool restoreOriginalTextOnEscape = true;
         bool focused, selectAll, canceled;
         string originalText = "";
-
-        public TMP_Text textComponent { get => m_TextComponent; set => m_TextComponent = value; }
         public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
-        public SubmitEvent onSubmit { get => m_OnSubmit; set => m_OnSubmit = value; }
         public bool isFocused => focused;
         public string text { get => m_Text; set => SetText(value, true); }
-        public void SetTextWithoutNotify(string input) => SetText(input, false);
 
         void SetText(string value, bool sendCallback)
         {

@@ -10,18 +10,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
+    public enum AvatarIKGoal { LeftHand = 2, RightHand }
 
     public struct AnimatorStateInfo
     {
-        internal string stateName, stateTag;
-        internal float len, elapsed;
+        internal string stateTag;
         public bool IsTag(string tag) => stateTag == tag;
-        public bool IsName(string name) => stateName == name;
-        public float normalizedTime => len > 0 ? elapsed / len : 0;
-        public float length => len;
-        public int tagHash => (stateTag ?? "").GetHashCode();
-        public int shortNameHash => (stateName ?? "").GetHashCode();
     }
 
     public class Animator : Behaviour
@@ -43,11 +37,8 @@ namespace UnityEngine
         readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
         public readonly List<string> layerNames = new List<string> { "Base Layer" };
         public float speed = 1;
-        public bool applyRootMotion;
         /// <summary>Where this frame's root motion takes the object.</summary>
         public Vector3 rootPosition { get => transform.position + rootDelta; set => transform.position = value; }
-        public Quaternion rootRotation { get => transform.rotation; set => transform.rotation = value; }
-        public string lastPlayed;
 
         /// <summary>Scene data: when `parameter` (a trigger, or a bool turning true) is set, the
         /// state tagged `stateTag` runs for `length` seconds and calls each event's method on this
@@ -120,7 +111,6 @@ namespace UnityEngine
         }
 
         public void SetTrigger(string name) { triggers.Add(name); StartClips(name); }
-        public void SetTrigger(int id) { }
         public void ResetTrigger(string name) => triggers.Remove(name);
         public void SetBool(string name, bool v)
         {
@@ -133,28 +123,11 @@ namespace UnityEngine
         public void SetFloat(string name, float v) => parameters[name] = v;
         public void SetFloat(string name, float v, float dampTime, float dt) => parameters[name] = v;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
-        public void SetInteger(string name, int v) => parameters[name] = v;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public bool IsTriggerSet(string name) => triggers.Contains(name);
-
-        public int layerCount => layerNames.Count;
         public int GetLayerIndex(string name) => layerNames.IndexOf(name);
         public void SetLayerWeight(int layer, float w) => layerWeights[layer] = w;
-        public float GetLayerWeight(int layer) => layerWeights.TryGetValue(layer, out var w) ? w : layer == 0 ? 1 : 0;
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
-        {
-            var p = playing.LastOrDefault();
-            return p == null ? new AnimatorStateInfo { stateName = "Idle" } : new AnimatorStateInfo { stateName = p.clip.parameter, stateTag = p.clip.tag, len = p.clip.length, elapsed = p.elapsed };
-        }
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) => default;
-        public bool IsInTransition(int layer) => false;
-        public void Play(string state) { lastPlayed = state; StartClips(state); }
-        public void Play(string state, int layer) => Play(state);
-        public void Play(string state, int layer, float normalizedTime) => Play(state);
-        public void CrossFade(string state, float t) => Play(state);
-        public void Rebind() { parameters.Clear(); triggers.Clear(); playing.Clear(); }
-        public void Update(float dt) { }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { stateTag = playing.LastOrDefault()?.clip.tag };
 
         readonly Dictionary<AvatarIKGoal, (Vector3 pos, Quaternion rot, float pw, float rw)> ik = new Dictionary<AvatarIKGoal, (Vector3, Quaternion, float, float)>();
         (Vector3 pos, Quaternion rot, float pw, float rw) IK(AvatarIKGoal g) => ik.TryGetValue(g, out var v) ? v : (Vector3.zero, Quaternion.identity, 0, 0);
@@ -162,10 +135,6 @@ namespace UnityEngine
         public void SetIKRotation(AvatarIKGoal g, Quaternion r) { var v = IK(g); v.rot = r; ik[g] = v; }
         public void SetIKPositionWeight(AvatarIKGoal g, float w) { var v = IK(g); v.pw = w; ik[g] = v; }
         public void SetIKRotationWeight(AvatarIKGoal g, float w) { var v = IK(g); v.rw = w; ik[g] = v; }
-        public Vector3 GetIKPosition(AvatarIKGoal g) => IK(g).pos;
-        public float GetIKPositionWeight(AvatarIKGoal g) => IK(g).pw;
-        public void SetLookAtPosition(Vector3 p) { }
-        public void SetLookAtWeight(float w) { }
     }
 
     public class AudioClip : Object { public float length = 1; }
@@ -173,24 +142,17 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1, pitch = 1, spatialBlend, time, minDistance = 1, maxDistance = 500;
-        public bool loop, mute, playOnAwake = true;
+        public float volume = 1;
         bool playing;
         public bool isPlaying => playing;
         public AudioClip lastOneShot;
         public void Play() { playing = clip != null; }
-        public void Play(ulong delay) => Play();
-        public void PlayDelayed(float d) => Play();
         public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
-        public void UnPause() { playing = clip != null; }
         public void PlayOneShot(AudioClip c) { lastOneShot = c; }
         public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 p, float v) { }
     }
 
-    public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
+    public class AudioListener : Behaviour { }
 }
 
 namespace UnityEngine.Audio
@@ -199,7 +161,5 @@ namespace UnityEngine.Audio
     {
         readonly Dictionary<string, float> values = new Dictionary<string, float>();
         public bool SetFloat(string name, float v) { values[name] = v; return true; }
-        public bool GetFloat(string name, out float v) => values.TryGetValue(name, out v);
-        public bool ClearFloat(string name) => values.Remove(name);
     }
 }

@@ -125,12 +125,6 @@ namespace UnityEngine
             if (b.go == null || !b.go.activeInHierarchy || deferDepth > 0 && !b.awoken) return;
             if (b.enabledField) Wake(b); else Disable(b);
         }
-
-        // ---- reflection messages ----
-        internal static MethodInfo FindMethod(Type t, string name, int argc)
-        {
-            return Methods(t, name).FirstOrDefault(m => m.GetParameters().Length == argc) ?? throw new MissingMethodException(t.Name, name);
-        }
         static MethodInfo[] Methods(Type t, string name)
         {
             if (methodCache.TryGetValue((t, name), out var ms)) return ms;
@@ -176,7 +170,6 @@ namespace UnityEngine
             return c;
         }
         internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine) { foreach (var c in coroutines) if (c.owner == owner && c.routine == routine) c.stopped = true; }
-        internal static void StopCoroutine(MonoBehaviour owner, string name) { foreach (var c in coroutines) if (c.owner == owner && c.routine.GetType().Name.Contains("<" + name + ">")) c.stopped = true; }
         internal static void StopAll(MonoBehaviour owner) { foreach (var c in coroutines) if (c.owner == owner) c.stopped = true; }
 
         static void Advance(Coroutine c)
@@ -357,11 +350,11 @@ namespace UnityEngine
             op.isDoneField = true;
         }
 
-        /// <summary>Unloads the current scene (keeping DontDestroyOnLoad objects) and builds the
-        /// named one; its objects wake when the builder is done.</summary>
+        /// <summary>Unloads the current scene and builds the named one; its objects wake when the
+        /// builder is done.</summary>
         public static void LoadNow(string name)
         {
-            foreach (var g in Roots()) if (!g.dontDestroy) DestroyNow(g);
+            foreach (var g in Roots()) DestroyNow(g);
             coroutines.RemoveAll(c => c.owner == null || c.owner.destroyed);
             currentScene = new Scene(name, sceneOrder.IndexOf(name));
             Time.levelLoadTime = Time.time;
@@ -411,18 +404,6 @@ namespace UnityEngine
         public WaitForSecondsRealtime(float time) { waitTime = time; }
         public override bool keepWaiting { get { if (until < 0) until = Time.realtimeSinceStartup + waitTime; return Time.realtimeSinceStartup < until - 1e-5f; } }
     }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
 
     public class AsyncOperation : YieldInstruction
     {
@@ -444,12 +425,10 @@ namespace UnityEngine
         public static float deltaTime => inFixed ? fixedDeltaTime : dt;
         public static float unscaledDeltaTime => unscaledDt;
         public static float fixedDeltaTime { get; set; } = frameStep;
-        public static float fixedUnscaledDeltaTime => frameStep;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
         public static float timeSinceLevelLoad => time - levelLoadTime;
-        public static float smoothDeltaTime => dt;
         public static int frameCount { get; private set; }
         internal static void BeginFrame()
         {

@@ -8,13 +8,10 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     public abstract class UnityEventBase
     {
         protected readonly List<Delegate> listeners = new List<Delegate>();
-        public int GetPersistentEventCount() => listeners.Count;
-        public void RemoveAllListeners() => listeners.Clear();
 
         internal UnityEventBase CloneFor(Dictionary<object, object> map)
         {
@@ -37,7 +34,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction a) => listeners.Add(a);
-        public void RemoveListener(UnityAction a) => listeners.Remove(a);
         public void Invoke() => Call();
     }
 
@@ -45,15 +41,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> a) => listeners.Add(a);
-        public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
         public void Invoke(T0 arg) => Call(arg);
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> a) => listeners.Add(a);
-        public void RemoveListener(UnityAction<T0, T1> a) => listeners.Remove(a);
-        public void Invoke(T0 a0, T1 a1) => Call(a0, a1);
     }
 }

@@ -77,21 +77,15 @@ namespace UnityEngine
         public static bool GetKey(KeyCode k) => held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
         public static bool GetKeyUp(KeyCode k) => up.Contains(k);
-        public static bool GetKey(string name) => GetKey(Parse(name));
-        public static bool GetKeyDown(string name) => GetKeyDown(Parse(name));
-        static KeyCode Parse(string name) => Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None;
         public static bool GetMouseButton(int b) => held.Contains(KeyCode.Mouse0 + b);
         public static bool GetMouseButtonDown(int b) => down.Contains(KeyCode.Mouse0 + b);
         public static bool GetMouseButtonUp(int b) => up.Contains(KeyCode.Mouse0 + b);
-        public static bool anyKey => held.Count > 0;
-        public static bool anyKeyDown => down.Count > 0;
         public static Vector3 mousePosition => mouse;
         public static Vector2 mouseScrollDelta => new Vector2(0, scroll);
 
         static KeyCode[] ButtonKeys(string name) => buttons.TryGetValue(name, out var k) ? k : throw new ArgumentException($"Input Button {name} is not setup.");
         public static bool GetButton(string name) => ButtonKeys(name).Any(GetKey);
         public static bool GetButtonDown(string name) => ButtonKeys(name).Any(GetKeyDown);
-        public static bool GetButtonUp(string name) => ButtonKeys(name).Any(GetKeyUp);
         public static float GetAxis(string name) => GetAxisRaw(name);
         public static float GetAxisRaw(string name)
         {

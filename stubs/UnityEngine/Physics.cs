@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+    public enum QueryTriggerInteraction { UseGlobal, Ignore }
 
     public abstract class Collider : Component
     {
@@ -93,14 +93,8 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool useGravity = true, isKinematic;
-        public Vector3 velocity, angularVelocity;
-        public float mass = 1, drag, angularDrag = 0.05f;
+        public Vector3 velocity;
         public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        public void MovePosition(Vector3 p) => transform.position = p;
-        public void MoveRotation(Quaternion r) => transform.rotation = r;
-        public void Sleep() { velocity = Vector3.zero; }
-        public void WakeUp() { }
     }
 
     public struct RaycastHit
@@ -109,40 +103,31 @@ namespace UnityEngine
         public float distance;
         public Collider collider;
         public Transform transform => collider != null ? (collider.attachedRigidbody != null ? collider.attachedRigidbody.transform : collider.transform) : null;
-        public GameObject gameObject => collider?.gameObject;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
-    public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
+    public struct ContactPoint { public Vector3 point; public Collider thisCollider, otherCollider; }
 
     public class Collision
     {
         public Collider collider;
         public ContactPoint[] contacts;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-        public Vector3 relativeVelocity;
-        public ContactPoint GetContact(int i) => contacts[i];
-        public int contactCount => contacts.Length;
     }
 
     public class ControllerColliderHit
     {
         public Collider collider;
         public CharacterController controller;
-        public Vector3 point, normal, moveDirection;
+        public Vector3 point, moveDirection;
         public float moveLength;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum CollisionFlags { None = 0, Below = 4 }
 
     public class CharacterController : CapsuleCollider
     {
-        public float slopeLimit = 45, stepOffset = 0.3f, skinWidth = 0.08f;
+        public float stepOffset = 0.3f, skinWidth = 0.08f;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
         public CollisionFlags Move(Vector3 motion)
@@ -171,13 +156,11 @@ namespace UnityEngine
             }
             return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
-        public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime + Vector3.down * 0.1f); return isGrounded; }
     }
 
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-        public const int DefaultRaycastLayers = ~4;
         public const int AllLayers = ~0;
         static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
@@ -186,22 +169,12 @@ namespace UnityEngine
         {
             if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); } else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
         }
-        public static bool GetIgnoreLayerCollision(int a, int b) => ignored.Contains((a, b));
 
         static IEnumerable<Collider> All() => Engine.LiveComponents().OfType<Collider>().Where(c => c.Live);
         static bool InMask(Collider c, int mask) => (mask & (1 << c.gameObject.layer)) != 0;
-
-        public static bool Raycast(Vector3 origin, Vector3 direction) => Raycast(origin, direction, out _, Mathf.Infinity, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float max) => Raycast(origin, direction, out _, max, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float max, int mask) => Raycast(origin, direction, out _, max, mask);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) => Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float max) => Raycast(origin, direction, out hit, max, DefaultRaycastLayers);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float max, int mask) => Raycast(origin, direction, out hit, max, mask, QueryTriggerInteraction.UseGlobal);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float max, int mask, QueryTriggerInteraction q) => Raycast(origin, direction, out hit, max, mask, q, null);
-        public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hit, float max) => Raycast(ray.origin, ray.direction, out hit, max, DefaultRaycastLayers);
         public static bool Raycast(Ray ray, out RaycastHit hit, float max, int mask) => Raycast(ray.origin, ray.direction, out hit, max, mask);
-        public static bool Raycast(Ray ray, float max, int mask) => Raycast(ray.origin, ray.direction, out _, max, mask);
 
         internal static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float max, int mask, QueryTriggerInteraction q, Collider self)
         {

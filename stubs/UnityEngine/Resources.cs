@@ -18,7 +18,6 @@ namespace UnityEngine
         readonly string content;
         public TextAsset(string text) { content = text; }
         public string text => content;
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(content);
     }
 
     public static class Resources
@@ -32,8 +31,6 @@ namespace UnityEngine
         public static void Register(string path, Object obj) => registered[path] = obj;
         internal static IEnumerable<Object> Loaded() => cache.Values.ToArray();
         internal static void Reset() => cache.Clear();
-
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type type)
         {
@@ -54,8 +51,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
         public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
         public static Object[] LoadAll(string path, Type type)
         {
@@ -74,8 +69,6 @@ namespace UnityEngine
             foreach (var kv in registered) if (path == "" || kv.Key.StartsWith(path + "/", StringComparison.OrdinalIgnoreCase)) found.Add(kv.Value);
             return found.Where(type.IsInstanceOfType).Distinct().ToArray();
         }
-
-        public static void UnloadUnusedAssets() { }
 
         static Object Read(string path, string file)
         {
@@ -197,12 +190,5 @@ namespace UnityEngine
         public static string ToJson(object obj) => ToJson(obj, false);
         public static string ToJson(object obj, bool prettyPrint) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : options);
         public static T FromJson<T>(string json) => string.IsNullOrWhiteSpace(json) ? default : JsonSerializer.Deserialize<T>(json, options);
-        public static object FromJson(string json, Type type) => string.IsNullOrWhiteSpace(json) ? null : JsonSerializer.Deserialize(json, type, options);
-        public static void FromJsonOverwrite(string json, object target)
-        {
-            using var doc = JsonDocument.Parse(json);
-            foreach (var f in Cloner.SerializedFields(target.GetType()))
-                if (doc.RootElement.TryGetProperty(f.Name, out var e)) f.SetValue(target, JsonSerializer.Deserialize(e.GetRawText(), f.FieldType, options));
-        }
     }
 }

@@ -11,26 +11,16 @@ namespace UnityEngine
         /// <summary>Where log lines go; the host prints them, tests may silence them.</summary>
         public static TextWriter output = Console.Error;
         public static void Log(object message) => output?.WriteLine("[log] " + message);
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogWarning(object message) => output?.WriteLine("[warning] " + message);
         public static void LogError(object message) => output?.WriteLine("[error] " + message);
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogException(Exception e) => LogError(e);
         public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
         public static void DrawRay(Vector3 a, Vector3 d) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c, float t) { }
     }
 
-    public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, Czech, English, German, Polish, Portuguese, Russian, Spanish, Turkish, Unknown }
+    public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, Czech, English, German, Polish, Portuguese, Russian, Spanish, Turkish }
 
     public static class Application
     {
         public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static string version = "1.0";
         public static SystemLanguage systemLanguage = SystemLanguage.English;
         public static bool quitRequested;
         /// <summary>Addresses handed to OpenURL, newest last.</summary>
@@ -45,7 +35,6 @@ namespace UnityEngine
                 return p;
             }
         }
-        public static string dataPath => AppContext.BaseDirectory;
         public static void OpenURL(string url) { openedUrls.Add(url); Console.WriteLine("[open url] " + url); }
         public static void Quit() { quitRequested = true; Console.WriteLine("[quit]"); }
     }
@@ -69,10 +58,9 @@ namespace UnityEngine
             new Resolution { width = 1920, height = 1080, refreshRate = 60 },
         };
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-        public static void SetResolution(int w, int h, bool full, int refresh) => SetResolution(w, h, full);
     }
 
-    public enum ShadowQuality { Disable, HardOnly, All }
+    public enum ShadowQuality { Disable, All = 2 }
     public enum ShadowResolution { Low, Medium, High, VeryHigh }
     public static class QualitySettings
     {
@@ -81,10 +69,9 @@ namespace UnityEngine
         public static ShadowResolution shadowResolution { get; set; } = ShadowResolution.High;
         public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
         public static int vSyncCount { get; set; } = 1;
-        public static void SetQualityLevel(int level) { }
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
     public static class Cursor
     {
         public static bool visible { get; set; } = true;
@@ -92,7 +79,7 @@ namespace UnityEngine
         public static void SetCursor(Texture2D tex, Vector2 hotspot, CursorMode mode) { current = tex; }
     }
 
-    public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
+    public enum FogMode { Exponential = 2, ExponentialSquared }
     public static class RenderSettings
     {
         public static float ambientIntensity { get; set; } = 1;
@@ -100,7 +87,6 @@ namespace UnityEngine
         public static Color fogColor { get; set; } = Color.gray;
         public static float fogDensity { get; set; } = 0.01f;
         public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
-        public static Color ambientLight { get; set; } = Color.white;
     }
 
     public class GUIStyleState { public Color textColor = Color.black; }
@@ -108,13 +94,11 @@ namespace UnityEngine
     {
         public int fontSize;
         public GUIStyleState normal = new GUIStyleState();
-        public GUIStyle() { }
         public GUIStyle(GUIStyle other) { fontSize = other.fontSize; normal = new GUIStyleState { textColor = other.normal.textColor }; }
     }
     public static class GUI
     {
         public static Color color { get; set; } = Color.white;
-        public static void Label(Rect r, string text) { }
         public static void Label(Rect r, string text, GUIStyle style) { }
     }
 
@@ -123,17 +107,15 @@ namespace UnityEngine
         // A 1x1 white PNG: the blank placeholder for the picture the game would capture.
         internal static readonly byte[] blankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC");
         public static void CaptureScreenshot(string path) => File.WriteAllBytes(path, blankPng);
-        public static void CaptureScreenshot(string path, int superSize) => CaptureScreenshot(path);
-        public static Texture2D CaptureScreenshotAsTexture() => new Texture2D(1, 1);
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute(float height) { } }
     [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Class)]
-    public class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
+    public class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute { public RequireComponent(Type t) { } public RequireComponent(Type a, Type b) { } }
+    public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 }

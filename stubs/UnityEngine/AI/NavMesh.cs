@@ -35,8 +35,8 @@ namespace UnityEngine.AI
 
     public class NavMeshAgent : Behaviour
     {
-        public float speed = 3.5f, angularSpeed = 120, acceleration = 8, stoppingDistance, radius = 0.5f, height = 2, baseOffset;
-        public bool updatePosition = true, updateRotation = true, autoBraking = true;
+        public float speed = 3.5f, stoppingDistance, radius = 0.5f;
+        public bool updatePosition = true, updateRotation = true;
         public bool isStopped;
         Vector3 sim, target, vel;
         bool hasTarget, placed;
@@ -46,14 +46,7 @@ namespace UnityEngine.AI
         public Vector3 destination { get => hasTarget ? target : Sim; set => SetDestination(value); }
         public bool SetDestination(Vector3 p) { target = p; hasTarget = true; return true; }
         public void ResetPath() { hasTarget = false; }
-        public bool hasPath => hasTarget;
-        public bool pathPending => false;
-        public bool isOnNavMesh => true;
-        public Vector3 velocity { get => vel; set => vel = value; }
-        public Vector3 desiredVelocity => hasTarget && !isStopped ? (target - Sim).normalized * speed : Vector3.zero;
         public float remainingDistance => hasTarget ? Vector3.Distance(Sim, target) : 0;
-        public bool Warp(Vector3 p) { Sim = p; transform.position = p; return true; }
-        public void Move(Vector3 offset) { Sim += offset; if (updatePosition) transform.position = Sim; }
 
         void OnEnable() { placed = false; }
 

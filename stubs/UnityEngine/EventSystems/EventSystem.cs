@@ -29,10 +29,6 @@ namespace UnityEngine.EventSystems
     {
         readonly EventSystem eventSystem;
         public BaseEventData(EventSystem eventSystem) { this.eventSystem = eventSystem; }
-        public bool used { get; private set; }
-        public void Use() => used = true;
-        public void Reset() => used = false;
-        public GameObject selectedObject { get => eventSystem.currentSelectedGameObject; set => eventSystem.SetSelectedGameObject(value, this); }
     }
 
     public struct RaycastResult
@@ -40,7 +36,6 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject { get; set; }
         public Vector2 screenPosition;
         public bool isValid => gameObject != null;
-        public void Clear() => this = default;
     }
 
     public class PointerEventData : BaseEventData
@@ -65,7 +60,6 @@ namespace UnityEngine.EventSystems
         public bool dragging { get; set; }
         public int clickCount { get; set; }
         public float clickTime { get; set; }
-        public Camera enterEventCamera => Pointer.CameraOf(pointerCurrentRaycast.gameObject);
         public Camera pressEventCamera => Pointer.CameraOf(pointerPressRaycast.gameObject);
     }
 
@@ -140,7 +134,6 @@ namespace UnityEngine.EventSystems
 
         /// <summary>True while the host's pointer is over an object.</summary>
         public bool IsPointerOverGameObject() => pointer != null && pointer.pointerEnter != null;
-        public bool IsPointerOverGameObject(int pointerId) => IsPointerOverGameObject();
 
         // What the input module does each frame: first selection, the update event to the selected
         // object, and the pointer leaving an object that was hidden or when the mouse moved elsewhere.

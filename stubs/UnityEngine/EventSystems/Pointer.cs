@@ -11,9 +11,6 @@ namespace UnityEngine.EventSystems
     {
         static PointerEventData Data => (EventSystem.current ?? throw new InvalidOperationException("no active EventSystem: UI pointer events need one")).pointer;
 
-        /// <summary>The object under the pointer, or null.</summary>
-        public static GameObject over => EventSystem.current == null ? null : EventSystem.current.pointer.pointerEnter;
-
         /// <summary>Moves the pointer onto target's centre (null: off every object): exit to the old
         /// objects, enter to the new, and a drag event while dragging.</summary>
         public static void MoveTo(GameObject target) => MoveTo(target, ScreenPointOf(target));
@@ -28,7 +25,6 @@ namespace UnityEngine.EventSystems
             EnterExit(d, target);
             if (d.dragging) ExecuteEvents.Execute<IDragHandler>(d.pointerDrag, d, (h, e) => h.OnDrag((PointerEventData)e));
         }
-        public static void Exit() => MoveTo(null);
 
         /// <summary>Moves onto target and presses; true if an object took the press.</summary>
         public static bool Down(GameObject target, InputButton button = InputButton.Left)
@@ -40,17 +36,10 @@ namespace UnityEngine.EventSystems
         /// <summary>Releases over the object under the pointer: up, then click (same object) or drop
         /// (while dragging), then end drag; true if a click or drop was handled.</summary>
         public static bool Up() => Release(Data);
-        public static bool Up(GameObject target) { MoveTo(target); return Release(Data); }
 
         public static bool Click(GameObject target, InputButton button = InputButton.Left)
         {
             Down(target, button);
-            return Up();
-        }
-        public static bool Click(GameObject target, Vector2 screenPosition, InputButton button = InputButton.Left)
-        {
-            MoveTo(target, screenPosition);
-            Press(Data, button);
             return Up();
         }
 
@@ -73,8 +62,6 @@ namespace UnityEngine.EventSystems
             ExecuteEvents.Execute<IDragHandler>(d.pointerDrag, d, (h, e) => h.OnDrag((PointerEventData)e));
             return d.pointerDrag != null;
         }
-        /// <summary>Releases the drag over target (null: over nothing): drop on target, end drag.</summary>
-        public static bool EndDrag(GameObject target) => Up(target);
         public static bool DragAndDrop(GameObject from, GameObject to, InputButton button = InputButton.Left)
         {
             BeginDrag(from, button);
@@ -82,18 +69,7 @@ namespace UnityEngine.EventSystems
             return Up();
         }
 
-        /// <summary>Scrolls the wheel over target; true if a scroll handler took it.</summary>
-        public static bool Scroll(GameObject target, float delta)
-        {
-            MoveTo(target);
-            var d = Data;
-            d.scrollDelta = new Vector2(0, delta);
-            var handler = ExecuteEvents.ExecuteHierarchy<IScrollHandler>(d.pointerCurrentRaycast.gameObject, d, (h, e) => h.OnScroll((PointerEventData)e));
-            d.scrollDelta = Vector2.zero;
-            return handler != null;
-        }
-
-        /// <summary>Clicks a Dropdown or TMP_Dropdown (on target or above it) and picks entry
+        /// <summary>Clicks a TMP_Dropdown (on target or above it) and picks entry
         /// (int)value, or sets a Slider's value; false if the control is missing or not interactable.</summary>
         public static bool Pick(GameObject target, float value)
         {
@@ -217,7 +193,7 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    /// <summary>A control the host picks a value on: Dropdown, TMP_Dropdown, Slider.</summary>
+    /// <summary>A control the host picks a value on: TMP_Dropdown, Slider.</summary>
     internal interface IPickable
     {
         bool Pick(float value);

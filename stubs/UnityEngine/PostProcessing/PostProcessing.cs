@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine.Rendering.PostProcessing
 {
-    public class ParameterOverride<T> { public T value; public bool overrideState = true; public ParameterOverride(T v) { value = v; } }
+    public class ParameterOverride<T> { public T value; public ParameterOverride(T v) { value = v; } }
     public class BoolParameter : ParameterOverride<bool> { public BoolParameter() : base(false) { } }
     public class FloatParameter : ParameterOverride<float> { public FloatParameter() : base(0) { } }
 
@@ -15,10 +15,10 @@ namespace UnityEngine.Rendering.PostProcessing
         public BoolParameter enabled = new BoolParameter { value = true };
         public bool active = true;
     }
-    public class AmbientOcclusion : PostProcessEffectSettings { public FloatParameter intensity = new FloatParameter(); }
+    public class AmbientOcclusion : PostProcessEffectSettings { }
     public class ColorGrading : PostProcessEffectSettings
     {
-        public FloatParameter saturation = new FloatParameter(), contrast = new FloatParameter(), postExposure = new FloatParameter();
+        public FloatParameter saturation = new FloatParameter(), contrast = new FloatParameter();
     }
     public class ChromaticAberration : PostProcessEffectSettings { public FloatParameter intensity = new FloatParameter(); }
 
@@ -27,13 +27,10 @@ namespace UnityEngine.Rendering.PostProcessing
         public List<PostProcessEffectSettings> settings = new List<PostProcessEffectSettings>();
         public bool TryGetSettings<T>(out T s) where T : PostProcessEffectSettings { s = settings.OfType<T>().FirstOrDefault(); return s != null; }
         public T AddSettings<T>() where T : PostProcessEffectSettings { var s = CreateInstance<T>(); settings.Add(s); return s; }
-        public bool HasSettings<T>() where T : PostProcessEffectSettings => settings.OfType<T>().Any();
     }
 
     public class PostProcessVolume : MonoBehaviour
     {
-        public PostProcessProfile profile, sharedProfile;
-        public bool isGlobal = true;
-        public float weight = 1, priority;
+        public PostProcessProfile profile;
     }
 }

@@ -11,18 +11,12 @@ namespace UnityEngine.SceneManagement
         readonly int index;
         internal Scene(string name, int buildIndex) { sceneName = name; index = buildIndex; }
         public string name => sceneName;
-        public int buildIndex => index;
-        public bool isLoaded => sceneName != null;
-        public bool IsValid() => !string.IsNullOrEmpty(sceneName);
     }
 
     public static class SceneManager
     {
         public static Scene GetActiveScene() => Engine.currentScene;
-        public static int sceneCountInBuildSettings => Engine.sceneOrder.Count;
         public static void LoadScene(string name) => Engine.RequestLoad(name);
-        public static void LoadScene(int index) => Engine.RequestLoad(Engine.sceneOrder[index]);
         public static AsyncOperation LoadSceneAsync(string name) => Engine.RequestLoad(name);
-        public static AsyncOperation LoadSceneAsync(int index) => Engine.RequestLoad(Engine.sceneOrder[index]);
     }
 }

@@ -1,19 +1,16 @@
 // Stand-in for Canvas, CanvasGroup, CanvasScaler and RectTransformUtility: they hold their values; the utility computes against the RectTransform pose.
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay }
 
     public class Canvas : Behaviour
     {
         public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
         public Camera worldCamera;
-        public int sortingOrder;
-        public float scaleFactor = 1;
     }
 
     public class CanvasGroup : Behaviour
     {
-        public float alpha { get; set; } = 1;
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
         public bool ignoreParentGroups { get; set; }
@@ -42,9 +39,6 @@ namespace UnityEngine.UI
 {
     public class CanvasScaler : EventSystems.UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public ScaleMode uiScaleMode;
-        public Vector2 referenceResolution = new Vector2(800, 600);
         public float matchWidthOrHeight;
     }
 }

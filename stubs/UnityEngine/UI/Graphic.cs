@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's graphics (Graphic, MaskableGraphic, Image, RawImage, Text): they hold their values and draw nothing.
+// Stand-in for UnityEngine.UI's graphics (Graphic, MaskableGraphic, Image, RawImage): they hold their values and draw nothing.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -14,9 +14,7 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1;
-        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
     }
 
@@ -24,11 +22,5 @@ namespace UnityEngine.UI
     {
         [SerializeField] Texture m_Texture;
         public Texture texture { get => m_Texture; set => m_Texture = value; }
-    }
-
-    public class Text : MaskableGraphic
-    {
-        [SerializeField] protected string m_Text = "";
-        public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
     }
 }

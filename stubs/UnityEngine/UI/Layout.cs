@@ -8,7 +8,6 @@ namespace UnityEngine.UI
         public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
         [SerializeField] AspectMode m_AspectMode;
         [SerializeField] float m_AspectRatio = 1;
-        public AspectMode aspectMode { get => m_AspectMode; set { m_AspectMode = value; UpdateRect(); } }
         public float aspectRatio { get => m_AspectRatio; set { m_AspectRatio = value; UpdateRect(); } }
 
         void UpdateRect()

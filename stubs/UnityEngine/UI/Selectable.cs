@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's controls (Selectable, Button, Toggle, ToggleGroup, Slider, Dropdown, ScrollRect): they hold their values and raise their events as Unity does.
+// Stand-in for UnityEngine.UI's controls (Selectable, Button, Toggle, Slider, and the base of TMP_Dropdown): they hold their values and raise their events as Unity does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,10 +57,8 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         [SerializeField] bool m_IsOn;
-        [SerializeField] ToggleGroup m_Group;
         [SerializeField] ToggleEvent m_OnValueChanged = new ToggleEvent();
         public ToggleEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public ToggleGroup group { get => m_Group; set => SetToggleGroup(value, true); }
         public bool isOn { get => m_IsOn; set => Set(value, true); }
         public void SetIsOnWithoutNotify(bool value) => Set(value, false);
 
@@ -68,45 +66,13 @@ namespace UnityEngine.UI
         {
             if (m_IsOn == value) return;
             m_IsOn = value;
-            if (m_Group != null && m_Group.isActiveAndEnabled && IsActive() && (m_IsOn || !m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
-            {
-                m_IsOn = true;
-                m_Group.NotifyToggleOn(this, sendCallback);
-            }
             if (sendCallback) m_OnValueChanged.Invoke(m_IsOn);
         }
-
-        void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
-        {
-            if (m_Group != null) m_Group.toggles.Remove(this);
-            if (setMemberValue) m_Group = newGroup;
-            if (newGroup != null && IsActive())
-            {
-                if (!newGroup.toggles.Contains(this)) newGroup.toggles.Add(this);
-                if (isOn) newGroup.NotifyToggleOn(this);
-            }
-        }
-
-        protected virtual void OnEnable() => SetToggleGroup(m_Group, false);
-        protected virtual void OnDisable() => SetToggleGroup(null, false);
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable()) return;
             isOn = !isOn;
-        }
-    }
-
-    public class ToggleGroup : UIBehaviour
-    {
-        [SerializeField] bool m_AllowSwitchOff;
-        internal readonly List<Toggle> toggles = new List<Toggle>();
-        public bool allowSwitchOff { get => m_AllowSwitchOff; set => m_AllowSwitchOff = value; }
-        public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
-        public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
-        {
-            foreach (var t in toggles.ToArray())
-                if (t != toggle) { if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
         }
     }
 
@@ -119,11 +85,7 @@ namespace UnityEngine.UI
         [SerializeField] protected float m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
         public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public float minValue { get => m_MinValue; set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value, true); } }
-        public float maxValue { get => m_MaxValue; set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value, true); } }
-        public bool wholeNumbers { get => m_WholeNumbers; set { if (m_WholeNumbers == value) return; m_WholeNumbers = value; Set(m_Value, true); } }
         public virtual float value { get => m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; set => Set(value, true); }
-        public virtual void SetValueWithoutNotify(float input) => Set(input, false);
 
         protected virtual void Set(float input, bool sendCallback)
         {
@@ -142,7 +104,7 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>What Dropdown and TMP_Dropdown share (one class each in Unity): options, value,
+    /// <summary>TMP_Dropdown's base (UnityEngine.UI.Dropdown's in Unity): options, value,
     /// the caption text, and the list the host picks from once a click opened it.</summary>
     public abstract class DropdownBase<TText> : Selectable, IPointerClickHandler, IPickable where TText : Graphic
     {
@@ -150,12 +112,9 @@ namespace UnityEngine.UI
         public class OptionData
         {
             [SerializeField] string m_Text;
-            [SerializeField] Sprite m_Image;
             public OptionData() { }
             public OptionData(string text) { m_Text = text; }
-            public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
             public string text { get => m_Text; set => m_Text = value; }
-            public Sprite image { get => m_Image; set => m_Image = value; }
         }
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
 
@@ -166,10 +125,8 @@ namespace UnityEngine.UI
         bool expanded;
 
         public TText captionText { get => m_CaptionText; set { m_CaptionText = value; RefreshShownValue(); } }
-        public List<OptionData> options { get => m_Options; set { m_Options = value; RefreshShownValue(); } }
         public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         public int value { get => m_Value; set => Set(value, true); }
-        public bool IsExpanded => expanded;
         public void SetValueWithoutNotify(int input) => Set(input, false);
 
         void Set(int v, bool sendCallback)
@@ -186,8 +143,6 @@ namespace UnityEngine.UI
             if (m_CaptionText != null) ShowCaption(m_CaptionText, data?.text ?? "");
         }
         protected abstract void ShowCaption(TText caption, string text);
-
-        public void AddOptions(List<OptionData> list) { m_Options.AddRange(list); RefreshShownValue(); }
         public void AddOptions(List<string> list) { m_Options.AddRange(list.Select(s => new OptionData(s))); RefreshShownValue(); }
         public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
 
@@ -205,48 +160,6 @@ namespace UnityEngine.UI
             value = index;
             Hide();
             return true;
-        }
-    }
-
-    public class Dropdown : DropdownBase<Text>
-    {
-        protected override void ShowCaption(Text caption, string text) => caption.text = text;
-    }
-
-    public class ScrollRect : UIBehaviour, IScrollHandler
-    {
-        [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
-        public RectTransform content, viewport;
-        public bool horizontal = true, vertical = true;
-        public float scrollSensitivity = 1;
-        [SerializeField] Vector2 m_NormalizedPosition = new Vector2(0, 1);
-        [SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
-        public ScrollRectEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public Vector2 normalizedPosition
-        {
-            get => m_NormalizedPosition;
-            set
-            {
-                var p = new Vector2(Mathf.Clamp01(value.x), Mathf.Clamp01(value.y));
-                if (p == m_NormalizedPosition) return;
-                m_NormalizedPosition = p;
-                m_OnValueChanged.Invoke(p);
-            }
-        }
-        public float horizontalNormalizedPosition { get => m_NormalizedPosition.x; set => normalizedPosition = new Vector2(value, m_NormalizedPosition.y); }
-        public float verticalNormalizedPosition { get => m_NormalizedPosition.y; set => normalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
-
-        /// <summary>Moves by the wheel: scrollSensitivity units per step over the part of the
-        /// content that overflows the view.</summary>
-        public virtual void OnScroll(PointerEventData data)
-        {
-            if (!IsActive() || content == null) return;
-            Rect view = (viewport != null ? viewport : (RectTransform)transform).rect, c = content.rect;
-            Vector2 d = data.scrollDelta * scrollSensitivity;
-            Vector2 p = m_NormalizedPosition;
-            if (vertical && c.height > view.height) p.y += d.y / (c.height - view.height);
-            if (horizontal && c.width > view.width) p.x -= d.x / (c.width - view.width);
-            normalizedPosition = p;
         }
     }
 }
