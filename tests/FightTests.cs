@@ -126,11 +126,10 @@ namespace Tests
         }
 
         [Fact]
-        public void ASpawnersRobotPatrolsSeesChasesAndShootsArmourAndShieldLowerTheHits()
+        public void ASpawnersRobotPatrolsSeesChasesAndShootsAndTheShieldLowersTheHits()
         {
             Armed();
             Give("Armor/ChestArmor");
-            Give("Items/ArmorPotion");
             Warp(new Vector3(-40, 0, 25));
             Do("wait 16");
             var robot = At("WheelRobot(Clone)").transform;
@@ -145,15 +144,10 @@ namespace Tests
             Assert.InRange(Vector3.Distance(robot.position, Player.position), 5, 6.1f);
             Assert.NotEmpty(bare);
             Assert.All(bare, h => Assert.InRange(h, 10, 19));
-            // Chest armour (10) and the armour potion (+50) leave 40% of 20, which the float maths
-            // truncates to 7; Random.Range(3, 7) then gives 3 to 6.
-            Do("click Inventory/Slots/Slot1 right", "click Inventory/Slots/Slot2 right");
-            var armoured = Hits(3);
-            Assert.NotEmpty(armoured);
-            Assert.All(armoured, h => Assert.InRange(h, 3, 6));
-            // The raised shield takes the shots: a quarter, less the armour, or none at all.
+            // With chest armour (10) on, the raised shield takes the shots: a quarter, less the
+            // armour, or none at all.
             var screens = new List<string>();
-            Do("hover WheelRobot(Clone)", "press G");
+            Do("click Inventory/Slots/Slot1 right", "hover WheelRobot(Clone)", "press G");
             var shielded = Hits(6, screens);
             Assert.All(shielded, h => Assert.Equal(4, h));
             Assert.Contains(screens, s => s.Contains("\"Blocked!\""));

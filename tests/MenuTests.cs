@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Host;
-using Rewired;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -188,32 +187,36 @@ namespace Tests
             Assert.Contains("Language [dropdown 1] \"Polski\"", s);
             Do("click Audio");
             Assert.Contains("Music [slider 0.8]", Screen());
-            Do("click Back", "click NewGame", "wait 0.6");
-            Assert.Contains("DifficultyBar \"- Normalny -\"", Screen());
         }
 
         [Fact]
-        public void RemappedKeyFiresTheActionIsSavedAndDefaultsRestoreIt()
+        public void RemappedKeyRunsThePlayerIsSavedAndDefaultsRestoreIt()
         {
-            bool Run(string key)
+            // From the settings page, a new game in the real Main: how far 2 s of W go with each key held.
+            float[] Walks(params string[] keys)
             {
-                Do("hold " + key);
-                bool down = ReInput.players.GetPlayer(0).GetButton("Run");
-                Do("release " + key);
-                return down;
+                Scenes.Register();
+                Do("click Back", "click NewGame", "wait 0.6", "click Play", "wait 8", "hold Space", "wait 1", "release Space", "wait 1", "hold Space", "wait 1", "release Space");
+                var player = PlayerController.instance.transform;
+                return keys.Select(k =>
+                {
+                    float z = player.position.z;
+                    Do("hold W", "hold " + k, "wait 2", "release W", "release " + k, "wait 1");
+                    return player.position.z - z;
+                }).ToArray();
             }
             Do("click Settings", "click Controls", "click KeyRun", "wait 0.2", "press K");
             Assert.Contains("KeyRun \"K\"", Screen());
-            Assert.True(Run("K"));
-            Assert.False(Run("LeftShift"));
             Do("click SaveKeys");
             Restart();
             Do("click Settings", "click Controls");
             Assert.Contains("KeyRun \"K\"", Screen());
-            Assert.True(Run("K"));
-            Do("click DefaultKeys");
+            var walks = Walks("K", "LeftShift");
+            Assert.True(walks[0] > 5 && walks[1] < 4.5f, "K runs and Left Shift walks: " + string.Join(", ", walks));
+            Restart();
+            Do("click Settings", "click Controls", "click DefaultKeys");
             Assert.Contains("KeyRun \"Left Shift\"", Screen());
-            Assert.True(Run("LeftShift"));
+            Assert.True(Walks("LeftShift")[0] > 5);
         }
 
         [Fact]

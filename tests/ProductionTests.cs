@@ -121,13 +121,11 @@ namespace Tests
             NewGame();
             Do("press H", "wait 1");
             Assert.True(At("PlayerMenu/Recipes").activeInHierarchy);
+            RecipeCategory[] Shown() => RecipeMenu.instance.submenus.Where(s => s.menu.activeSelf).Select(s => s.category).ToArray();
             Do("click Recipes/CookingTab");
-            string screen = Screen();
-            Assert.Contains("Recipes/Cooking \"Cooking recipes\"", screen);
-            Assert.DoesNotContain("Farming recipes", screen);
+            Assert.Equal(new[] { RecipeCategory.Cooking }, Shown());
             Do("click Recipes/SmeltingTab");
-            Assert.Contains("Recipes/Smelting \"Smelting recipes\"", screen = Screen());
-            Assert.DoesNotContain("Cooking recipes", screen);
+            Assert.Equal(new[] { RecipeCategory.Smelting }, Shown());
         }
 
         [Fact]
@@ -183,6 +181,15 @@ namespace Tests
             int drained = battery.amount;
             Do("wait 3");
             Assert.True(battery.amount > drained);
+            // Without the generator: 9 is short of the furnace's 10, so nothing is drawn; 10 is.
+            var furnace = At("Camp/Furnace").GetComponent<EnergyUser>();
+            At("Camp/Generator").SetActive(false);
+            (battery.amount, furnace.hasEnergy) = (9, false);
+            Do("wait 2");
+            Assert.Equal((9, false), (battery.amount, furnace.hasEnergy));
+            battery.amount = 10;
+            Do("wait 1.1");
+            Assert.Equal((0, true, true), (battery.amount, furnace.hasEnergy, battery.boltIcon.activeSelf));
         }
 
         [Fact]

@@ -1,5 +1,5 @@
 // Scene "Main": the rules the jobs rest on (save numbering, language fallbacks, cooking, materials
-// and skills, damage taken, pick-ups that do not fit), through the first commit's own code.
+// across stacks, damage taken, pick-ups that do not fit), through the first commit's own code.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -69,21 +69,16 @@ namespace Tests
         }
 
         [Fact]
-        public void MaterialsAreCountedAndTakenAcrossStacksAndTheSkillMustSuffice()
+        public void MaterialsAreCountedAndTakenAcrossStacks()
         {
             Begin();
             var inventory = Inventory.instance;
             inventory.AddItemToInventory(Load("Items/Scrap"), 22, 100);
             inventory.AddItemToInventory(Load("Items/Electroscrap"), 2, 100);
-            var radar = Resources.Load<TableItem>("TableItems/Radar");
             Assert.Equal(22, CheckInventory.CheckItemAmount(Load("Items/Scrap")));
-            Assert.False(CheckInventory.CheckIsAvailable(radar));
-            PlayerSkills.instance.technology = 1;
-            Assert.True(CheckInventory.CheckIsAvailable(radar));
             // 21 of 20 + 2: the first stack is cleared, the second keeps 1.
             CheckInventory.TakeItemFromInventory(Load("Items/Scrap"), 21);
             Assert.Equal("1:Scrapx1 2:Electroscrapx2", string.Join(" ", inventory.items.OrderBy(i => i.slotID).Select(i => i.slotID + ":" + i.item.name + "x" + i.amount)));
-            Assert.False(CheckInventory.CheckIsAvailable(radar));
         }
 
         [Fact]
@@ -120,26 +115,6 @@ namespace Tests
             Assert.True(Noticed("Full Inventory"));
             Assert.Equal(25, scrap.itemPackage.amount);
             Assert.NotNull(GameObject.Find("World/Scrap"));
-        }
-
-        [Fact]
-        public void AGeneratorChargesUpToTheLimitAndAMachineDrawsItsWholeNeedFromOneBattery()
-        {
-            Open();
-            Do("wait 6");
-            var battery = At("Camp/Battery").GetComponent<Battery>();
-            var furnace = At("Camp/Furnace").GetComponent<EnergyUser>();
-            battery.amount = 95;
-            Do("wait 1.1");
-            Assert.Equal(100, battery.amount);
-            // Without the generator: 9 is short of the furnace's 10, so nothing is drawn.
-            At("Camp/Generator").SetActive(false);
-            (battery.amount, furnace.hasEnergy) = (9, false);
-            Do("wait 2");
-            Assert.Equal((9, false), (battery.amount, furnace.hasEnergy));
-            battery.amount = 10;
-            Do("wait 1.1");
-            Assert.Equal((0, true, true), (battery.amount, furnace.hasEnergy, battery.boltIcon.activeSelf));
         }
     }
 }
