@@ -1,5 +1,7 @@
 // Stand-in for TextMesh Pro (TMP_Text, TextMeshProUGUI, TMP_InputField, TMP_Dropdown): they hold their values and raise their events as TMP does.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -15,15 +17,67 @@ namespace TMPro
 
     public class TextMeshProUGUI : TMP_Text { }
 
-    public class TMP_Dropdown : DropdownBase<TMP_Text>
+    /// <summary>Options, value, the caption text, and the list the host picks from once a click
+    /// opened it.</summary>
+    public class TMP_Dropdown : Selectable, IPointerClickHandler, IPickable
     {
-        protected override void ShowCaption(TMP_Text caption, string text) => caption.text = text;
+        [Serializable]
+        public class OptionData
+        {
+            [SerializeField] string m_Text;
+            public OptionData() { }
+            public OptionData(string text) { m_Text = text; }
+            public string text { get => m_Text; set => m_Text = value; }
+        }
+        [Serializable] public class DropdownEvent : UnityEvent<int> { }
+
+        [SerializeField] TMP_Text m_CaptionText;
+        [SerializeField] List<OptionData> m_Options = new List<OptionData>();
+        [SerializeField] int m_Value;
+        [SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
+        bool expanded;
+
+        public TMP_Text captionText { get => m_CaptionText; set { m_CaptionText = value; RefreshShownValue(); } }
+        public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+        public int value { get => m_Value; set => Set(value, true); }
+        public void SetValueWithoutNotify(int input) => Set(input, false);
+
+        void Set(int v, bool sendCallback)
+        {
+            if (v == m_Value || m_Options.Count == 0) return;
+            m_Value = Mathf.Clamp(v, 0, m_Options.Count - 1);
+            RefreshShownValue();
+            if (sendCallback) m_OnValueChanged.Invoke(m_Value);
+        }
+
+        public void RefreshShownValue()
+        {
+            OptionData data = m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value] : null;
+            if (m_CaptionText != null) m_CaptionText.text = data?.text ?? "";
+        }
+        public void AddOptions(List<string> list) { m_Options.AddRange(list.Select(s => new OptionData(s))); RefreshShownValue(); }
+        public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
+
+        void Start() => RefreshShownValue();
+
+        public void Show() { if (IsActive() && IsInteractable()) expanded = true; }
+        public void Hide() => expanded = false;
+
+        public virtual void OnPointerClick(PointerEventData eventData) => Show();
+
+        bool IPickable.Pick(float v)
+        {
+            int index = (int)v;
+            if (!expanded || index < 0 || index >= m_Options.Count) return false;
+            value = index;
+            Hide();
+            return true;
+        }
     }
 
     public class TMP_InputField : Selectable, IPointerClickHandler, IUpdateSelectedHandler, ISelectHandler, IDeselectHandler
     {
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [Serializable] public class SelectionEvent : UnityEvent<string> { }
         [SerializeField] SelectionEvent m_OnSelect = new SelectionEvent(), m_OnDeselect = new SelectionEvent();
         public SelectionEvent onSelect { get => m_OnSelect; set => m_OnSelect = value; }
@@ -31,8 +85,6 @@ namespace TMPro
         [SerializeField] protected TMP_Text m_TextComponent;
         [SerializeField] protected string m_Text = "";
         [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-        [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
-        [SerializeField] SubmitEvent m_OnSubmit = new SubmitEvent();
         public bool onFocusSelectAll = true;
         public bool restoreOriginalTextOnEscape = true;
         bool focused, selectAll, canceled;
@@ -63,13 +115,12 @@ namespace TMPro
             if (system != null && !system.alreadySelecting && system.currentSelectedGameObject != gameObject) system.SetSelectedGameObject(gameObject);
         }
 
-        /// <summary>Ends the edit: Escape restores the text it had; onEndEdit gets the text.</summary>
+        /// <summary>Ends the edit: Escape restores the text it had.</summary>
         public void DeactivateInputField()
         {
             if (!focused) return;
             focused = false;
             if (canceled && restoreOriginalTextOnEscape) text = originalText;
-            m_OnEndEdit.Invoke(m_Text);
         }
 
         internal void TypeChar(char c)
@@ -87,7 +138,7 @@ namespace TMPro
         public virtual void OnUpdateSelected(BaseEventData eventData)
         {
             if (!focused) return;
-            if (Input.GetKeyDown(KeyCode.Return)) { m_OnSubmit.Invoke(m_Text); DeactivateInputField(); }
+            if (Input.GetKeyDown(KeyCode.Return)) DeactivateInputField();
             else if (Input.GetKeyDown(KeyCode.Escape)) { canceled = true; DeactivateInputField(); }
         }
     }

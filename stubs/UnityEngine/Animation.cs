@@ -34,7 +34,6 @@ namespace UnityEngine
         List<Curve> curves = new List<Curve>();
         Vector3 rootDelta;
         float curveTime;
-        readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
         public readonly List<string> layerNames = new List<string> { "Base Layer" };
         public float speed = 1;
         /// <summary>Where this frame's root motion takes the object.</summary>
@@ -95,10 +94,6 @@ namespace UnityEngine
             }
         }
 
-        void OnAnimatorIKPass()
-        {
-            foreach (var mb in GetComponents<MonoBehaviour>()) if (Engine.Has(mb, "OnAnimatorIK")) Engine.Message(mb, "OnAnimatorIK", 0);
-        }
         // After the state machine each frame: a script's OnAnimatorMove takes the root motion over
         // (as Unity calls it), then the IK pass.
         void LateUpdate()
@@ -106,8 +101,8 @@ namespace UnityEngine
             rootDelta = Vector3.zero;
             foreach (var m in motions)
                 if (GetBool(m.whileBool)) rootDelta += transform.forward * m.metersPerSecond * Mathf.Clamp01(GetFloat(m.speedFloat)) * Time.deltaTime * speed;
-            foreach (var mb in GetComponents<MonoBehaviour>()) if (Engine.Has(mb, "OnAnimatorMove")) Engine.Message(mb, "OnAnimatorMove");
-            OnAnimatorIKPass();
+            gameObject.SendMessage("OnAnimatorMove");
+            gameObject.SendMessage("OnAnimatorIK", 0);
         }
 
         public void SetTrigger(string name) { triggers.Add(name); StartClips(name); }
@@ -125,16 +120,14 @@ namespace UnityEngine
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
         public bool IsTriggerSet(string name) => triggers.Contains(name);
         public int GetLayerIndex(string name) => layerNames.IndexOf(name);
-        public void SetLayerWeight(int layer, float w) => layerWeights[layer] = w;
+        public void SetLayerWeight(int layer, float w) { }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { stateTag = playing.LastOrDefault()?.clip.tag };
 
-        readonly Dictionary<AvatarIKGoal, (Vector3 pos, Quaternion rot, float pw, float rw)> ik = new Dictionary<AvatarIKGoal, (Vector3, Quaternion, float, float)>();
-        (Vector3 pos, Quaternion rot, float pw, float rw) IK(AvatarIKGoal g) => ik.TryGetValue(g, out var v) ? v : (Vector3.zero, Quaternion.identity, 0, 0);
-        public void SetIKPosition(AvatarIKGoal g, Vector3 p) { var v = IK(g); v.pos = p; ik[g] = v; }
-        public void SetIKRotation(AvatarIKGoal g, Quaternion r) { var v = IK(g); v.rot = r; ik[g] = v; }
-        public void SetIKPositionWeight(AvatarIKGoal g, float w) { var v = IK(g); v.pw = w; ik[g] = v; }
-        public void SetIKRotationWeight(AvatarIKGoal g, float w) { var v = IK(g); v.rw = w; ik[g] = v; }
+        public void SetIKPosition(AvatarIKGoal g, Vector3 p) { }
+        public void SetIKRotation(AvatarIKGoal g, Quaternion r) { }
+        public void SetIKPositionWeight(AvatarIKGoal g, float w) { }
+        public void SetIKRotationWeight(AvatarIKGoal g, float w) { }
     }
 
     public class AudioClip : Object { public float length = 1; }
@@ -159,7 +152,6 @@ namespace UnityEngine.Audio
 {
     public class AudioMixer : Object
     {
-        readonly Dictionary<string, float> values = new Dictionary<string, float>();
-        public bool SetFloat(string name, float v) { values[name] = v; return true; }
+        public bool SetFloat(string name, float v) => true;
     }
 }

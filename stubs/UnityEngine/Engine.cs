@@ -25,7 +25,7 @@ namespace UnityEngine
         /// <summary>Scene builders by scene name; each builds in code what the scene file holds.</summary>
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static readonly List<string> sceneOrder = new List<string>();
-        internal static Scene currentScene = new Scene("", -1);
+        internal static Scene currentScene = new Scene("");
         internal static AsyncOperation pendingLoad;
         /// <summary>Exceptions thrown by game code inside engine calls, as Unity logs them.</summary>
         public static readonly List<Exception> errors = new List<Exception>();
@@ -133,7 +133,6 @@ namespace UnityEngine
                 list.AddRange(x.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(m => m.Name == name && !m.IsAbstract));
             return methodCache[(t, name)] = list.ToArray();
         }
-        internal static bool Has(Object o, string name) => Methods(o.GetType(), name).Length > 0;
 
         /// <summary>Calls a method by name as Unity's messages do (private ones too), with the
         /// argument if the method takes one; exceptions are logged and kept in errors.</summary>
@@ -187,7 +186,7 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { c.stack.Push(nested); continue; }
+                if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 c.wait = y;
                 if (y is WaitForSeconds ws) c.until = Time.time + ws.seconds;
                 else if (y is WaitForSecondsRealtime wr) c.until = Time.realtimeSinceStartup + wr.waitTime;
@@ -205,7 +204,6 @@ namespace UnityEngine
                 case null: return true;
                 case WaitForSeconds _: return Time.time >= c.until - 1e-5f;
                 case WaitForSecondsRealtime _: return Time.realtimeSinceStartup >= c.until - 1e-5f;
-                case CustomYieldInstruction cy: return !cy.keepWaiting;
                 case Coroutine other: return other.done || other.stopped;
                 case AsyncOperation op: return op.isDone;
                 default: return true;
@@ -226,19 +224,18 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.stopped || c.done);
         }
 
-        internal class Invocation { public MonoBehaviour target; public string method; public float due; public float repeat; }
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+        internal class Invocation { public MonoBehaviour target; public string method; public float due; }
+        internal static void AddInvoke(MonoBehaviour target, string method, float time)
         {
-            invokes.Add(new Invocation { target = target, method = method, due = Time.time + time, repeat = repeat });
+            invokes.Add(new Invocation { target = target, method = method, due = Time.time + time });
         }
         static void RunInvokes()
         {
             foreach (var inv in invokes.ToArray())
             {
                 if (!invokes.Contains(inv) || Time.time < inv.due - 1e-5f) continue;
-                if (inv.target == null) { invokes.Remove(inv); continue; }
-                if (inv.repeat >= 0) inv.due += Math.Max(inv.repeat, 1e-4f); else invokes.Remove(inv);
-                Message(inv.target, inv.method);
+                invokes.Remove(inv);
+                if (inv.target != null) Message(inv.target, inv.method);
             }
         }
 
@@ -327,7 +324,7 @@ namespace UnityEngine
         static void CallAll(string name)
         {
             foreach (var b in Live())
-                if (b.started && b.isActiveAndEnabled && !b.destroyed && Has(b, name)) Message(b, name);
+                if (b.started && b.isActiveAndEnabled && !b.destroyed) Message(b, name);
         }
 
         // ---- scenes ----
@@ -356,7 +353,7 @@ namespace UnityEngine
         {
             foreach (var g in Roots()) DestroyNow(g);
             coroutines.RemoveAll(c => c.owner == null || c.owner.destroyed);
-            currentScene = new Scene(name, sceneOrder.IndexOf(name));
+            currentScene = new Scene(name);
             Time.levelLoadTime = Time.time;
             BeginDefer();
             try { scenes[name](); }
@@ -369,7 +366,7 @@ namespace UnityEngine
             foreach (var g in objects.ToArray()) if (!IsPrefab(g)) DestroyNow(g);
             objects.Clear(); destroyQueue.Clear(); delayedDestroy.Clear(); invokes.Clear(); coroutines.Clear(); deferred.Clear();
             deferDepth = 0; fixedAccumulator = 0; pendingLoad = null; errors.Clear();
-            currentScene = new Scene("", -1);
+            currentScene = new Scene("");
             Time.Reset(); Input.Reset(); Resources.Reset();
             Application.quitRequested = false; Application.openedUrls.Clear();
             Random.InitState(12345);
@@ -390,20 +387,7 @@ namespace UnityEngine
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime;
-        float until = -1;
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting { get { if (until < 0) until = Time.realtimeSinceStartup + waitTime; return Time.realtimeSinceStartup < until - 1e-5f; } }
-    }
+    public sealed class WaitForSecondsRealtime : YieldInstruction { internal float waitTime; public WaitForSecondsRealtime(float time) { waitTime = time; } }
 
     public class AsyncOperation : YieldInstruction
     {

@@ -2,7 +2,6 @@
 // (persistent listeners in Unity) are copied by Instantiate and pointed at the copies.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine.Events
 {

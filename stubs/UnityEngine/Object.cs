@@ -247,7 +247,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
         public void StopAllCoroutines() => Engine.StopAll(this);
-        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
+        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
     }
 
     // Deep copy of a GameObject hierarchy as Instantiate makes it: serialized fields are copied,

@@ -2,7 +2,6 @@
 // Texture, Sprite, ParticleSystem, LineRenderer). Plain: they hold their values and draw
 // nothing. Camera turns screen points into rays for real.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -10,9 +9,8 @@ namespace UnityEngine
 {
     public class Material : Object
     {
-        readonly Dictionary<string, object> props = new Dictionary<string, object>();
-        public void SetColor(string n, Color c) => props[n] = c;
-        public void SetVector(string n, Vector4 v) => props[n] = v;
+        public void SetColor(string n, Color c) { }
+        public void SetVector(string n, Vector4 v) { }
     }
 
     public class Texture : Object
@@ -78,8 +76,7 @@ namespace UnityEngine
     {
         public Transform rootBone;
         public Transform[] bones = new Transform[0];
-        readonly Dictionary<int, float> blend = new Dictionary<int, float>();
-        public void SetBlendShapeWeight(int i, float w) => blend[i] = w;
+        public void SetBlendShapeWeight(int i, float w) { }
     }
 
     public class SpriteRenderer : Renderer
@@ -193,8 +190,4 @@ namespace UnityEngine
             public LayerMask collidesWith { get => ps.collidesWith; set => ps.collidesWith = value; }
         }
     }
-}
-
-namespace UnityEngine.Rendering
-{
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.AI: a NavMeshAgent moves straight toward its destination at its
 // speed; NavMesh.SamplePosition answers the nearest point of the walkable ground.
-using UnityEngine;
 
 namespace UnityEngine.AI
 {
@@ -38,7 +37,7 @@ namespace UnityEngine.AI
         public float speed = 3.5f, stoppingDistance, radius = 0.5f;
         public bool updatePosition = true, updateRotation = true;
         public bool isStopped;
-        Vector3 sim, target, vel;
+        Vector3 sim, target;
         bool hasTarget, placed;
 
         Vector3 Sim { get { if (!placed) { sim = transform.position; placed = true; } return sim; } set { sim = value; placed = true; } }
@@ -52,7 +51,6 @@ namespace UnityEngine.AI
 
         void Update()
         {
-            vel = Vector3.zero;
             if (hasTarget && !isStopped)
             {
                 Vector3 from = Sim, to = target;
@@ -60,7 +58,7 @@ namespace UnityEngine.AI
                 if (left > 0)
                 {
                     Sim = Vector3.MoveTowards(from, to, Mathf.Min(speed * Time.deltaTime, left));
-                    if (Time.deltaTime > 0) vel = (Sim - from) / Time.deltaTime;
+                    Vector3 vel = Time.deltaTime > 0 ? (Sim - from) / Time.deltaTime : Vector3.zero;
                     if (updateRotation && vel.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(new Vector3(vel.x, 0, vel.z));
                 }
             }

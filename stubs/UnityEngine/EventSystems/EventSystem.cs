@@ -27,8 +27,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        readonly EventSystem eventSystem;
-        public BaseEventData(EventSystem eventSystem) { this.eventSystem = eventSystem; }
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public struct RaycastResult

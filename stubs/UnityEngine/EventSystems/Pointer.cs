@@ -109,10 +109,9 @@ namespace UnityEngine.EventSystems
         /// <summary>The camera that sees g: none for a screen-space overlay canvas.</summary>
         internal static Camera CameraOf(GameObject g)
         {
-            if (g == null) return null;
-            var canvas = g.GetComponentInParent<Canvas>();
-            if (canvas == null) return g.transform is RectTransform ? null : Camera.main;
-            return canvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : canvas.worldCamera;
+            // Canvases draw over the screen (Screen Space - Overlay): no camera.
+            if (g == null || g.transform is RectTransform || g.GetComponentInParent<Canvas>() != null) return null;
+            return Camera.main;
         }
 
         static Vector2 ScreenPointOf(GameObject g)

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Rendering.PostProcessing (the post-processing stack): profiles hold
 // their effect settings and values; nothing is drawn.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 

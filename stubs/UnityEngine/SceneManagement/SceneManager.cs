@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.SceneManagement: loading a scene by name runs the builder that the
 // host registered under that name (Engine.scenes); a load is carried out at the next frame.
-using System;
 using UnityEngine;
 
 namespace UnityEngine.SceneManagement
@@ -8,8 +7,7 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         readonly string sceneName;
-        readonly int index;
-        internal Scene(string name, int buildIndex) { sceneName = name; index = buildIndex; }
+        internal Scene(string name) { sceneName = name; }
         public string name => sceneName;
     }
 

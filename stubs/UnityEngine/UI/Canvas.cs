@@ -1,13 +1,7 @@
 // Stand-in for Canvas, CanvasGroup, CanvasScaler and RectTransformUtility: they hold their values; the utility computes against the RectTransform pose.
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay }
-
-    public class Canvas : Behaviour
-    {
-        public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
-        public Camera worldCamera;
-    }
+    public class Canvas : Behaviour { }
 
     public class CanvasGroup : Behaviour
     {

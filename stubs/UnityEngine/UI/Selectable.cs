@@ -1,7 +1,5 @@
-// Stand-in for UnityEngine.UI's controls (Selectable, Button, Toggle, Slider, and the base of TMP_Dropdown): they hold their values and raise their events as Unity does.
+// Stand-in for UnityEngine.UI's controls (Selectable, Button, Toggle, Slider): they hold their values and raise their events as Unity does.
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -79,18 +77,14 @@ namespace UnityEngine.UI
     public class Slider : Selectable, IPickable
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
-        [SerializeField] float m_MinValue;
-        [SerializeField] float m_MaxValue = 1;
-        [SerializeField] bool m_WholeNumbers;
-        [SerializeField] protected float m_Value;
+        [SerializeField] float m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
         public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public virtual float value { get => m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; set => Set(value, true); }
+        public float value { get => m_Value; set => Set(value, true); }
 
-        protected virtual void Set(float input, bool sendCallback)
+        void Set(float input, bool sendCallback)
         {
-            float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_WholeNumbers) v = Mathf.Round(v);
+            float v = Mathf.Clamp01(input);
             if (m_Value == v) return;
             m_Value = v;
             if (sendCallback) m_OnValueChanged.Invoke(v);
@@ -100,65 +94,6 @@ namespace UnityEngine.UI
         {
             if (!IsActive() || !IsInteractable()) return false;
             value = v;
-            return true;
-        }
-    }
-
-    /// <summary>TMP_Dropdown's base (UnityEngine.UI.Dropdown's in Unity): options, value,
-    /// the caption text, and the list the host picks from once a click opened it.</summary>
-    public abstract class DropdownBase<TText> : Selectable, IPointerClickHandler, IPickable where TText : Graphic
-    {
-        [Serializable]
-        public class OptionData
-        {
-            [SerializeField] string m_Text;
-            public OptionData() { }
-            public OptionData(string text) { m_Text = text; }
-            public string text { get => m_Text; set => m_Text = value; }
-        }
-        [Serializable] public class DropdownEvent : UnityEvent<int> { }
-
-        [SerializeField] TText m_CaptionText;
-        [SerializeField] List<OptionData> m_Options = new List<OptionData>();
-        [SerializeField] int m_Value;
-        [SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
-        bool expanded;
-
-        public TText captionText { get => m_CaptionText; set { m_CaptionText = value; RefreshShownValue(); } }
-        public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public int value { get => m_Value; set => Set(value, true); }
-        public void SetValueWithoutNotify(int input) => Set(input, false);
-
-        void Set(int v, bool sendCallback)
-        {
-            if (v == m_Value || m_Options.Count == 0) return;
-            m_Value = Mathf.Clamp(v, 0, m_Options.Count - 1);
-            RefreshShownValue();
-            if (sendCallback) m_OnValueChanged.Invoke(m_Value);
-        }
-
-        public void RefreshShownValue()
-        {
-            OptionData data = m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value] : null;
-            if (m_CaptionText != null) ShowCaption(m_CaptionText, data?.text ?? "");
-        }
-        protected abstract void ShowCaption(TText caption, string text);
-        public void AddOptions(List<string> list) { m_Options.AddRange(list.Select(s => new OptionData(s))); RefreshShownValue(); }
-        public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
-
-        protected virtual void Start() => RefreshShownValue();
-
-        public void Show() { if (IsActive() && IsInteractable()) expanded = true; }
-        public void Hide() => expanded = false;
-
-        public virtual void OnPointerClick(PointerEventData eventData) => Show();
-
-        bool IPickable.Pick(float v)
-        {
-            int index = (int)v;
-            if (!expanded || index < 0 || index >= m_Options.Count) return false;
-            value = index;
-            Hide();
             return true;
         }
     }
