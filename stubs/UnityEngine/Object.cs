@@ -177,7 +177,12 @@ namespace UnityEngine
             list.AddRange(g.components.Where(c => type.IsInstanceOfType(c) && !c.destroyed));
             foreach (var child in g.tr.children.ToArray()) Collect(child.gameObject, type, includeInactive, list);
         }
-        public T GetComponentInParent<T>() => GetComponentsInParent<T>().FirstOrDefault();
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = tr; t != null; t = t.parent)
+                if (t.gameObject.activeInHierarchy || t.gameObject.isPrefab) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
+            return default;
+        }
         public T[] GetComponentsInParent<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -306,6 +311,10 @@ namespace UnityEngine
             return g;
         }
 
+        /// <summary>Whether t has a parameterless constructor.</summary>
+        internal static bool Plain(Type t) => t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+        /// <summary>A new t: by its parameterless constructor, else (as Unity's serializer) made without running one.</summary>
+        internal static object New(Type t, bool plain) => plain ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
         internal static IEnumerable<FieldInfo> SerializedFields(Type t)
         {
             for (; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
@@ -341,11 +350,11 @@ namespace UnityEngine
                 foreach (var e in list) nl.Add(CopyValue(e, map));
                 return nl;
             }
-            bool plain = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+            bool plain = Plain(t);
             // Unity's serializer copies a game's [Serializable] class whatever its constructors.
             if (t.IsDefined(typeof(SerializableAttribute), false) && (plain || t.Assembly != typeof(object).Assembly))
             {
-                var n = plain ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+                var n = New(t, plain);
                 CopyFields(v, n, map);
                 return n;
             }

@@ -21,24 +21,7 @@ namespace UnityEngine
         /// <summary>The point of the collider nearest to p (p itself when inside).</summary>
         public virtual Vector3 ClosestPoint(Vector3 p) => bounds.ClosestPoint(p);
         public Vector3 ClosestPointOnBounds(Vector3 p) => bounds.ClosestPoint(p);
-        internal virtual bool RayHit(Ray ray, float max, out float dist, out Vector3 normal)
-        {
-            Bounds b = bounds; dist = 0; normal = Vector3.up;
-            float tmin = 0, tmax = max;
-            for (int i = 0; i < 3; i++)
-            {
-                float o = ray.origin[i], d = ray.direction[i], mn = b.min[i], mx = b.max[i];
-                if (Math.Abs(d) < 1e-8f) { if (o < mn || o > mx) return false; continue; }
-                float t1 = (mn - o) / d, t2 = (mx - o) / d;
-                Vector3 n = Vector3.zero; n[i] = -Math.Sign(d);
-                if (t1 > t2) (t1, t2) = (t2, t1);
-                if (t1 > tmin) { tmin = t1; normal = n; }
-                tmax = Math.Min(tmax, t2);
-                if (tmin > tmax) return false;
-            }
-            dist = tmin;
-            return true;
-        }
+        internal virtual bool RayHit(Ray ray, float max, out float dist, out Vector3 normal) => Physics.RayBox(ray, bounds, max, out dist, out normal);
     }
 
     public class BoxCollider : Collider
@@ -203,8 +186,7 @@ namespace UnityEngine
             {
                 if (!InMask(c, mask)) continue;
                 Bounds b = c.bounds; b.extents += Vector3.one * radius;
-                var grown = new Bounds(b.center, b.size);
-                if (RayBox(ray, grown, max, out float d) && d < best)
+                if (RayBox(ray, b, max, out float d, out _) && d < best)
                 {
                     best = d;
                     hit = new RaycastHit { collider = c, distance = d, point = c.ClosestPoint(ray.GetPoint(d)), normal = -ray.direction };
@@ -212,16 +194,18 @@ namespace UnityEngine
             }
             return hit.collider != null;
         }
-        static bool RayBox(Ray ray, Bounds b, float max, out float dist)
+        /// <summary>Where the ray enters the box within max, and the face's normal there.</summary>
+        internal static bool RayBox(Ray ray, Bounds b, float max, out float dist, out Vector3 normal)
         {
-            float tmin = 0, tmax = max; dist = 0;
+            float tmin = 0, tmax = max; dist = 0; normal = Vector3.up;
             for (int i = 0; i < 3; i++)
             {
                 float o = ray.origin[i], d = ray.direction[i];
                 if (Math.Abs(d) < 1e-8f) { if (o < b.min[i] || o > b.max[i]) return false; continue; }
                 float t1 = (b.min[i] - o) / d, t2 = (b.max[i] - o) / d;
                 if (t1 > t2) (t1, t2) = (t2, t1);
-                tmin = Math.Max(tmin, t1); tmax = Math.Min(tmax, t2);
+                if (t1 > tmin) { tmin = t1; normal = Vector3.zero; normal[i] = -Math.Sign(d); }
+                tmax = Math.Min(tmax, t2);
                 if (tmin > tmax) return false;
             }
             dist = tmin;

@@ -166,8 +166,8 @@ namespace UnityEngine
             if (info.Kind != JsonTypeInfoKind.Object || typeof(Object).IsAssignableFrom(info.Type)) return;
             info.Properties.Clear();
             // Like Unity, a class without a parameterless constructor is made without running one.
-            bool plain = info.Type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
-            info.CreateObject = () => plain ? Activator.CreateInstance(info.Type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(info.Type);
+            bool plain = Cloner.Plain(info.Type);
+            info.CreateObject = () => Cloner.New(info.Type, plain);
             foreach (var f in Cloner.SerializedFields(info.Type))
             {
                 var p = info.CreateJsonPropertyInfo(f.FieldType, f.Name);

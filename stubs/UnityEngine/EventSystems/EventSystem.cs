@@ -70,7 +70,7 @@ namespace UnityEngine.EventSystems
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             if (target == null) return false;
-            var handlers = target.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToArray();
+            var handlers = Handlers<T>(target);
             foreach (var h in handlers)
             {
                 try { functor(h, eventData); }
@@ -82,13 +82,14 @@ namespace UnityEngine.EventSystems
         /// <summary>Sends the event to the nearest object from root upwards that handles it; returns that object.</summary>
         public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
-            for (Transform t = root == null ? null : root.transform; t != null; t = t.parent)
-                if (Execute(t.gameObject, eventData, functor)) return t.gameObject;
-            return null;
+            GameObject handler = GetEventHandler<T>(root);
+            Execute(handler, eventData, functor);
+            return handler;
         }
 
-        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler
-            => go != null && go.GetComponents<T>().Any(h => !(h is Behaviour b) || b.isActiveAndEnabled);
+        static T[] Handlers<T>(GameObject go) => go.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToArray();
+
+        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler => go != null && Handlers<T>(go).Length > 0;
 
         public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
         {

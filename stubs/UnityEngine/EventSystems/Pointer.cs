@@ -96,14 +96,7 @@ namespace UnityEngine.EventSystems
         {
             // Only UI is hit: the scenes have no PhysicsRaycaster, so world objects get no pointer events.
             if (g == null || !g.activeInHierarchy || g.GetComponentInParent<Canvas>() == null) return false;
-            for (Transform t = g.transform; t != null; t = t.parent)
-                foreach (var group in t.GetComponents<CanvasGroup>())
-                {
-                    if (!group.enabled) continue;
-                    if (!group.blocksRaycasts) return false;
-                    if (group.ignoreParentGroups) return true;
-                }
-            return true;
+            return CanvasGroup.AllowAbove(g.transform, group => group.blocksRaycasts);
         }
 
         /// <summary>The camera that sees g: none for a screen-space overlay canvas.</summary>

@@ -8,6 +8,19 @@ namespace UnityEngine
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
         public bool ignoreParentGroups { get; set; }
+
+        /// <summary>Whether every enabled group from t up (to one that ignores its parents) allows it.</summary>
+        internal static bool AllowAbove(Transform t, System.Func<CanvasGroup, bool> allows)
+        {
+            for (; t != null; t = t.parent)
+                foreach (var g in t.GetComponents<CanvasGroup>())
+                {
+                    if (!g.enabled) continue;
+                    if (!allows(g)) return false;
+                    if (g.ignoreParentGroups) return true;
+                }
+            return true;
+        }
     }
 
     public static class RectTransformUtility

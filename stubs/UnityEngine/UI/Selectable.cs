@@ -11,18 +11,7 @@ namespace UnityEngine.UI
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
 
         /// <summary>Interactable, and no enabled CanvasGroup above forbids it.</summary>
-        public virtual bool IsInteractable()
-        {
-            if (!m_Interactable) return false;
-            for (Transform t = transform; t != null; t = t.parent)
-                foreach (var g in t.GetComponents<CanvasGroup>())
-                {
-                    if (!g.enabled) continue;
-                    if (!g.interactable) return false;
-                    if (g.ignoreParentGroups) return true;
-                }
-            return true;
-        }
+        public virtual bool IsInteractable() => m_Interactable && CanvasGroup.AllowAbove(transform, g => g.interactable);
 
         public virtual void Select()
         {
