@@ -2,7 +2,6 @@
 // Texture, Sprite, ParticleSystem, LineRenderer). Plain: they hold their values and draw
 // nothing. Camera turns screen points into rays for real.
 using System;
-using System.IO;
 using System.Linq;
 
 namespace UnityEngine

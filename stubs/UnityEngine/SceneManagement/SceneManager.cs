@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.SceneManagement: loading a scene by name runs the builder that the
 // host registered under that name (Engine.scenes); a load is carried out at the next frame.
-using UnityEngine;
 
 namespace UnityEngine.SceneManagement
 {
