@@ -11,18 +11,6 @@ namespace Tests
 {
     public class ExtrasTests : Play
     {
-        /// <summary>A new game past its intro, its two tutorial windows closed by holding Skip.</summary>
-        void Begin(bool fromMenu = false)
-        {
-            if (!fromMenu)
-            {
-                SaveSystem.savePath = null;
-                GameplayManager.playerName = "Tester";
-                Engine.LoadNow("Main");
-            }
-            Do("wait 5", "hold Space", "wait 1", "release Space", "wait 1", "hold Space", "wait 1", "release Space");
-        }
-
         /// <summary>Walks west into the clearing, where the pick-ups and the way out are.</summary>
         void GoToClearing() => Do("hover Clearing/Mushrooms", "hold A", "wait 4", "release A", "wait 0.5");
 
@@ -31,7 +19,7 @@ namespace Tests
         [Fact]
         public void PickUpsCountTowardAchievementsButNoUnlockReachesSteam()
         {
-            Begin();
+            NewGame();
             GoToClearing();
             foreach (var name in Enumerable.Range(0, 10).Select(i => "Herb" + i).Concat(new[] { "Scrap", "Electroscrap", "Mushrooms", "LostBag" }))
                 Do("hover Clearing/" + name, "press E");
@@ -44,14 +32,14 @@ namespace Tests
             Assert.Equal(0, SteamUserStats.storeCalls);
 
             Do("press Escape", "click NewSave", "frames 2");
-            var saved = JsonUtility.FromJson<DataContainer>(File.ReadAllText(Directory.GetFiles(Path.Combine(dataDir, "Saves")).Single()));
+            var saved = OnlySave();
             Assert.Equal((10, 1), (saved.statsData.collectedHerbs, saved.statsData.collectedScrap));
         }
 
         [Fact]
         public void ConsoleOpensWhilePausedRunsEveryCommandOfItsListAndInsertsItems()
         {
-            Begin();
+            NewGame();
             var console = ConsoleManager.instance;
             Do("press BackQuote");
             Assert.False(console.consoleWindow.activeSelf);
@@ -89,7 +77,7 @@ namespace Tests
         [Fact]
         public void ConsoleCampCommandsActOnlyOnTheCampThePlayerIsIn()
         {
-            Begin();
+            NewGame();
             var console = ConsoleManager.instance;
             var player = PlayerController.instance.transform;
             Do("press Escape", "press BackQuote");
@@ -115,7 +103,7 @@ namespace Tests
         [Fact]
         public void TheWayOutFadesAndLoadsEndProlog()
         {
-            Begin();
+            NewGame();
             Do("hover Clearing/EndProlog", "press E");
             Assert.Contains("Notification/Window/Text \"Too Far!\"", Screen());
             GoToClearing();
@@ -135,7 +123,7 @@ namespace Tests
             Do("click Close", "click Settings", "pick Language 1", "click Back", "click NewGame", "wait 0.6");
             Assert.Contains("DifficultyBar \"- Normalny -\"", Screen());
             Do("click Play", "wait 1");
-            Begin(true);
+            SkipIntro();
             Do("hover Clearing/Scrap", "frames 1");
             string s = Screen();
             Assert.Contains("HoverLabel \"Złom (5)\"", s);
@@ -152,7 +140,6 @@ namespace Tests
         [Fact]
         public void CraftingItemsAreExportedWhenTheSceneStarts()
         {
-            SaveSystem.savePath = null;
             Engine.LoadNow("Main");
             Do("frames 1");
             var export = JsonUtility.FromJson<JsonExportert.JsonExporter.ItemContainerJson>(File.ReadAllText(Path.Combine(dataDir, "dane4.json")));
@@ -164,7 +151,7 @@ namespace Tests
         [Fact]
         public void TheWalkerStepsItsLegsInTurnAsThePlayerWalks()
         {
-            Begin();
+            NewGame();
             Do("press Escape", "press BackQuote");
             Console("usewalker");
             Do("press Escape");

@@ -2,32 +2,19 @@
 // a camp's raid held off by a turret, and the boss of a raid day; played west of the start.
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Tests
 {
     public class FightTests : Play
     {
-        static Transform Player => PlayerController.instance.transform;
         static int Health => PlayerStats.instance.currentHealth;
-
-        /// <summary>A new game past its intro and tutorial windows.</summary>
-        void Start()
-        {
-            (SaveSystem.savePath, GameplayManager.currentDifficultyLevel) = (null, DifficultyLevel.Normal);
-            Engine.LoadNow("Main");
-            Do("wait 5", "hold Space", "wait 1", "release Space", "wait 1", "hold Space", "wait 1", "release Space");
-        }
-
-        static void Give(string item, int amount = 1) => Inventory.instance.AddItemToInventory(Resources.Load<Item>(item), amount, 100);
 
         /// <summary>Fight mode needs a weapon in hand (the sword beside the start) and a quest item.</summary>
         void Armed()
         {
-            Start();
+            NewGame();
             Do("hover World/Sword", "press E");
             QuestInventory.instance.questItems.Add(Resources.Load<Item>("Quests/Items/TeleportKey"));
         }
@@ -57,7 +44,7 @@ namespace Tests
         [Fact]
         public void AMeleeRobotPatrolsThenChasesThePlayerToArmsLengthAndStrikes()
         {
-            Start();
+            NewGame();
             Warp(new Vector3(-40, 0, 70));
             Do("wait 17");
             var robot = At("MeleeRobot(Clone)").transform;
@@ -156,7 +143,7 @@ namespace Tests
         [Fact]
         public void ACampIsFoundAndSwitchedOnItsRaidComesAndABuiltTurretShootsTheRaiders()
         {
-            Start();
+            NewGame();
             Give("Items/Scrap", 3);
             Give("Items/Electroscrap", 2);
             var camp = new Vector3(-100, 0, 40);
@@ -198,7 +185,7 @@ namespace Tests
         [Fact]
         public void TheBossComesOnlyOnARaidDayChasesAttacksAndAWindowParksIt()
         {
-            Start();
+            NewGame();
             var spawner = new Vector3(-100, 0, 110);
             Warp(spawner - new Vector3(0, 0, 17));
             Do("mouse 960 900", "hold W", "wait 2", "release W", "wait 1");

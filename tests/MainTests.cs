@@ -10,17 +10,17 @@ namespace Tests
 {
     public class MainTests : Play
     {
-        void NewGame()
+        /// <summary>A new game as "Tester", its intro left to play (NewGame also skips it).</summary>
+        void StartIntro()
         {
-            SaveSystem.savePath = null;
-            (GameplayManager.playerName, GameplayManager.currentDifficultyLevel, GameplayManager.isLocked) = ("Tester", DifficultyLevel.Normal, false);
+            GameplayManager.playerName = "Tester";
             Engine.LoadNow("Main");
         }
 
         [Fact]
         public void NewGamePlaysTheIntroIntoTheTutorial()
         {
-            NewGame();
+            StartIntro();
             Do("wait 2");
             Assert.DoesNotContain("HUD/", Screen());
             Do("wait 8");
@@ -36,7 +36,6 @@ namespace Tests
         public void ASaveFromThePauseMenuLoadsBack()
         {
             NewGame();
-            Do("wait 5", "hold Space", "wait 1", "release Space", "wait 1", "hold Space", "wait 1", "release Space");
             foreach (var item in new[] { "Helmet", "BackpackLamp", "SmallMeal" }) Do("hover World/" + item, "press E");
             Do("click Inventory/Slots/Slot0 right", "click Inventory/Slots/Slot1 right", "hold W", "wait 1", "release W", "wait 6", "press Escape");
             Assert.Equal(0, Time.timeScale);
@@ -50,7 +49,7 @@ namespace Tests
             Do("wait 8", "hold D", "wait 1", "release D", "press Escape");
             Assert.Equal(97, PlayerStats.instance.currentHunger);
             Do("click SaveList/SaveSlot(Clone)", "frames 2");
-            saved = JsonUtility.FromJson<DataContainer>(File.ReadAllText(Directory.GetFiles(Path.Combine(dataDir, "Saves")).Single()));
+            saved = OnlySave();
             Assert.True(Vector3.Distance(PlayerController.instance.transform.position, saved.playerData.position) < 0.05f);
             Do("wait 1", "click Inventory/Slots/Slot0 right", "hold D", "wait 1", "release D", "press Escape");
             Assert.Contains("LoadList/SaveSlot(Clone)/Description \"Tester ", Screen());

@@ -46,6 +46,31 @@ namespace Tests
             return output.ToString();
         }
 
+        /// <summary>Closes the intro's two tutorial windows by holding Skip.</summary>
+        protected void SkipIntro() => Do("wait 5", "hold Space", "wait 1", "release Space", "wait 1", "hold Space", "wait 1", "release Space");
+
+        /// <summary>A new game as "Tester" at the given level, past its intro and its two tutorial windows.</summary>
+        protected void NewGame(DifficultyLevel level = DifficultyLevel.Normal)
+        {
+            (GameplayManager.playerName, GameplayManager.currentDifficultyLevel) = ("Tester", level);
+            Engine.LoadNow("Main");
+            SkipIntro();
+        }
+
+        protected static Transform Player => PlayerController.instance.transform;
+
+        /// <summary>Puts an item (a Resources path) into the inventory, undamaged.</summary>
+        protected static void Give(string item, int amount = 1) => Inventory.instance.AddItemToInventory(Resources.Load<Item>(item), amount, 100);
+
+        /// <summary>The inventory, slot by slot: "slot:namexamount".</summary>
+        protected static string Items() => string.Join(" ", Inventory.instance.items.OrderBy(i => i.slotID).Select(i => i.slotID + ":" + i.item.name + "x" + i.amount));
+
+        /// <summary>A notice shown now or waiting for its turn.</summary>
+        protected static bool Noticed(string text) => Notification.instance.notificationText.text == text || Notification.instance.messages.Any(m => m.text == text);
+
+        /// <summary>The one save in the data folder.</summary>
+        protected DataContainer OnlySave() => JsonUtility.FromJson<DataContainer>(File.ReadAllText(Directory.GetFiles(Path.Combine(dataDir, "Saves")).Single()));
+
         protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
         protected static GameObject At(string path) => Session.Find(path);
 

@@ -11,27 +11,15 @@ namespace Tests
 {
     public class PlayerTests : Play
     {
-        /// <summary>A new game whose intro has played and whose two tutorial windows were closed by holding Skip.</summary>
-        void Begin(DifficultyLevel level = DifficultyLevel.Normal)
-        {
-            SaveSystem.savePath = null;
-            (GameplayManager.currentDifficultyLevel, GameplayManager.isLocked) = (level, false);
-            Engine.LoadNow("Main");
-            Do("wait 5", "hold Space", "wait 1", "release Space", "wait 1", "hold Space", "wait 1", "release Space");
-        }
-
         void Take(params string[] items)
         {
             foreach (var i in items) Do("hover World/" + i, "press E");
         }
 
-        static string Items() => string.Join(" ", Inventory.instance.items.OrderBy(i => i.slotID).Select(i => i.slotID + ":" + i.item.name + "x" + i.amount));
-        static Transform Player => PlayerController.instance.transform;
-
         [Fact]
         public void MoveRunAutoRunAndTheCameraFollowsTurnsAndZooms()
         {
-            Begin();
+            NewGame();
             var cam = Camera.main.transform;
             Do("hold W", "wait 2", "release W", "wait 1");
             float walked = Player.position.z;
@@ -64,7 +52,7 @@ namespace Tests
         [Fact]
         public void FootstepsSoundTheGroundUnderThePlayerAndPrintTheDesertSand()
         {
-            Begin();
+            NewGame();
             var (footsteps, audio) = (Player.GetComponent<PlayerFootsteps>(), Player.GetComponent<AudioSource>());
             int Prints() => Object.FindObjectsOfType<Transform>().Count(t => t.name == "Footprint(Clone)");
             Do("hold W", "wait 2", "release W");
@@ -83,7 +71,6 @@ namespace Tests
         [Fact]
         public void TutorialWindowsQueueCloseByHoldingSkipAndShowOnce()
         {
-            SaveSystem.savePath = null;
             Engine.LoadNow("Main");
             Do("wait 5");
             Assert.Contains("Tutorial/Start01/Text", Screen());
@@ -109,7 +96,7 @@ namespace Tests
         [Fact]
         public void HungerAndOxygenFollowTheDifficultyWarnAndDeathLeadsToDead()
         {
-            Begin(DifficultyLevel.Hard);
+            NewGame(DifficultyLevel.Hard);
             var stats = PlayerStats.instance;
             stats.currentHunger = 16;
             Do("wait 10.5");
@@ -138,7 +125,7 @@ namespace Tests
         [Fact]
         public void TheDayAdvancesTheLightsFollowAndANewDayAutosaves()
         {
-            Begin();
+            NewGame();
             Take("BackpackLamp");
             Do("click Inventory/Slots/Slot0 right", "frames 1");
             var light = LightManager.instance.playerLight;
@@ -156,7 +143,7 @@ namespace Tests
             // The autosave waits until half a minute after the scene started.
             Assert.False(Directory.Exists(Path.Combine(dataDir, "Saves")));
             Do("wait 25");
-            var saved = JsonUtility.FromJson<DataContainer>(File.ReadAllText(Directory.GetFiles(Path.Combine(dataDir, "Saves")).Single()));
+            var saved = OnlySave();
             Assert.True(saved.saveInfo.autosave);
             Assert.Equal(2, saved.currentTime.day);
             Assert.Equal(501, saved.backpackItems.Single().itemID);
@@ -165,7 +152,7 @@ namespace Tests
         [Fact]
         public void ItemsArePickedUpWithTheirNoticesAndFoundByRadarAndF()
         {
-            Begin();
+            NewGame();
             Do("hover World/Axe", "frames 1");
             Assert.Contains("HoverLabel \"Axe\"", Screen());
             Assert.True(At("World/Axe").GetComponent<Outline>().enabled);
@@ -195,7 +182,7 @@ namespace Tests
         [Fact]
         public void HotbarDragAndDropSplitMergeRestackAndDropOnTheGround()
         {
-            Begin();
+            NewGame();
             Take("Axe", "Radar", "Scrap");
             Assert.Equal("0:Axex1 1:Radarx1 2:Scrapx20 3:Scrapx10", Items());
             Do("press Alpha3", "frames 1");
@@ -229,7 +216,7 @@ namespace Tests
         [Fact]
         public void FoodPotionArmourAndBackpackItemsAreUsedWithTheirEffect()
         {
-            Begin();
+            NewGame();
             Take("SmallMeal", "ArmorPotion", "Helmet", "BackpackLamp");
             PlayerStats.instance.currentHunger = 50;
             Do("click Inventory/Slots/Slot0 right", "frames 1");
@@ -252,7 +239,7 @@ namespace Tests
         [Fact]
         public void PlayerMenuTabsOpenAndCloseAndTheCharacterMenuShowsItemInfo()
         {
-            Begin();
+            NewGame();
             Take("SmallMeal", "Axe");
             Do("press I", "wait 0.5", "hover Inventory/Slots/Slot0", "frames 1");
             string screen = Screen();

@@ -1,6 +1,5 @@
 // Scene "Main", jobs 16-24 (chests, crafting, building, energy, cooking, smelting, farming,
 // gathering), played at the camp east of the start.
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,23 +8,12 @@ namespace Tests
 {
     public class ProductionTests : Play
     {
-        static Transform Player => PlayerController.instance.transform;
-
-        /// <summary>A new game past its intro and its two tutorial windows.</summary>
-        void NewGame()
-        {
-            SaveSystem.savePath = null;
-            GameplayManager.playerName = "Tester";
-            Engine.LoadNow("Main");
-            Do("wait 5", "hold Space", "wait 1", "release Space", "wait 1", "hold Space", "wait 1", "release Space");
-        }
-
         /// <summary>A new game with the given items in the inventory's first slots, after a walk
         /// east to the middle of the camp.</summary>
         void Start(params (string item, int amount)[] items)
         {
             NewGame();
-            foreach (var (item, amount) in items) Inventory.instance.AddItemToInventory(Resources.Load<Item>(item), amount, 100);
+            foreach (var (item, amount) in items) Give(item, amount);
             Do("hold D");
             while (Player.position.x < 9.7f) Do("frames 1");
             Do("release D", "wait 0.5");
@@ -39,11 +27,11 @@ namespace Tests
         static (int, int)[] Drops(Vector3 p, float r) => Object.FindObjectsOfType<TakeItem>().Where(t => t.name == "Bubble" && (t.transform.position - p).magnitude <= r)
             .Select(t => (t.itemPackage.item.id, t.itemPackage.amount)).ToArray();
 
-        /// <summary>Saves from the pause menu, then loads that save from it.</summary>
+        /// <summary>Pauses, saves from the pause menu, then loads that save from it.</summary>
         void SaveAndLoad()
         {
             // Saving resumes the game once its screenshot is taken; Escape pauses again for the load list.
-            Do("click NewSave", "frames 2", "press Escape", "click LoadList/SaveSlot(Clone)", "wait 5");
+            Do("press Escape", "click NewSave", "frames 2", "press Escape", "click LoadList/SaveSlot(Clone)", "wait 5");
         }
 
         [Fact]
@@ -66,7 +54,6 @@ namespace Tests
             // Clicking elsewhere ends the typing, so Escape then closes the chest; the next one pauses.
             Do("click Chest/Window/Slots/Slot11", "press Escape", "wait 0.5");
             Assert.False(At("Menus/Chest").transform.Find("Window").gameObject.activeSelf);
-            Do("press Escape");
             SaveAndLoad();
             chest = At("Camp/Chest").GetComponent<CustomItemContainer>();
             Assert.Equal((101, 5, 4), chest.items.Select(i => (i.item.id, i.amount, i.slotID)).Single());
@@ -273,7 +260,6 @@ namespace Tests
             Assert.True(Exists("Trunk"));
             foreach (var (spot, up) in new[] { (tree, 1f), (stump, 1f), (rock, 1f), (crate, 1.5f) })
                 Assert.Contains(Drops(spot + Vector3.up * up, 0.1f).Single(), loot.Select(id => (id, 1)));
-            Do("press Escape");
             SaveAndLoad();
             Assert.All(gathered, p => Assert.False(Exists(p)));
             Assert.True(Exists("Trunk"));

@@ -2,7 +2,6 @@
 // the bed, the map and the teleports, played at the crash site west of the start, the shed south
 // of it, the teleport station and the camp east of the start.
 using System;
-using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -12,20 +11,8 @@ namespace Tests
 {
     public class QuestTests : Play
     {
-        static Transform Player => PlayerController.instance.transform;
         static string Step => QuestCheck.GetCurrentSubquest()?.GetName();
         static bool Shown(string path) => UnityEngine.Object.FindObjectsOfType<Transform>(true).Any(t => Session.PathOf(t.gameObject).EndsWith("/" + path) && t.gameObject.activeInHierarchy);
-        /// <summary>A notice shown now or waiting for its turn.</summary>
-        static bool Noticed(string text) => Notification.instance.notificationText.text == text || Notification.instance.messages.Any(m => m.text == text);
-
-        /// <summary>A new game past its intro and its two tutorial windows.</summary>
-        void NewGame()
-        {
-            SaveSystem.savePath = null;
-            GameplayManager.playerName = "Tester";
-            Engine.LoadNow("Main");
-            Do("wait 5", "hold Space", "wait 1", "release Space", "wait 1", "hold Space", "wait 1", "release Space");
-        }
 
         /// <summary>Runs holding a movement key until the player gets there.</summary>
         void Run(string key, Func<bool> there)
@@ -224,7 +211,7 @@ namespace Tests
             Sleep();
             Assert.Equal((0.11f, 2), ((float)Math.Round(DayNightCycle.instance.currentTime, 2), DayNightCycle.instance.day));
             Assert.Equal(100, PlayerStats.instance.currentHealth);
-            var save = JsonUtility.FromJson<DataContainer>(File.ReadAllText(Directory.GetFiles(Path.Combine(dataDir, "Saves")).Single()));
+            var save = OnlySave();
             Assert.True(save.saveInfo.autosave);
             Assert.Equal(2, save.currentTime.day);
         }

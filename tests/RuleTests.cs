@@ -1,6 +1,5 @@
 // Scene "Main": the rules the jobs rest on (save numbering, language fallbacks, cooking, materials
 // across stacks, damage taken, pick-ups that do not fit), through the first commit's own code.
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -10,13 +9,6 @@ namespace Tests
 {
     public class RuleTests : Play
     {
-        /// <summary>A new game past its intro and its two tutorial windows.</summary>
-        void Begin()
-        {
-            Engine.LoadNow("Main");
-            Do("wait 5", "hold Space", "wait 1", "release Space", "wait 1", "hold Space", "wait 1", "release Space");
-        }
-
         /// <summary>The scene's objects awake, the intro left playing.</summary>
         void Open()
         {
@@ -25,12 +17,11 @@ namespace Tests
         }
 
         static Item Load(string path) => Resources.Load<Item>(path);
-        static bool Noticed(string text) => Notification.instance.notificationText.text == text || Notification.instance.messages.Any(m => m.text == text);
 
         [Fact]
         public void NewSavesTakeTheNextFreeNumberAndTheAutosaveIsOneFileOverwritten()
         {
-            Begin();
+            NewGame();
             Do("press Escape", "click NewSave", "frames 2", "press Escape", "click NewSave", "frames 2");
             SaveSystem.instance.AutoSave();
             DayNightCycle.instance.time = 600;
@@ -71,14 +62,13 @@ namespace Tests
         [Fact]
         public void MaterialsAreCountedAndTakenAcrossStacks()
         {
-            Begin();
-            var inventory = Inventory.instance;
-            inventory.AddItemToInventory(Load("Items/Scrap"), 22, 100);
-            inventory.AddItemToInventory(Load("Items/Electroscrap"), 2, 100);
+            NewGame();
+            Give("Items/Scrap", 22);
+            Give("Items/Electroscrap", 2);
             Assert.Equal(22, CheckInventory.CheckItemAmount(Load("Items/Scrap")));
             // 21 of 20 + 2: the first stack is cleared, the second keeps 1.
             CheckInventory.TakeItemFromInventory(Load("Items/Scrap"), 21);
-            Assert.Equal("1:Scrapx1 2:Electroscrapx2", string.Join(" ", inventory.items.OrderBy(i => i.slotID).Select(i => i.slotID + ":" + i.item.name + "x" + i.amount)));
+            Assert.Equal("1:Scrapx1 2:Electroscrapx2", Items());
         }
 
         [Fact]
@@ -102,9 +92,9 @@ namespace Tests
         [Fact]
         public void APickUpThatDoesNotFullyFitLeavesTheRestOnTheGround()
         {
-            Begin();
-            Inventory.instance.AddItemToInventory(Load("Items/Axe"), 22, 100);
-            Inventory.instance.AddItemToInventory(Load("Items/Scrap"), 35, 100);
+            NewGame();
+            Give("Items/Axe", 22);
+            Give("Items/Scrap", 35);
             var scrap = At("World/Scrap").GetComponent<TakeItem>();
             Do("hover World/Scrap", "press E", "frames 1");
             Assert.Equal((25, 40), (scrap.itemPackage.amount, CheckInventory.CheckItemAmount(Load("Items/Scrap"))));
