@@ -349,6 +349,12 @@ public class DayNightCycle : MonoBehaviour
         lastTime = currentTime;
     }
 
+    // A saved wait already holds the late-day day that the waitDays setter adds.
+    public void LoadWaitDays(int days)
+    {
+        _waitDays = days;
+    }
+
     public static DayNightCycle instance;
 
     void SetBiome()

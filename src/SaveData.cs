@@ -125,7 +125,7 @@ public class SaveData : MonoBehaviour
         LoadManager.LoadDestroyedItems(data.destroyedItems, data.dugTrees);
         LoadManager.LoadFilters(data.filterDatas);
         LoadManager.LoadQuestsData(data.questContainer);
-        DayNightCycle.instance.waitDays = data.currentTime.waitDays;
+        DayNightCycle.instance.LoadWaitDays(data.currentTime.waitDays);
         LoadManager.LoadSwitchInteractionsData(data.switchInteractions);
         LoadManager.LoadGiveInteractionsData(data.giveInteractions);
         LoadManager.LoadChestsData(data.chestsData);

@@ -1,5 +1,6 @@
 // Scene "Main": the rules the jobs rest on (save numbering, language fallbacks, cooking, materials
-// across stacks, damage taken, pick-ups that do not fit), through the first commit's own code.
+// across stacks, damage taken, pick-ups that do not fit, waits across a save), through the first
+// commit's own code.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -105,6 +106,18 @@ namespace Tests
             Assert.True(Noticed("Full Inventory"));
             Assert.Equal(25, scrap.itemPackage.amount);
             Assert.NotNull(GameObject.Find("World/Scrap"));
+        }
+
+        [Fact]
+        public void AWaitSetLateInTheDayAddsItsDayOnceAndASaveKeepsIt()
+        {
+            NewGame();
+            var cycle = DayNightCycle.instance;
+            cycle.LoadTime(0.9f);
+            cycle.waitDays = 2;
+            Assert.Equal(3, cycle.waitDays);
+            Do("press Escape", "click NewSave", "frames 1", "press Escape", "click LoadList/SaveSlot(Clone)", "wait 5");
+            Assert.Equal(3, DayNightCycle.instance.waitDays);
         }
     }
 }
