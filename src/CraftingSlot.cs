@@ -29,13 +29,7 @@ public class CraftingSlot : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
             }
 
             RequiredItems required = craftingItem.requiredItems[i];
-            int have = CheckInventory.CheckItemAmount(required.item);
-            RequiredSlot slot = child.GetComponent<RequiredSlot>();
-            slot.icon.texture = required.item.icon;
-            slot.amount.text = have + " / " + required.amount;
-            slot.amount.color = have >= required.amount ? Color.green : Color.red;
-            slot.item = required.item;
-            child.SetActive(true);
+            child.GetComponent<RequiredSlot>().Show(required.item, CheckInventory.CheckItemAmount(required.item), required.amount);
         }
 
         menu.info.SetActive(true);

@@ -237,7 +237,7 @@ public static class ItemManager
 	}
 
 	// Moves what fits of from into the stack to; true when from is used up.
-	static bool Pour(InventoryItem from, InventoryItem to)
+	public static bool Pour(InventoryItem from, InventoryItem to)
 	{
 		if (from.item.id != to.item.id || !to.item.stackable)
 			return false;

@@ -41,12 +41,7 @@ public class OxygenFilter : MonoBehaviour
             }
 
             FilterRequired required = filter.requiredItems[i];
-            RequiredSlot slot = child.GetComponent<RequiredSlot>();
-            slot.icon.texture = required.item.icon;
-            slot.amount.text = required.currentAmount + " / " + required.requiredAmount;
-            slot.amount.color = required.currentAmount >= required.requiredAmount ? Color.green : Color.red;
-            slot.item = required.item;
-            child.SetActive(true);
+            child.GetComponent<RequiredSlot>().Show(required.item, required.currentAmount, required.requiredAmount);
         }
     }
 }

@@ -95,11 +95,7 @@ public class Slot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
 
 		if (dropItem.item.id == dragItem.item.id && dropItem.item.stackable)
 		{
-			int moved = Mathf.Clamp(ItemManager.maxStack - dropItem.amount, 0, dragItem.amount);
-			dropItem.amount += moved;
-			dragItem.amount -= moved;
-
-			if (dragItem.amount <= 0)
+			if (ItemManager.Pour(dragItem, dropItem))
 			{
 				drag.slotList.Remove(dragItem);
 				drag.empty = true;
