@@ -6,10 +6,11 @@ using UnityEngine;
 /// </summary>
 public class BuildPoint : MonoBehaviour
 {
-    [HideInInspector] public bool hasContact;
     [HideInInspector] public List<int> layers = new List<int>();
 
     private List<Collider> colliders = new List<Collider>();
+
+    public bool hasContact => colliders.Count > 0;
 
     void OnDisable()
     {
@@ -43,7 +44,5 @@ public class BuildPoint : MonoBehaviour
             if (!layers.Contains(col.gameObject.layer))
                 layers.Add(col.gameObject.layer);
         }
-
-        hasContact = colliders.Count > 0;
     }
 }

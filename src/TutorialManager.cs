@@ -159,13 +159,15 @@ public class TutorialManager : MonoBehaviour
         {
             // Raid enemies and bosses are not a Spawner's agents: each goes back to its own spawner.
             GameObject enemy = SpawnerManager.instance.chasingEnemies[i];
-            if (enemy.GetComponent<IAgent>() != null)
+            IAgent agent = enemy.GetComponent<IAgent>();
+            RaidAgentAI raidAgent = enemy.GetComponent<RaidAgentAI>();
+            if (agent != null)
             {
-                enemy.GetComponent<IAgent>().currentSpawner.UnactiveEnemy();
+                agent.currentSpawner.UnactiveEnemy();
             }
-            else if (enemy.GetComponent<RaidAgentAI>() != null)
+            else if (raidAgent != null)
             {
-                enemy.GetComponent<RaidAgentAI>().UnactiveEnemy();
+                raidAgent.UnactiveEnemy();
             }
             else
             {
