@@ -5,10 +5,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using BindingFlags = System.Reflection.BindingFlags;
 using Object = UnityEngine.Object;
+using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -142,30 +143,18 @@ namespace Host
             foreach (var c in t.GetComponents<Component>())
             {
                 if (c is Behaviour b && !b.enabled) continue;
-                string type = c.GetType().Name;
-                object text = Member(c, "text");
-                if (text is string s && s.Trim().Length > 0 && (type.Contains("Text") || type.StartsWith("TMP_Text"))) parts.Add("\"" + s.Trim().Replace("\n", " | ") + "\"");
-                switch (type)
+                if (c is TMP_Text text && text.text?.Trim().Length > 0) parts.Add("\"" + text.text.Trim().Replace("\n", " | ") + "\"");
+                switch (c)
                 {
-                    case "Button": parts.Add("[button]"); break;
-                    case "Toggle": parts.Add("[toggle " + ((bool)Member(c, "isOn") ? "on" : "off") + "]"); break;
-                    case "Slider": parts.Add("[slider " + Convert.ToSingle(Member(c, "value")).ToString("0.##", CultureInfo.InvariantCulture) + "]"); break;
-                    case "Dropdown": case "TMP_Dropdown": parts.Add("[dropdown " + Member(c, "value") + "]"); break;
-                    case "InputField": case "TMP_InputField": parts.Add("[input \"" + Member(c, "text") + "\"]"); break;
-                    case "Image":
-                        if (Member(c, "fillAmount") is float f && f < 0.999f) parts.Add("[fill " + f.ToString("0.##", CultureInfo.InvariantCulture) + "]");
-                        break;
+                    case Button _: parts.Add("[button]"); break;
+                    case Toggle toggle: parts.Add("[toggle " + (toggle.isOn ? "on" : "off") + "]"); break;
+                    case Slider slider: parts.Add("[slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture) + "]"); break;
+                    case TMP_Dropdown dropdown: parts.Add("[dropdown " + dropdown.value + "]"); break;
+                    case TMP_InputField input: parts.Add("[input \"" + input.text + "\"]"); break;
+                    case Image image when image.fillAmount < 0.999f: parts.Add("[fill " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) + "]"); break;
                 }
             }
             if (parts.Count > 0) output.WriteLine(PathOf(t.gameObject) + " " + string.Join(" ", parts));
-        }
-
-        static object Member(object o, string name)
-        {
-            var type = o.GetType();
-            var p = type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
-            if (p != null) return p.GetValue(o);
-            return type.GetField(name, BindingFlags.Public | BindingFlags.Instance)?.GetValue(o);
         }
     }
 }
