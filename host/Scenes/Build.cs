@@ -1,11 +1,15 @@
-// Small helpers for the scene builders: objects, UI objects, components, and the one helper that
-// fills a component's unset engine-typed fields (panels, texts, images, audio...) with fresh
-// plain objects, as a scene file would hold them.
+// Small helpers for the scene builders: objects, UI objects and widgets, components, prefabs, and
+// the one helper that fills a component's unset engine-typed fields (panels, texts, images,
+// audio...) with fresh plain objects, as a scene file would hold them.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 namespace Host
@@ -41,6 +45,64 @@ namespace Host
         {
             var g = Engine.MakePrefab(new GameObject(name, typeof(RectTransform)));
             if (resourcesPath != null) Resources.Register(resourcesPath, g);
+            return g;
+        }
+
+        public static GameObject Hidden(GameObject g) { g.SetActive(false); return g; }
+
+        public static TextMeshProUGUI TextUI(string name, Transform parent, string text = "")
+        {
+            var t = UI(name, parent).AddComponent<TextMeshProUGUI>();
+            t.text = text;
+            return t;
+        }
+
+        public static Button ButtonUI(string name, Transform parent, string text, UnityAction click)
+        {
+            var t = TextUI(name, parent, text);
+            t.gameObject.AddComponent<Image>();
+            var b = t.gameObject.AddComponent<Button>();
+            if (click != null) b.onClick.AddListener(click);
+            return b;
+        }
+
+        static T Widget<T>(string name, Transform parent) where T : Component => UI(name, parent).AddComponent<T>();
+
+        /// <summary>A dropdown showing its choice in its own text; set (if any) runs on each change.</summary>
+        static TMP_Dropdown DropdownUI(string name, Transform parent, UnityAction set, params string[] options)
+        {
+            var d = Widget<TMP_Dropdown>(name, parent);
+            d.captionText = d.gameObject.AddComponent<TextMeshProUGUI>();
+            d.AddOptions(new List<string>(options));
+            if (set != null) d.onValueChanged.AddListener(_ => set());
+            return d;
+        }
+
+        static Toggle ToggleUI(string name, Transform parent, UnityAction set)
+        {
+            var t = Widget<Toggle>(name, parent);
+            t.onValueChanged.AddListener(_ => set());
+            return t;
+        }
+
+        static Slider SliderUI(string name, Transform parent, float value, UnityAction set)
+        {
+            var s = Widget<Slider>(name, parent);
+            s.value = value;
+            s.onValueChanged.AddListener(_ => set());
+            return s;
+        }
+
+        /// <summary>A full-screen fade; with a length, its clip hides it again at the end.</summary>
+        static GameObject Fade(string name, Transform parent, float length)
+        {
+            var g = Hidden(UI(name, parent));
+            g.AddComponent<Image>();
+            if (length > 0)
+            {
+                g.AddComponent<Animator>().AddClip("Entry", length, null, (length, "Unactive"));
+                g.AddComponent<UnactiveEffect>();
+            }
             return g;
         }
 

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.UI;
 
@@ -53,26 +52,6 @@ namespace Host
         }
 
         // ---- small helpers for the scene's shapes ----
-        public static GameObject Hidden(GameObject g) { g.SetActive(false); return g; }
-
-        public static TextMeshProUGUI TextUI(string name, Transform parent, string text = "")
-        {
-            var t = UI(name, parent).AddComponent<TextMeshProUGUI>();
-            t.text = text;
-            return t;
-        }
-
-        public static Button ButtonUI(string name, Transform parent, string text, UnityAction click)
-        {
-            var t = TextUI(name, parent, text);
-            t.gameObject.AddComponent<Image>();
-            var b = t.gameObject.AddComponent<Button>();
-            if (click != null) b.onClick.AddListener(click);
-            return b;
-        }
-
-        static T Widget<T>(string name, Transform parent) where T : Component => UI(name, parent).AddComponent<T>();
-
         /// <summary>A slot: a frame, its icon (dragged through a CanvasGroup) and its amount.</summary>
         public static T SlotUI<T>(string name, Transform parent, Action<T> setup = null) where T : Slot
         {
@@ -96,19 +75,6 @@ namespace Host
             var p = UI("Required", parent).transform;
             for (int i = 0; i < count; i++) Add<RequiredSlot>(UI("Required" + i, p));
             return p;
-        }
-
-        /// <summary>A full-screen fade; with a length, its clip hides it again at the end.</summary>
-        static GameObject Fade(string name, Transform parent, float length)
-        {
-            var g = Hidden(UI(name, parent));
-            g.AddComponent<Image>();
-            if (length > 0)
-            {
-                g.AddComponent<Animator>().AddClip("Entry", length, null, (length, "Unactive"));
-                g.AddComponent<UnactiveEffect>();
-            }
-            return g;
         }
 
         static T[] Many<T>(string name, int count) where T : UnityEngine.Object, new() =>
@@ -381,38 +347,13 @@ namespace Host
             var settings = Hidden(UI("Settings", gui)).transform;
             ButtonUI("SettingsButton", gui, "Settings", () => settings.gameObject.SetActive(true));
             ButtonUI("Back", settings, "Back", () => settings.gameObject.SetActive(false));
-            TMP_Dropdown Drop(string name, UnityAction set, params string[] options)
-            {
-                var d = Widget<TMP_Dropdown>(name, settings);
-                d.captionText = d.gameObject.AddComponent<TextMeshProUGUI>();
-                d.AddOptions(new List<string>(options));
-                d.onValueChanged.AddListener(_ => set());
-                return d;
-            }
-            Toggle Check(string name, UnityAction set) { var t = Widget<Toggle>(name, settings); t.onValueChanged.AddListener(_ => set()); return t; }
-            Slider Slide(string name, float value, UnityAction set) { var s = Widget<Slider>(name, settings); s.value = value; s.onValueChanged.AddListener(_ => set()); return s; }
             var v = holder.AddComponent<VideoSettings>();
             var a = holder.AddComponent<AudioSettings>();
-            v.resolution = Drop("Resolution", v.SetResolution);
-            v.fullScreen = Check("FullScreen", v.SetFullScreen);
-            v.shadows = Drop("Shadows", v.SetShadows, "Off", "Low", "Medium", "High", "Very High");
-            v.softShadows = Check("SoftShadows", v.SetSoftShadows);
-            (v.highQualityFog = Check("Fog", v.SetFogQuality)).SetIsOnWithoutNotify(true);
-            v.textures = Drop("Textures", v.SetTexturesQuality, "Full", "Half", "Quarter", "Eighth");
-            v.ambientOccluson = Check("AmbientOcclusion", v.SetAmbientOcclusion);
-            v.antyAliasing = Drop("AntiAliasing", v.SetAntyaliasing, "Off", "2x", "4x", "8x");
-            v.vSync = Check("VSync", v.SetVsync);
-            v.contrast = Slide("Contrast", 0.33f, v.SetContrast);
-            v.language = Drop("Language", v.SetLanguage, "English", "Polski", "Русский", "中文", "Čeština", "Português", "Español", "Deutsch", "Türkçe");
+            VideoWidgets(v, settings);
             v.directionalLight = world.transform.Find("Sun").GetComponent<Light>();
-            a.sliderMusic = Slide("Music", 0.45f, a.SetVolume);
-            a.sliderSfx = Slide("Effects", 0.62f, a.SetVolume);
-            a.ambientSlider = Slide("Ambient", 0.2f, a.SetVolume);
-            Fill(a);
+            AudioWidgets(a, settings);
             var difficulty = UI("Difficulty", settings);
-            var dropdown = Widget<TMP_Dropdown>("Dropdown", difficulty.transform);
-            dropdown.captionText = dropdown.gameObject.AddComponent<TextMeshProUGUI>();
-            dropdown.AddOptions(new List<string> { "Peaceful", "Easy", "Normal", "Hard" });
+            var dropdown = DropdownUI("Dropdown", difficulty.transform, null, "Peaceful", "Easy", "Normal", "Hard");
             Add<DifficultyLevelButton>(difficulty, b => b.DifficultyLevelDropdown = dropdown);
 
             var console = Hidden(UI("Console", gui));

@@ -1,5 +1,4 @@
 // Scenes "Menu" and "Load" as their scene files would hold them.
-using System.Collections.Generic;
 using Rewired;
 using TMPro;
 using UnityEngine;
@@ -13,41 +12,11 @@ namespace Host
     {
         static void BuildMenu()
         {
-            GameObject Off(GameObject g) { g.SetActive(false); return g; }
-            TextMeshProUGUI Label(string name, Transform parent, string text)
+            // A menu option: a button whose text and image are tinted under the pointer.
+            void Btn(string name, Transform parent, string text, UnityAction click)
             {
-                var t = UI(name, parent).AddComponent<TextMeshProUGUI>();
-                t.text = text;
-                return t;
-            }
-            GameObject Btn(string name, Transform parent, string text, UnityAction click)
-            {
-                var t = Label(name, parent, text);
-                var image = t.gameObject.AddComponent<Image>();
-                t.gameObject.AddComponent<Button>().onClick.AddListener(click);
-                Add<MenuOption>(t.gameObject, o => { o.text = t; o.image = image; });
-                return t.gameObject;
-            }
-            TMP_Dropdown Drop(string name, Transform parent, UnityAction set, params string[] options)
-            {
-                var d = UI(name, parent).AddComponent<TMP_Dropdown>();
-                d.captionText = d.gameObject.AddComponent<TextMeshProUGUI>();
-                d.AddOptions(new List<string>(options));
-                d.onValueChanged.AddListener(_ => set());
-                return d;
-            }
-            Toggle Check(string name, Transform parent, UnityAction set)
-            {
-                var t = UI(name, parent).AddComponent<Toggle>();
-                t.onValueChanged.AddListener(_ => set());
-                return t;
-            }
-            Slider Slide(string name, Transform parent, float value, UnityAction set)
-            {
-                var s = UI(name, parent).AddComponent<Slider>();
-                s.value = value;
-                s.onValueChanged.AddListener(_ => set());
-                return s;
+                var b = ButtonUI(name, parent, text, click);
+                Add<MenuOption>(b.gameObject, o => { o.text = b.GetComponent<TextMeshProUGUI>(); o.image = b.GetComponent<Image>(); });
             }
 
             var cam = Obj("Main Camera");
@@ -79,37 +48,27 @@ namespace Host
             Btn("Settings", menu, "Settings", m.Settings);
             Btn("Exit", menu, "Exit", m.ExitGame);
             var links = UI("Links", ui).transform;
-            var community = Label("Community", links, "Community");
+            var community = TextUI("Community", links, "Community");
             Add<LinkButton>(community.gameObject, l => { l.url = "https://example.com/community"; l.text = community; l.audioSource = sfx; });
-            var wishlist = Label("Wishlist", links, "Add to your wishlist");
+            var wishlist = TextUI("Wishlist", links, "Add to your wishlist");
             wishlist.gameObject.AddComponent<Image>();
             Add<WishlistButton>(wishlist.gameObject, w => w.url = "https://example.com/wishlist");
 
             // Settings: the pages' widgets drive VideoSettings and AudioSettings, which sit on the manager.
-            var settings = (m.settingsMenu = Off(UI("SettingsMenu", ui))).transform;
+            var settings = (m.settingsMenu = Hidden(UI("SettingsMenu", ui))).transform;
             Btn("Video", settings, "Video", m.VideoMenu);
             Btn("Controls", settings, "Controls", m.ControlMenu);
             Btn("Audio", settings, "Audio", m.AudioMenu);
             Btn("Back", settings, "Back", m.Back);
-            var video = (m.videoSettings = Off(UI("VideoPage", settings))).transform;
-            v.resolution = Drop("Resolution", video, v.SetResolution);
-            v.fullScreen = Check("FullScreen", video, v.SetFullScreen);
-            v.shadows = Drop("Shadows", video, v.SetShadows, "Off", "Low", "Medium", "High", "Very High");
-            v.softShadows = Check("SoftShadows", video, v.SetSoftShadows);
-            (v.highQualityFog = Check("Fog", video, v.SetFogQuality)).SetIsOnWithoutNotify(true);
-            v.textures = Drop("Textures", video, v.SetTexturesQuality, "Full", "Half", "Quarter", "Eighth");
-            v.ambientOccluson = Check("AmbientOcclusion", video, v.SetAmbientOcclusion);
-            v.antyAliasing = Drop("AntiAliasing", video, v.SetAntyaliasing, "Off", "2x", "4x", "8x");
-            v.vSync = Check("VSync", video, v.SetVsync);
-            v.contrast = Slide("Contrast", video, 0.33f, v.SetContrast);
-            v.language = Drop("Language", video, v.SetLanguage, "English", "Polski", "Русский", "中文", "Čeština", "Português", "Español", "Deutsch", "Türkçe");
+            var video = (m.videoSettings = Hidden(UI("VideoPage", settings))).transform;
+            VideoWidgets(v, video);
             v.directionalLight = Obj("Directional Light").AddComponent<Light>();
 
-            var controls = (m.controlSettings = Off(UI("ControlsPage", settings))).transform;
+            var controls = (m.controlSettings = Hidden(UI("ControlsPage", settings))).transform;
             controls.gameObject.AddComponent<ControlMapsManager>();
-            var remapScreen = Off(UI("RemapScreen", controls));
-            Label("Prompt", remapScreen.transform, "Press a key");
-            var remap = Add<RemapManager>(controls.gameObject, r => { r.remapScreen = remapScreen; r.counter = Label("Counter", remapScreen.transform, "5"); });
+            var remapScreen = Hidden(UI("RemapScreen", controls));
+            TextUI("Prompt", remapScreen.transform, "Press a key");
+            var remap = Add<RemapManager>(controls.gameObject, r => { r.remapScreen = remapScreen; r.counter = TextUI("Counter", remapScreen.transform, "5"); });
             var keys = new (string name, string action, AxisRange range, bool alternative)[]
             {
                 ("KeyForward", "Vertical", AxisRange.Positive, false), ("KeyBackward", "Vertical", AxisRange.Negative, false),
@@ -122,7 +81,7 @@ namespace Host
             };
             foreach (var k in keys)
             {
-                var text = Label(k.name, controls, "");
+                var text = TextUI(k.name, controls, "");
                 text.gameObject.AddComponent<Image>();
                 Add<ButtonRemap>(text.gameObject, b => { b.controllerType = ControllerType.Keyboard; b.buttonName = k.action; b.axisRange = k.range; b.alternative = k.alternative; b.buttonText = text; });
             }
@@ -130,14 +89,11 @@ namespace Host
             Btn("SaveKeys", controls, "Save", remap.SaveMap);
             Btn("LoadKeys", controls, "Load", remap.LoadMap);
 
-            var audio = (m.audioSettings = Off(UI("AudioPage", settings))).transform;
-            a.sliderMusic = Slide("Music", audio, 0.45f, a.SetVolume);
-            a.sliderSfx = Slide("Effects", audio, 0.62f, a.SetVolume);
-            a.ambientSlider = Slide("Ambient", audio, 0.2f, a.SetVolume);
-            Fill(a);
+            var audio = (m.audioSettings = Hidden(UI("AudioPage", settings))).transform;
+            AudioWidgets(a, audio);
 
             // The load list: slots made from the prefab, the screenshot preview.
-            var load = (m.loadMenu = Off(UI("LoadMenu", ui))).transform;
+            var load = (m.loadMenu = Hidden(UI("LoadMenu", ui))).transform;
             m.slotParent = UI("Saves", load).transform;
             var preview = UI("Preview", load);
             m.imagePreview = preview.AddComponent<RawImage>();
@@ -147,33 +103,33 @@ namespace Host
             var slot = m.slotPrefab = Prefab("SaveSlot");
             slot.AddComponent<Image>();
             var slotMenu = Add<LoadSlotMenu>(slot, s => s.description = slot.AddComponent<TextMeshProUGUI>());
-            Label("Delete", slot.transform, "Delete").gameObject.AddComponent<Button>().onClick.AddListener(slotMenu.DeleteSave);
+            TextUI("Delete", slot.transform, "Delete").gameObject.AddComponent<Button>().onClick.AddListener(slotMenu.DeleteSave);
 
-            var prologue = (m.prologue_window = Off(UI("Prologue", ui))).transform;
-            Label("Text", prologue, "This is the prologue: the first chapter of the story.");
+            var prologue = (m.prologue_window = Hidden(UI("Prologue", ui))).transform;
+            TextUI("Text", prologue, "This is the prologue: the first chapter of the story.");
             Btn("Close", prologue, "OK", () => prologue.gameObject.SetActive(false));
 
             // The new-game window: name, difficulty tiles, lock and descriptions.
-            var window = (newGame.characterWindow = Off(UI("CharacterWindow", ui))).transform;
+            var window = (newGame.characterWindow = Hidden(UI("CharacterWindow", ui))).transform;
             newGame.unactiveAll = new[] { m.mainMenu, links.gameObject };
-            Label("NameLabel", window, "Your name");
+            TextUI("NameLabel", window, "Your name");
             newGame.playerNameText = UI("PlayerName", window).AddComponent<TMP_InputField>();
             var difficulty = UI("Difficulty", window).transform;
             GameObject Lockpad(string name, bool locked, string text)
             {
-                var g = Label(name, difficulty, text).gameObject;
+                var g = TextUI(name, difficulty, text).gameObject;
                 g.AddComponent<Image>();
-                Add<MenuLockpadButton>(g, l => { l.locked = locked; l.glowIcon = Off(UI("Glow", g.transform)); l.audioSource = sfx; });
+                Add<MenuLockpadButton>(g, l => { l.locked = locked; l.glowIcon = Hidden(UI("Glow", g.transform)); l.audioSource = sfx; });
                 return g;
             }
             Add<MenuDifficultyLevel>(difficulty.gameObject, d =>
             {
-                d.difficultyBarText = Label("DifficultyBar", difficulty, "");
+                d.difficultyBarText = TextUI("DifficultyBar", difficulty, "");
                 d.platformRenderer = platform;
                 d.intensity = 2;
                 (d.blue, d.green, d.yellow, d.red) = (Color.blue, Color.green, Color.yellow, Color.red);
                 d.lockpad_open = Lockpad("LockOpen", false, "Difficulty can change in game");
-                d.lockpad_close = Off(Lockpad("LockClosed", true, "Difficulty locked for this game"));
+                d.lockpad_close = Hidden(Lockpad("LockClosed", true, "Difficulty locked for this game"));
             });
             string[] levels = { "Peaceful", "Easy", "Normal", "Hard" };
             string[] about = { "No raids: explore and build at your own pace.", "Slower hunger, less damage taken.", "The game as it is meant to be played.", "Faster hunger, more damage, quicker raids." };
@@ -181,31 +137,28 @@ namespace Host
             var description = UI("Description", difficulty).transform;
             for (int i = 0; i < 4; i++)
             {
-                var tile = Label(levels[i], difficulty, levels[i]).gameObject;
+                var tile = TextUI(levels[i], difficulty, levels[i]).gameObject;
                 Add<MenuDifficultyButton>(tile, b =>
                 {
                     b.difficultyLevel = (DifficultyLevel)i;
                     b.border = tile.AddComponent<Image>();
                     b.icon = UI("Icon", tile.transform).AddComponent<Image>();
-                    b.hint = Off(UI("Hint", tile.transform));
-                    b.hintText = Label("HintText", b.hint.transform, about[i]);
+                    b.hint = Hidden(UI("Hint", tile.transform));
+                    b.hintText = TextUI("HintText", b.hint.transform, about[i]);
                     b.audioSource = sfx;
                 });
-                infos[i] = Label(levels[i] + "Info", description, about[i]).gameObject;
+                infos[i] = TextUI(levels[i] + "Info", description, about[i]).gameObject;
             }
             Add<MenuDifficultyDescription>(description.gameObject, d => (d.peaceful, d.easy, d.normal, d.hard) = (infos[0], infos[1], infos[2], infos[3]));
             Btn("Play", window, "Play", newGame.PlayButton);
             Btn("Back", window, "Back", newGame.BackCharacterMenu);
 
-            var loading = (m.loadingUI = Off(UI("Loading", canvas))).transform;
-            var bar = UI("Bar", loading).AddComponent<Image>();
+            var loading = (m.loadingUI = Hidden(UI("Loading", canvas))).transform;
+            var bar = Widget<Image>("Bar", loading);
             bar.fillAmount = 0;
-            Add<MenuLoad>(manager, l => { l.progressBar = bar; l.progressText = Label("Percent", loading, "0%"); l.fadeEffect = Off(UI("LoadFade", canvas)); });
+            Add<MenuLoad>(manager, l => { l.progressBar = bar; l.progressText = TextUI("Percent", loading, "0%"); l.fadeEffect = Hidden(UI("LoadFade", canvas)); });
             // The fade plays once each time it is shown, then hides itself (an animation event).
-            var fade = newGame.fadeEffect = Off(UI("Fade", canvas));
-            fade.AddComponent<Image>();
-            fade.AddComponent<Animator>().AddClip("Entry", 1f, null, (1f, "Unactive"));
-            fade.AddComponent<UnactiveEffect>();
+            newGame.fadeEffect = Fade("Fade", canvas, 1f);
             Fill(m);
             EventSystemObject();
         }
@@ -216,11 +169,34 @@ namespace Host
             canvas.AddComponent<Canvas>();
             Add<LoadSceneManager>(canvas, l =>
             {
-                (l.progressBar = UI("Bar", canvas.transform).AddComponent<Image>()).fillAmount = 0;
-                (l.progressText = UI("Percent", canvas.transform).AddComponent<TextMeshProUGUI>()).text = "0%";
-                (l.fadeEffect = UI("Fade", canvas.transform)).SetActive(false);
+                (l.progressBar = Widget<Image>("Bar", canvas.transform)).fillAmount = 0;
+                (l.progressText, l.fadeEffect) = (TextUI("Percent", canvas.transform, "0%"), Hidden(UI("Fade", canvas.transform)));
             });
             EventSystemObject();
+        }
+
+        // ---- the video and audio settings' widgets: the menu's pages and the pause menu's Settings page ----
+        static void VideoWidgets(VideoSettings v, Transform page)
+        {
+            v.resolution = DropdownUI("Resolution", page, v.SetResolution);
+            v.fullScreen = ToggleUI("FullScreen", page, v.SetFullScreen);
+            v.shadows = DropdownUI("Shadows", page, v.SetShadows, "Off", "Low", "Medium", "High", "Very High");
+            v.softShadows = ToggleUI("SoftShadows", page, v.SetSoftShadows);
+            (v.highQualityFog = ToggleUI("Fog", page, v.SetFogQuality)).SetIsOnWithoutNotify(true);
+            v.textures = DropdownUI("Textures", page, v.SetTexturesQuality, "Full", "Half", "Quarter", "Eighth");
+            v.ambientOccluson = ToggleUI("AmbientOcclusion", page, v.SetAmbientOcclusion);
+            v.antyAliasing = DropdownUI("AntiAliasing", page, v.SetAntyaliasing, "Off", "2x", "4x", "8x");
+            v.vSync = ToggleUI("VSync", page, v.SetVsync);
+            v.contrast = SliderUI("Contrast", page, 0.33f, v.SetContrast);
+            v.language = DropdownUI("Language", page, v.SetLanguage, "English", "Polski", "Русский", "中文", "Čeština", "Português", "Español", "Deutsch", "Türkçe");
+        }
+
+        static void AudioWidgets(AudioSettings a, Transform page)
+        {
+            a.sliderMusic = SliderUI("Music", page, 0.45f, a.SetVolume);
+            a.sliderSfx = SliderUI("Effects", page, 0.62f, a.SetVolume);
+            a.ambientSlider = SliderUI("Ambient", page, 0.2f, a.SetVolume);
+            Fill(a);
         }
     }
 }
