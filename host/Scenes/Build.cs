@@ -106,6 +106,14 @@ namespace Host
             return g;
         }
 
+        /// <summary>A prefab of a world object (a plain Transform), put at a Resources path if given.</summary>
+        public static GameObject WorldPrefab(string name, string resourcesPath = null)
+        {
+            var g = Engine.MakePrefab(new GameObject(name));
+            if (resourcesPath != null) Resources.Register(resourcesPath, g);
+            return g;
+        }
+
         public static EventSystem EventSystemObject() => Obj("EventSystem").AddComponent<EventSystem>();
 
         static bool EngineType(Type t) => t.Assembly == typeof(Object).Assembly && !t.IsGenericType;

@@ -32,7 +32,7 @@ namespace Host
         {
             LayerMask.names[12] = "Interaction";
             LayerMask.names[9] = "AreaTrigger";
-            Resources.Register("Prefabs/HoldItem", Prefab("HoldItem"));
+            Prefab("HoldItem", "Prefabs/HoldItem");
             MainWorld();
             MainPlayer();
             MainCamera();
@@ -52,6 +52,21 @@ namespace Host
         }
 
         // ---- small helpers for the scene's shapes ----
+        /// <summary>Makes g a thing to interact with: on layer 12 (Interaction), in a box collider,
+        /// with an outline that shows when it is targeted.</summary>
+        public static GameObject Interactive(GameObject g, Vector3 size, Vector3 center = default)
+        {
+            g.layer = 12;
+            var box = g.AddComponent<BoxCollider>();
+            (box.center, box.size) = (center, size);
+            g.AddComponent<Outline>().enabled = false;
+            return g;
+        }
+
+        /// <summary>Makes g a pick-up: amount of the item at a Resources path, shown by the item's name.</summary>
+        public static TakeItem ItemToTake(GameObject g, string item, int amount, bool playerPackage = false) =>
+            Add<TakeItem>(g, t => (t.getItemName, t.isPlayerPackage, t.itemPackage) = (true, playerPackage, new ItemPackage(Resources.Load<Item>(item), amount)));
+
         /// <summary>A slot: a frame, its icon (dragged through a CanvasGroup) and its amount.</summary>
         public static T SlotUI<T>(string name, Transform parent, Action<T> setup = null) where T : Slot
         {
@@ -310,16 +325,19 @@ namespace Host
                 ("Start02", "Q and X turn the camera, Z zooms. I opens the inventory, J the journal, H the recipes, M the map."),
                 ("Skills", "You gained a skill point: better skills let you craft better items."),
             };
-            for (int i = 0; i < windows.Length; i++)
-            {
-                var win = Hidden(UI(windows[i].name, tut.transform));
-                TextUI("Text", win.transform, windows[i].text);
-                var skip = TextUI("Skip", win.transform, "Hold Space to continue");
-                var bar = Widget<Image>("Bar", skip.transform);
-                bar.fillAmount = 0;
-                Add<CloseTutorialWindow>(win, c => { c.borderImage = win.AddComponent<Image>(); c.barImage = bar; });
-                tutorial.messages.Add(new TutorialManager.TutorialMessage { name = windows[i].name, window = win, delayTime = 0.5f, useSpecialID = true, id = i + 1 });
-            }
+            for (int i = 0; i < windows.Length; i++) TutorialWindow(windows[i].name, windows[i].text, i + 1);
+        }
+
+        /// <summary>A tutorial window, hidden until TutorialManager shows it: its text and the Skip line,
+        /// whose bar fills while Skip is held.</summary>
+        static void TutorialWindow(string name, string text, int id)
+        {
+            var win = Hidden(UI(name, tutorial.transform));
+            TextUI("Text", win.transform, text);
+            var bar = Widget<Image>("Bar", TextUI("Skip", win.transform, "Hold Space to continue").transform);
+            bar.fillAmount = 0;
+            Add<CloseTutorialWindow>(win, c => (c.borderImage, c.barImage) = (win.AddComponent<Image>(), bar));
+            tutorial.messages.Add(new TutorialManager.TutorialMessage { name = name, window = win, delayTime = 0.5f, useSpecialID = true, id = id });
         }
 
         // ---- pause menu: resume, save (new or over a slot), load, settings, console ----
@@ -635,7 +653,7 @@ namespace Host
                 Pool(wire, w, 10);
             }
             // A package that falls to the ground, taken with Interact.
-            var package = Engine.MakePrefab(new GameObject("DropItem"));
+            var package = WorldPrefab("DropItem");
             package.layer = 12;
             package.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.6f, 0.6f);
             package.AddComponent<Rigidbody>();

@@ -11,16 +11,9 @@ namespace Host
         {
             // A clearing west of the start: gathered plants and scrap, and the way out of the prologue.
             var area = Obj("Clearing", world.transform, new Vector3(-8, 0, 0)).transform;
-            GameObject Thing(string name, Vector3 position)
-            {
-                var g = Obj(name, area, position);
-                g.layer = 12;
-                g.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
-                g.AddComponent<Outline>().enabled = false;
-                return g;
-            }
+            GameObject Thing(string name, Vector3 position, float size = 0.4f) => Interactive(Obj(name, area, position), Vector3.one * size);
             void Pickup(string name, string item, int amount, Vector3 position, bool playerPackage = false) =>
-                Add<TakeItem>(Thing(name, position), t => (t.getItemName, t.isPlayerPackage, t.itemPackage) = (true, playerPackage, new ItemPackage(Resources.Load<Item>("Items/" + item), amount)));
+                ItemToTake(Thing(name, position), "Items/" + item, amount, playerPackage);
             string[] herbs = { "RedHerb", "GreenHerb", "BlueHerb" };
             for (int i = 0; i < 10; i++)
                 Pickup("Herb" + i, herbs[i % 3], 1, Quaternion.Euler(0, i * 36, 0) * new Vector3(0, 0.2f, 1.8f));
@@ -28,9 +21,7 @@ namespace Host
             Pickup("Electroscrap", "Electroscrap", 2, new Vector3(-0.8f, 0.2f, 0.4f));
             Pickup("Mushrooms", "Mushrooms", 3, new Vector3(0, 0.2f, -0.8f));
             Pickup("LostBag", "Scrap", 4, new Vector3(0, 0.2f, 0.8f), true);
-            var gate = Thing("EndProlog", new Vector3(0, 0.5f, -2.6f));
-            gate.GetComponent<BoxCollider>().size = Vector3.one;
-            gate.AddComponent<EndPrologInteraction>();
+            Thing("EndProlog", new Vector3(0, 0.5f, -2.6f), 1).AddComponent<EndPrologInteraction>();
 
             // The walker: a six-legged seat under the player, shown by the console's usewalker. The
             // corner legs step in diagonal pairs (MoveControllerIK), the middle pair in turn

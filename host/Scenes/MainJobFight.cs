@@ -4,7 +4,6 @@
 // pool, a generator charging a battery) and the turret it can build; a boss spawner with its robot.
 using UnityEngine;
 using UnityEngine.AI;
-using UnityEngine.UI;
 
 namespace Host
 {
@@ -30,14 +29,6 @@ namespace Host
             foreach (var attack in new[] { "Attack_1", "Attack_2" })
                 player.GetComponent<Animator>().AddClip(attack, 0.7f, "Attack", (0.25f, "EnableHitbox"), (0.7f, "FightReset"));
 
-            GameObject Thing(string name, Transform parent, Vector3 pos, int layer, Vector3 size)
-            {
-                var g = Obj(name, parent, pos);
-                g.layer = layer;
-                var box = g.AddComponent<BoxCollider>();
-                (box.center, box.size) = (new Vector3(0, size.y / 2, 0), size);
-                return g;
-            }
             // A shot: a colliding particle along its forward, carrying its damage.
             ParticleSystem Shot(Transform parent, Vector3 pos, bool enemyShot)
             {
@@ -51,7 +42,7 @@ namespace Host
             // A robot (layer 10) that takes hits and drops its loot when it dies.
             GameObject Robot(string name, Transform parent, Vector3 pos, int health, float size, bool loot)
             {
-                var g = parent == null ? Engine.MakePrefab(new GameObject(name)) : Obj(name, parent, pos);
+                var g = parent == null ? WorldPrefab(name) : Obj(name, parent, pos);
                 g.layer = 10;
                 var body = g.AddComponent<CapsuleCollider>();
                 (body.center, body.radius, body.height) = (new Vector3(0, size, 0), size / 2, size * 2);
@@ -98,9 +89,7 @@ namespace Host
             // The turret the camp builds: it shoots enemies it sees while its battery gives energy.
             if (Resources.Load<GameObject>("Prefabs/Crafting/Turret") == null)
             {
-                var turret = Thing("Turret", null, default, 12, new Vector3(1, 1.2f, 1));
-                Resources.Register("Prefabs/Crafting/Turret", Engine.MakePrefab(turret));
-                turret.AddComponent<Outline>().enabled = false;
+                var turret = Interactive(WorldPrefab("Turret", "Prefabs/Crafting/Turret"), new Vector3(1, 1.2f, 1), new Vector3(0, 0.6f, 0));
                 turret.AddComponent<AudioSource>();
                 Add<BuiltItem>(turret);
                 var energy = turret.AddComponent<EnergyUser>();
@@ -118,33 +107,28 @@ namespace Host
             // The raider camp: entering its area discovers and activates it; while the player stays
             // the raid countdown runs, then raiders come from its edges.
             var campPos = new Vector3(-100, 0, 40);
-            var camp = Obj("RaiderCamp", root, campPos);
-            camp.layer = 9;
-            var area = camp.AddComponent<BoxCollider>();
+            var camp = Obj("RaiderCamp", root, campPos).transform;
+            var area = camp.gameObject.AddComponent<BoxCollider>();
             (area.isTrigger, area.center, area.size) = (true, new Vector3(0, 3, 0), new Vector3(30, 6, 30));
-            var marker = UI("RaiderCamp", menus.Find("PlayerMenu/Map/Content/Markers"));
-            marker.AddComponent<RawImage>();
-            var baseObject = Obj("Base", camp.transform);
-            var raids = baseObject.AddComponent<RaidSpawner>();
-            (raids.enemies, raids.spawnPositions) = (new string[0], new[] { Obj("RaidGate", camp.transform, new Vector3(9, 0, 0)).transform });
-            var lamp = Obj("RaidLight", camp.transform, new Vector3(-2, 0, 2));
-            var light = Add<LightBase>(lamp, l => (l.greenLight, l.yellowLight, l.redLight) = (Hidden(Obj("Green", lamp.transform)), Hidden(Obj("Yellow", lamp.transform)), Hidden(Obj("Red", lamp.transform))));
-            Add<BuildingBase>(baseObject, b => (b.baseID, b.attackTime, b.radius, b.grid, b.lights) = (3, 600, 12, Hidden(Obj("Grid", camp.transform)), new[] { light }));
-            Add<AreaTriggerBase>(camp, a => a.mapMarker = Add<MapMarker>(marker, m => (m.name, m.worldPos, m.isBase) = ("Raider Camp", camp.transform, true)));
-            var campSwitch = Thing("Switch", camp.transform, new Vector3(-2, 0, -2), 12, new Vector3(0.4f, 1.2f, 0.4f));
-            campSwitch.AddComponent<Outline>().enabled = false;
-            campSwitch.AddComponent<Animator>();
-            var beacon = Obj("Beacon", camp.transform, new Vector3(-3, 0, -2));
-            beacon.AddComponent<Animator>();
-            Add<BaseInteraction>(campSwitch, b => (b.baseID, b.baseCenter, b.radius, b.baseLamp, b.sign) = (3, baseObject.transform, 12, beacon, Obj("Sign", camp.transform, new Vector3(-3, 0, -3))));
-            // The camp's generator charges its battery, which powers what is built beside it.
-            var battery = Thing("CampBattery", camp.transform, new Vector3(3, 0, 3), 12, new Vector3(0.6f, 1, 0.6f));
-            Obj("Light", battery.transform, new Vector3(0, 1, 0)).AddComponent<MeshRenderer>();
-            Add<Battery>(battery, b => b.maxAmount = 100);
-            (battery.AddComponent<EnergyItem>().connectionType, battery.GetComponent<EnergyItem>().wirePoint) = (ConnectionType.EnergyStore, new Vector3(0, 1, 0));
-            var generator = Thing("CampGenerator", camp.transform, new Vector3(5, 0, 3), 12, new Vector3(0.8f, 1, 0.8f));
-            Add<EnergyProducer>(generator, e => e.energyPerSecond = 10);
-            (generator.AddComponent<EnergyItem>().connectionType, generator.GetComponent<EnergyItem>().wirePoint) = (ConnectionType.EnergyProducer, new Vector3(0, 1, 0));
+            // Its raiders come from the gate; its light goes green, yellow and red as a raid nears.
+            LightBase RaidLight()
+            {
+                var lamp = Obj("RaidLight", camp, new Vector3(-2, 0, 2));
+                return Add<LightBase>(lamp, l => (l.greenLight, l.yellowLight, l.redLight) = (Hidden(Obj("Green", lamp.transform)), Hidden(Obj("Yellow", lamp.transform)), Hidden(Obj("Red", lamp.transform))));
+            }
+            CampBase(camp, "Raider Camp", 3, 12, ("Switch", new Vector3(-2, 0, -2)), ("Beacon", new Vector3(-3, 0, -2)), new Vector3(-3, 0, -3),
+                () => (Obj("RaidGate", camp, new Vector3(9, 0, 0)).transform, RaidLight())).attackTime = 600;
+            // The camp's generator charges its battery, which powers what is built beside it; neither has an outline.
+            GameObject Box(string name, Vector3 pos, Vector3 size)
+            {
+                var g = Obj(name, camp, pos);
+                g.layer = 12;
+                var box = g.AddComponent<BoxCollider>();
+                (box.center, box.size) = (new Vector3(0, size.y / 2, 0), size);
+                return g;
+            }
+            Battery(Box("CampBattery", new Vector3(3, 0, 3), new Vector3(0.6f, 1, 0.6f)));
+            Generator(Box("CampGenerator", new Vector3(5, 0, 3), new Vector3(0.8f, 1, 0.8f)));
 
             // The boss: a big robot hidden at its spawner until the player comes on a raid day.
             var bossPos = new Vector3(-100, 0, 110);

@@ -3,7 +3,6 @@
 // trigger at the edge of a valley below the oxygen line, and the inventory's restack button, drop
 // area and the select handlers of the armour and backpack slots.
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Host
 {
@@ -36,7 +35,7 @@ namespace Host
                 if (auto) (g.tag, g.AddComponent<SphereCollider>().isTrigger) = ("AutoPickUp", true);
                 else g.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.6f, 0.6f);
                 g.AddComponent<Outline>().enabled = false;
-                Add<TakeItem>(g, t => (t.getItemName, t.itemPackage) = (true, new ItemPackage(Resources.Load<Item>(item), amount)));
+                ItemToTake(g, item, amount);
             }
             Pickup("Items/Axe", 1, new Vector3(-2, 0.3f, 1));
             Pickup("Items/Radar", 1, new Vector3(-1, 0.3f, 2));
@@ -80,12 +79,7 @@ namespace Host
             edge.AddComponent<SphereCollider>();
             var trigger = edge.AddComponent<TutorialTrigger>();
             (trigger.windowName, trigger.radius) = ("Oxygen", 3);
-            var win = Hidden(UI("Oxygen", tutorial.transform));
-            TextUI("Text", win.transform, "There is no oxygen down there: your oxygen runs out, so come back up in time.");
-            var bar = Widget<Image>("Bar", TextUI("Skip", win.transform, "Hold Space to continue").transform);
-            bar.fillAmount = 0;
-            Add<CloseTutorialWindow>(win, c => (c.borderImage, c.barImage) = (win.AddComponent<Image>(), bar));
-            tutorial.messages.Add(new TutorialManager.TutorialMessage { name = "Oxygen", window = win, delayTime = 0.5f, useSpecialID = true, id = 10 });
+            TutorialWindow("Oxygen", "There is no oxygen down there: your oxygen runs out, so come back up in time.", 10);
         }
     }
 }

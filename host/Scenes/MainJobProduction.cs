@@ -3,7 +3,8 @@
 // watering machine draw from, two farm plots, a well, a seed maker, a pickaxe, seeds and a bucket,
 // and things to gather (a tree, a stump, a rock, a crate); the crafting items' prefabs, the
 // building menu's tabs and destroy button, the chest's take-all button, the cooking recipes and
-// the player's chop and dig clips.
+// the player's chop and dig clips. The raider camp (MainJobFight) shares its base, battery and
+// generator helpers.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,32 +18,12 @@ namespace Host
         {
             T Asset<T>(string path) where T : UnityEngine.Object => Resources.Load<T>(path);
             var camp = Obj("Camp", world.transform, new Vector3(10, 0, 0)).transform;
-            // A solid interactable on layer 12 with an outline, w wide and h high, standing on the ground.
-            GameObject Thing(GameObject g, float w = 0.8f, float h = 1)
-            {
-                g.layer = 12;
-                var box = g.AddComponent<BoxCollider>();
-                (box.center, box.size) = (new Vector3(0, h / 2, 0), new Vector3(w, h, w));
-                g.AddComponent<Outline>().enabled = false;
-                return g;
-            }
-            // Placed around the camp's centre: angle in degrees from east, r metres out.
-            GameObject Place(string name, float angle, float r, float w = 0.8f, float h = 1) =>
-                Thing(Obj(name, camp, new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), 0, Mathf.Sin(angle * Mathf.Deg2Rad)) * r), w, h);
-            GameObject WorldPrefab(string name, string path)
-            {
-                var g = Engine.MakePrefab(new GameObject(name));
-                Resources.Register(path, g);
-                return g;
-            }
+            // A solid interactable, w wide and h high, standing on the ground.
+            GameObject Thing(GameObject g, float w = 0.8f, float h = 1) => Interactive(g, new Vector3(w, h, w), new Vector3(0, h / 2, 0));
+            // Around the camp's centre: angle in degrees from east, r metres out.
+            Vector3 Around(float angle, float r) => new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), 0, Mathf.Sin(angle * Mathf.Deg2Rad)) * r;
+            GameObject Place(string name, float angle, float r, float w = 0.8f, float h = 1) => Thing(Obj(name, camp, Around(angle, r)), w, h);
             GameObject Loot(GameObject g) { g.AddComponent<DropRandomLoot>(); return g; }
-            void Energy(EnergyItem e, ConnectionType type) => (e.connectionType, e.wirePoint) = (type, new Vector3(0, 1, 0));
-            void Battery(GameObject g)
-            {
-                Obj("Light", g.transform, new Vector3(0, 1, 0)).AddComponent<MeshRenderer>();
-                Add<Battery>(g, b => b.maxAmount = 100);
-                Energy(g.AddComponent<EnergyItem>(), ConnectionType.EnergyStore);
-            }
             void Farm(GameObject g) => Add<FarmInteraction>(g, f =>
             {
                 (f.growPosition, f.emptyBucket) = (Obj("Grow", g.transform, new Vector3(0, 0.2f, 0)).transform, Asset<Item>("Items/EmptyBucket"));
@@ -109,22 +90,9 @@ namespace Host
             animator.AddClip("Dig", 3, null, (0.8f, "DigEvent"), (1.8f, "DigEvent"), (2.8f, "DigEvent"));
 
             // The camp: entering its area discovers and activates it; the switch lights its lamp.
-            camp.gameObject.layer = 9;
             var area = camp.gameObject.AddComponent<SphereCollider>();
             (area.isTrigger, area.radius) = (true, 6);
-            var marker = UI("Camp", menus.Find("PlayerMenu/Map/Content/Markers"));
-            marker.AddComponent<RawImage>();
-            var baseObject = Obj("Base", camp);
-            var raids = baseObject.AddComponent<RaidSpawner>();
-            (raids.enemies, raids.spawnPositions) = (new string[0], new[] { baseObject.transform });
-            var buildingBase = baseObject.AddComponent<BuildingBase>();
-            (buildingBase.baseID, buildingBase.radius, buildingBase.grid, buildingBase.lights) = (2, 6, Hidden(Obj("Grid", camp)), new LightBase[0]);
-            Add<AreaTriggerBase>(camp.gameObject, a => a.mapMarker = Add<MapMarker>(marker, m => (m.name, m.worldPos, m.isBase) = ("Camp", camp, true)));
-            var campSwitch = Place("CampSwitch", 218, 2.3f, 0.4f, 1.2f);
-            campSwitch.AddComponent<Animator>();
-            var campLamp = Obj("CampLamp", camp, new Vector3(0, 0, 3.4f));
-            campLamp.AddComponent<Animator>();
-            Add<BaseInteraction>(campSwitch, b => (b.baseID, b.baseCenter, b.radius, b.baseLamp, b.sign) = (2, baseObject.transform, 6, campLamp, Obj("Sign", camp, new Vector3(-3.4f, 0, 0))));
+            CampBase(camp, "Camp", 2, 6, ("CampSwitch", Around(218, 2.3f)), ("CampLamp", new Vector3(0, 0, 3.4f)), new Vector3(-3.4f, 0, 0));
 
             // Workshop: the chest holds what was left here, the workbench crafts tools, the pot cooks.
             Chest(Place("Chest", 160, 2.3f), new InventoryItem(Asset<Item>("Items/MetalOre"), 3, 0, 100), new InventoryItem(Asset<Item>("Items/Electroscrap"), 2, 1, 100));
@@ -139,7 +107,7 @@ namespace Host
 
             // Energy: the generator charges the battery; the lamp, the furnace and the watering machine draw from it.
             Battery(Place("Battery", 270, 3.6f, 0.6f));
-            Energy(Add<EnergyProducer>(Place("Generator", 240, 3.6f), e => e.energyPerSecond = 10).gameObject.AddComponent<EnergyItem>(), ConnectionType.EnergyProducer);
+            Generator(Place("Generator", 240, 3.6f));
             var lamp = Place("Lamp", 245, 2.3f, 0.5f, 1.6f);
             Obj("Glass", lamp.transform, new Vector3(0, 1.4f, 0)).AddComponent<MeshRenderer>();
             var light = Hidden(Obj("Light", lamp.transform, new Vector3(0, 1.4f, 0)));
@@ -165,7 +133,7 @@ namespace Host
 
             // Lying about the camp: the pickaxe for the rock, seeds for the plots and a bucket for the well.
             foreach (var (item, amount, angle) in new[] { ("Items/Pickaxe", 1, 45f), ("FarmItems/CarrotSeeds", 2, 135f), ("FarmItems/TomatoSeeds", 2, 225f), ("Items/EmptyBucket", 1, 315f) })
-                Add<TakeItem>(Place(item.Substring(item.IndexOf('/') + 1), angle, 1.7f, 0.6f, 0.6f), t => (t.getItemName, t.itemPackage) = (true, new ItemPackage(Asset<Item>(item), amount)));
+                ItemToTake(Place(item.Substring(item.IndexOf('/') + 1), angle, 1.7f, 0.6f, 0.6f), item, amount);
 
             // To gather: a tree (its stump stays to be dug up), an old stump, a rock and a crate.
             var tree = Place("Tree", 270, 1.3f, 0.6f, 2.5f);
@@ -180,5 +148,40 @@ namespace Host
             (crateBox.isTrigger, crateBox.center, crateBox.size) = (true, new Vector3(0, 0.5f, 0), new Vector3(0.8f, 1, 0.8f));
             crate.AddComponent<CrushItem>();
         }
+
+        // ---- shared with the raider camp (MainJobFight) ----
+        /// <summary>A camp's base. Entering the camp (layer 9, its trigger added by the caller) shows its
+        /// map marker and activates the base; raiders come from the base, or from the gate that raid()
+        /// makes along with the base's light; the switch turns the base on and its lamp with it.</summary>
+        static BuildingBase CampBase(Transform camp, string title, int id, float radius, (string name, Vector3 position) switchAt,
+            (string name, Vector3 position) lampAt, Vector3 signAt, Func<(Transform gate, LightBase light)> raid = null)
+        {
+            camp.gameObject.layer = 9;
+            var marker = UI(camp.name, menus.Find("PlayerMenu/Map/Content/Markers"));
+            marker.AddComponent<RawImage>();
+            var baseObject = Obj("Base", camp);
+            var raids = baseObject.AddComponent<RaidSpawner>();
+            var (gate, light) = raid != null ? raid() : (baseObject.transform, null);
+            (raids.enemies, raids.spawnPositions) = (new string[0], new[] { gate });
+            var buildingBase = Add<BuildingBase>(baseObject, b => (b.baseID, b.radius, b.grid, b.lights) = (id, radius, Hidden(Obj("Grid", camp)), light != null ? new[] { light } : new LightBase[0]));
+            Add<AreaTriggerBase>(camp.gameObject, a => a.mapMarker = Add<MapMarker>(marker, m => (m.name, m.worldPos, m.isBase) = (title, camp, true)));
+            var campSwitch = Interactive(Obj(switchAt.name, camp, switchAt.position), new Vector3(0.4f, 1.2f, 0.4f), new Vector3(0, 0.6f, 0));
+            campSwitch.AddComponent<Animator>();
+            var lamp = Obj(lampAt.name, camp, lampAt.position);
+            lamp.AddComponent<Animator>();
+            Add<BaseInteraction>(campSwitch, b => (b.baseID, b.baseCenter, b.radius, b.baseLamp, b.sign) = (id, baseObject.transform, radius, lamp, Obj("Sign", camp, signAt)));
+            return buildingBase;
+        }
+
+        static void Energy(EnergyItem e, ConnectionType type) => (e.connectionType, e.wirePoint) = (type, new Vector3(0, 1, 0));
+
+        static void Battery(GameObject g)
+        {
+            Obj("Light", g.transform, new Vector3(0, 1, 0)).AddComponent<MeshRenderer>();
+            Add<Battery>(g, b => b.maxAmount = 100);
+            Energy(g.AddComponent<EnergyItem>(), ConnectionType.EnergyStore);
+        }
+
+        static void Generator(GameObject g) => Energy(Add<EnergyProducer>(g, e => e.energyPerSecond = 10).gameObject.AddComponent<EnergyItem>(), ConnectionType.EnergyProducer);
     }
 }

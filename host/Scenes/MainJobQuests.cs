@@ -17,29 +17,16 @@ namespace Host
         {
             var root = Obj("Quests", world.transform).transform;
             T Asset<T>(string path) where T : UnityEngine.Object => Resources.Load<T>(path);
-            // An interactable on layer 12 with a box collider and an outline, named by an InteractableItem.
-            T Thing<T>(string name, Vector3 pos, Vector3 size, string item, Action<T> setup = null) where T : Interactable
-            {
-                var g = Obj(name, root, pos);
-                g.layer = 12;
-                g.AddComponent<BoxCollider>().size = size;
-                g.AddComponent<Outline>().enabled = false;
-                return Add<T>(g, t => { if (item != null) t.interactableItem = Asset<InteractableItem>("InteractableItems/" + item); setup?.Invoke(t); });
-            }
+            // An interactable, named by an InteractableItem.
+            T Thing<T>(string name, Vector3 pos, Vector3 size, string item, Action<T> setup = null) where T : Interactable =>
+                Add<T>(Interactive(Obj(name, root, pos), size), t => { if (item != null) t.interactableItem = Asset<InteractableItem>("InteractableItems/" + item); setup?.Invoke(t); });
             GameObject Mark(Component c) => Hidden(Obj("Mark", c.transform, new Vector3(0, 1.5f, 0)));
             GameObject With<T>(GameObject g) where T : Component { g.AddComponent<T>(); return g; }
-            void Pickup(string name, Vector3 pos, string item, int amount) =>
-                Thing<TakeItem>(name, pos, Vector3.one * 0.6f, null, t => (t.getItemName, t.itemPackage) = (true, new ItemPackage(Asset<Item>(item), amount)));
+            void Pickup(string name, Vector3 pos, string item, int amount) => ItemToTake(Interactive(Obj(name, root, pos), Vector3.one * 0.6f), item, amount);
             var (a, b, s) = (new Vector3(-14, 0, 0), new Vector3(-14, 0, -8), new Vector3(200, 0, 200));
 
             // The beacon: a building piece shown in the Blueprint tab once its blueprint is taken.
-            var beaconPrefab = Engine.MakePrefab(new GameObject("Beacon"));
-            Resources.Register("Prefabs/Crafting/Beacon", beaconPrefab);
-            beaconPrefab.layer = 12;
-            var box = beaconPrefab.AddComponent<BoxCollider>();
-            (box.center, box.size) = (new Vector3(0, 1, 0), new Vector3(0.5f, 2, 0.5f));
-            beaconPrefab.AddComponent<Outline>().enabled = false;
-            Add<BuiltItem>(beaconPrefab);
+            Add<BuiltItem>(Interactive(WorldPrefab("Beacon", "Prefabs/Crafting/Beacon"), new Vector3(0.5f, 2, 0.5f), new Vector3(0, 1, 0)));
 
             // The crash site: take the part, talk to the stranger, give the part to his generator,
             // turn on the switch of the filter room and repair its filter with scrap.
