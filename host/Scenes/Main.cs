@@ -1,11 +1,10 @@
 // Scene "Main" as its scene file would hold it (world, player, camera, HUD and notices, menus,
 // managers, pools), and the small scenes "Dead" and "EndProlog". The jobs' objects are built in
-// other files by static methods named MainJob*, which BuildMain runs in name order; they reach
-// the skeleton through the static fields below.
+// other files by static methods named MainJob*, which BuildMain runs one after another; they
+// reach the skeleton through the static fields below.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
@@ -45,8 +44,11 @@ namespace Host
             MainManagers();
             MainPools();
             EventSystemObject();
-            foreach (var m in typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(m => m.Name.StartsWith("MainJob")).OrderBy(m => m.Name))
-                m.Invoke(null, null);
+            MainJobExtras();
+            MainJobFight();
+            MainJobPlayer();
+            MainJobProduction();
+            MainJobQuests();
             // Made last, so that its Start restores a save after every other object has started.
             newSaveButton.onClick.AddListener(Obj("SaveSystem").AddComponent<SaveSystem>().NewSave);
         }
@@ -134,7 +136,7 @@ namespace Host
             var backpack = Obj("Backpack", p, new Vector3(0, 1.3f, -0.3f));
             backpack.tag = "Bagpack";
             backpack.AddComponent<MeshRenderer>().materials = new[] { new Material(), new Material() };
-            Obj("BackpackItems", backpack.transform);
+            var backpackItems = Obj("BackpackItems", backpack.transform).transform;
             var hand = Obj("RightHand", p, new Vector3(0.3f, 1f, 0.3f));
             var hold = Obj("HoldParent", hand.transform);
             Obj("DropPoint", p, new Vector3(0, 1, 1.2f));
@@ -142,7 +144,8 @@ namespace Host
             Obj("Hat", p, new Vector3(0, 1.8f, 0)).AddComponent<SkinnedMeshRenderer>();
             var light = Obj("PlayerLight", p, new Vector3(0, 2.5f, 0)).AddComponent<Light>();
             light.type = LightType.Spot;
-            Hidden(Obj("Shield", p, new Vector3(0, 1, 0.5f))).AddComponent<PlayerShield>();
+            var shield = Hidden(Obj("Shield", p, new Vector3(0, 1, 0.5f)));
+            shield.AddComponent<PlayerShield>();
             Hidden(Obj("ShieldEffect", p));
             Hidden(Obj("RadarParticle", p)).AddComponent<ParticleSystem>();
             Obj("CharacterCamera", p, new Vector3(0, 1.5f, 3)).AddComponent<Camera>().enabled = false;
@@ -154,7 +157,7 @@ namespace Host
             Add<EquipItem>(player, e => e.holdParent = hold.transform);
             Add<FightMode>(player, f =>
             {
-                f.shield = p.Find("Shield").gameObject;
+                f.shield = shield;
                 (f.startSounds, f.swingSounds) = (Many<AudioClip>("Start", 2), Many<AudioClip>("Swing", 2));
             });
             Add<PlayerFootsteps>(player, f => (f.grassFootsteps, f.sandFootsteps, f.metalFootsteps, f.waterFootsteps) =
@@ -168,7 +171,7 @@ namespace Host
             Obj("Armor", p).AddComponent<CustomInventory>();
             var backpackInventory = Obj("BackpackInventory", p).AddComponent<CustomInventory>();
             backpackInventory.gameObject.AddComponent<PlayerBackpack>();
-            Add<PlayerBackpackExtensions>(backpackInventory.gameObject, b => { b.backpackInventory = backpackInventory; b.itemParent = backpack.transform.Find("BackpackItems"); });
+            Add<PlayerBackpackExtensions>(backpackInventory.gameObject, b => { b.backpackInventory = backpackInventory; b.itemParent = backpackItems; });
         }
 
         // ---- camera ----
@@ -261,11 +264,10 @@ namespace Host
             TextUI("SubquestName", quest.transform);
 
             var potions = UI("Potions", hud);
-            GameObject Bar(string name) { var g = Hidden(UI(name, potions.transform)); Widget<Image>("Bar", g.transform); return g; }
+            (GameObject, Image) Bar(string name) { var g = Hidden(UI(name, potions.transform)); return (g, Widget<Image>("Bar", g.transform)); }
             Add<PotionManager>(potions, m =>
             {
-                (m.healthInfo, m.armorInfo, m.oxygenInfo) = (Bar("Health"), Bar("Armor"), Bar("Oxygen"));
-                (m.healthBar, m.armorBar, m.oxygenBar) = (m.healthInfo.GetComponentInChildren<Image>(true), m.armorInfo.GetComponentInChildren<Image>(true), m.oxygenInfo.GetComponentInChildren<Image>(true));
+                ((m.healthInfo, m.healthBar), (m.armorInfo, m.armorBar), (m.oxygenInfo, m.oxygenBar)) = (Bar("Health"), Bar("Armor"), Bar("Oxygen"));
                 m.shieldEffect = player.transform.Find("ShieldEffect").gameObject;
             });
         }
@@ -380,8 +382,6 @@ namespace Host
                 c.consoleWindow = console;
                 c.consoleScreen = TextUI("Screen", console.transform);
                 c.inputField = Widget<TMP_InputField>("Input", console.transform);
-                c.commands = new GameCommand[0];
-                c.hideArray = new GameObject[0];
             });
         }
 
@@ -579,14 +579,15 @@ namespace Host
             g.AddComponent<DropManager>();
             g.AddComponent<VegetationManager>();
             g.AddComponent<ConnectionMap>().lineQuality = 10;
-            g.AddComponent<ConnectionPreview>().pointer = world.transform.Find("BuildPointer");
+            var pointer = world.transform.Find("BuildPointer");
+            g.AddComponent<ConnectionPreview>().pointer = pointer;
             g.AddComponent<CraftingMode>();
             g.AddComponent<CraftingPooler>().size = 2;
-            Add<BuildingMode>(g, b => { b.pointer = world.transform.Find("BuildPointer").gameObject; b.builtItemsParent = world.transform.Find("BuiltItems"); });
+            Add<BuildingMode>(g, b => { b.pointer = pointer.gameObject; b.builtItemsParent = world.transform.Find("BuiltItems"); });
             Add<BuildingGun>(g, b => b.buildingGun = Load<Item>("Items/BuildingGun"));
             Add<ItemRadarManager>(g, r => { r.layerMask = 1 << 12; r.radarParticle = player.transform.Find("RadarParticle").gameObject; });
             g.AddComponent<LootManager>().lootObjects = new[] { "Scrap", "Electroscrap", "Wood", "Stone" }.Select(n => Load<Item>("Items/" + n)).ToList();
-            Add<CookingManager>(g, c => { (c.small, c.medium, c.large) = (Load<Food>("Items/SmallMeal"), Load<Food>("Items/MediumMeal"), Load<Food>("Items/LargeMeal")); c.cookingRecipes = new CookingRecipe[0]; });
+            Add<CookingManager>(g, c => (c.small, c.medium, c.large) = (Load<Food>("Items/SmallMeal"), Load<Food>("Items/MediumMeal"), Load<Food>("Items/LargeMeal")));
             // The oxygen line of each filter level; the player starts above the first.
             g.AddComponent<Oxygen>().oxygenLevels = new[] { (-1f, BiomeType.Forest), (-10f, BiomeType.Desert), (-20f, BiomeType.RedDesert), (-30f, BiomeType.Swamp) }
                 .Select(l => new OxygenLevel { height = l.Item1, biomeType = l.Item2 }).ToArray();

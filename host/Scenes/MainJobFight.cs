@@ -87,22 +87,19 @@ namespace Host
             Spawner("MeleeSpawner", new Vector3(-40, 0, 90), "EnemyMelee");
 
             // The turret the camp builds: it shoots enemies it sees while its battery gives energy.
-            if (Resources.Load<GameObject>("Prefabs/Crafting/Turret") == null)
+            var turret = Interactive(WorldPrefab("Turret", "Prefabs/Crafting/Turret"), new Vector3(1, 1.2f, 1), new Vector3(0, 0.6f, 0));
+            turret.AddComponent<AudioSource>();
+            Add<BuiltItem>(turret);
+            var energy = turret.AddComponent<EnergyUser>();
+            (energy.requiredEnergy, energy.connectionType, energy.wirePoint) = (5, ConnectionType.EnergyUser, new Vector3(0, 1, 0));
+            var top = Obj("Top", turret.transform, new Vector3(0, 1.5f, 0));
+            top.AddComponent<MeshRenderer>();
+            Add<TurretInteraction>(turret, t =>
             {
-                var turret = Interactive(WorldPrefab("Turret", "Prefabs/Crafting/Turret"), new Vector3(1, 1.2f, 1), new Vector3(0, 0.6f, 0));
-                turret.AddComponent<AudioSource>();
-                Add<BuiltItem>(turret);
-                var energy = turret.AddComponent<EnergyUser>();
-                (energy.requiredEnergy, energy.connectionType, energy.wirePoint) = (5, ConnectionType.EnergyUser, new Vector3(0, 1, 0));
-                var top = Obj("Top", turret.transform, new Vector3(0, 1.5f, 0));
-                top.AddComponent<MeshRenderer>();
-                Add<TurretInteraction>(turret, t =>
-                {
-                    (t.turretTop, t.raycastPoint, t.shotParticle) = (top.transform, Obj("RaycastPoint", top.transform).transform, Shot(top.transform, new Vector3(0, 0, 0.6f), false));
-                    (t.damage, t.rotationSpeed, t.shotSounds, t.boltIcon) = (20, 5, Many<AudioClip>("TurretShot", 2), Hidden(Obj("BoltIcon", turret.transform, new Vector3(0, 2.2f, 0))));
-                    t.interactableItem = Resources.Load<InteractableItem>("InteractableItems/Turret");
-                });
-            }
+                (t.turretTop, t.raycastPoint, t.shotParticle) = (top.transform, Obj("RaycastPoint", top.transform).transform, Shot(top.transform, new Vector3(0, 0, 0.6f), false));
+                (t.damage, t.rotationSpeed, t.shotSounds, t.boltIcon) = (20, 5, Many<AudioClip>("TurretShot", 2), Hidden(Obj("BoltIcon", turret.transform, new Vector3(0, 2.2f, 0))));
+                t.interactableItem = Resources.Load<InteractableItem>("InteractableItems/Turret");
+            });
 
             // The raider camp: entering its area discovers and activates it; while the player stays
             // the raid countdown runs, then raiders come from its edges.

@@ -34,8 +34,6 @@ namespace Host
                 g.AddComponent<CustomItemContainer>().items = new List<InventoryItem>(items);
                 Add<ChestInteraction>(g, c => (c.canSetTag, c.interactableItem) = (true, Asset<InteractableItem>("InteractableItems/Chest")));
             }
-            void Stump(GameObject g) => Add<DigItem>(Thing(g, 0.6f, 0.5f), d =>
-                (d.hitsToDestroy, d.interactableItem, d.destroyedItem) = (3, Asset<InteractableItem>("InteractableItems/Tree"), Loot(Hidden(Obj("Hole", g.transform)))));
 
             // The models a farm plot grows: the seedling, then the crop.
             foreach (var p in new[] { "Seedling", "Crops/Tomato", "Crops/Carrot" }) WorldPrefab(p.Substring(p.IndexOf('/') + 1), "Prefabs/" + p);
@@ -58,8 +56,6 @@ namespace Host
                 (point.AddComponent<BoxCollider>().isTrigger, point.GetComponent<BoxCollider>().size) = (true, Vector3.one * 0.1f);
                 point.AddComponent<BuildPoint>();
             }
-            // Project settings: the camp areas (layer 9) do not see building previews (layer 2).
-            Physics.IgnoreLayerCollision(2, 9);
             world.transform.Find("BuildPointer").gameObject.AddComponent<MeshRenderer>();
 
             // The building menu: a tab per category and the destroy button.
@@ -136,10 +132,12 @@ namespace Host
                 ItemToTake(Place(item.Substring(item.IndexOf('/') + 1), angle, 1.7f, 0.6f, 0.6f), item, amount);
 
             // To gather: a tree (its stump stays to be dug up), an old stump, a rock and a crate.
+            var treeItem = Asset<InteractableItem>("InteractableItems/Tree");
+            void Stump(GameObject g) => Add<DigItem>(Thing(g, 0.6f, 0.5f), d => (d.hitsToDestroy, d.interactableItem, d.destroyedItem) = (3, treeItem, Loot(Hidden(Obj("Hole", g.transform)))));
             var tree = Place("Tree", 270, 1.3f, 0.6f, 2.5f);
             var trunk = Hidden(Obj("Trunk", tree.transform));
             Stump(trunk);
-            Add<CutItem>(tree, c => (c.hitsToDestroy, c.interactableItem, c.treeTrunk, c.destroyedItem) = (3, Asset<InteractableItem>("InteractableItems/Tree"), trunk, Loot(Hidden(Obj("FelledTree", tree.transform)))));
+            Add<CutItem>(tree, c => (c.hitsToDestroy, c.interactableItem, c.treeTrunk, c.destroyedItem) = (3, treeItem, trunk, Loot(Hidden(Obj("FelledTree", tree.transform)))));
             Stump(Obj("Stump", camp, new Vector3(-1.3f, 0, 0)));
             var rock = Place("Rock", 0, 1.2f);
             Add<MineItem>(rock, m => (m.hitsToDestroy, m.destroyedItem) = (3, Hidden(Obj("Rubble", rock.transform))));
