@@ -9,7 +9,6 @@ namespace Host
         public static void Register()
         {
             Engine.scenes.Clear();
-            Engine.sceneOrder.Clear();
             Add("Menu", BuildMenu);
             Add("Load", BuildLoad);
             Add("Main", BuildMain);
@@ -35,10 +34,6 @@ namespace Host
             ReInput.Configure(data);
         }
 
-        static void Add(string name, System.Action build)
-        {
-            Engine.scenes[name] = build;
-            Engine.sceneOrder.Add(name);
-        }
+        static void Add(string name, System.Action build) => Engine.scenes[name] = build;
     }
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
 
         /// <summary>Scene builders by scene name; each builds in code what the scene file holds.</summary>
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        public static readonly List<string> sceneOrder = new List<string>();
         internal static Scene currentScene = new Scene("");
         internal static AsyncOperation pendingLoad;
         /// <summary>Exceptions thrown by game code inside engine calls, as Unity logs them.</summary>
