@@ -8,9 +8,7 @@ public class CraftingMode : MonoBehaviour
 {
     private bool _active;
     private bool _buildingMode;
-
-    [HideInInspector]
-    public bool destroyMode;
+    private bool _destroyMode;
 
     /// <summary>
     /// Closing the menu ends placing and destroying.
@@ -45,6 +43,19 @@ public class CraftingMode : MonoBehaviour
             {
                 BuildingMode.instance.EndBuilding();
             }
+        }
+    }
+
+    /// <summary>
+    /// Destroying ends placing.
+    /// </summary>
+    public bool destroyMode
+    {
+        get { return _destroyMode; }
+        set
+        {
+            _destroyMode = value;
+            if (_destroyMode && _buildingMode) buildingMode = false;
         }
     }
 

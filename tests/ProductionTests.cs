@@ -118,7 +118,7 @@ namespace Tests
         [Fact]
         public void BuildingInAnActiveCampPlacesRotatesSpendsAndDestroysAPiece()
         {
-            Start(("Items/Wood", 2), ("Items/Scrap", 1));
+            Start(("Items/Wood", 4), ("Items/Scrap", 2));
             Assert.True(At("Camp/Base").GetComponent<BuildingBase>().isActive);
             Do("hover Camp/CampSwitch", "press E", "press B");
             Assert.True(At("Camp/CampSwitch").GetComponent<BaseInteraction>().isActive);
@@ -128,14 +128,19 @@ namespace Tests
             Do("click CraftingSlot(Clone)");
             var spot = Camera.main.WorldToScreenPoint(new Vector3(7, 0, -4));
             Do($"mouse {spot.x} {spot.y}", "frames 3", "scroll 1", "frames 2", "press E");
-            // Placed on the grid, turned by the wheel; its materials spent, so building stops.
+            // Placed on the grid, turned by the wheel, its materials spent.
             var wall = At("BuiltItems/WoodenWall(Clone)").transform;
             Assert.Equal((new Vector3(7, 0, -4), 270f), (wall.position, Mathf.Round(wall.eulerAngles.y)));
-            Assert.Equal((0, 0, false), (Count("Items/Wood"), Count("Items/Scrap"), CraftingMode.instance.buildingMode));
+            Assert.Equal((2, 1, true), (Count("Items/Wood"), Count("Items/Scrap"), CraftingMode.instance.buildingMode));
+            // Destroy clicked while the wall is still chosen ends placing: E only destroys.
             Do("click Crafting/Window/Destroy", "hover BuiltItems/WoodenWall(Clone)", "press E");
             Assert.Empty(At("World/BuiltItems").transform.Cast<Transform>());
+            Assert.Equal((2, false), (Count("Items/Wood"), CraftingMode.instance.buildingMode));
             // Its materials come back as bubbles beside it.
             Assert.Equal(new[] { (102, 2), (101, 1) }, Drops(new Vector3(7, 1, -4), 1));
+            spot = Camera.main.WorldToScreenPoint(new Vector3(9, 0, -4));
+            Do("click CraftingSlot(Clone)", $"mouse {spot.x} {spot.y}", "frames 3", "press E");
+            Assert.Equal(new Vector3(9, 0, -4), At("BuiltItems/WoodenWall(Clone)").transform.position);
         }
 
         [Fact]
@@ -146,7 +151,8 @@ namespace Tests
             var spot = Camera.main.WorldToScreenPoint(new Vector3(7, 0, -4));
             Do($"mouse {spot.x} {spot.y}", "frames 3", "press E");
             Assert.NotNull(At("BuiltItems/WoodenWall(Clone)"));
-            Assert.Equal((0, 0), (Count("Items/Wood"), Count("Items/Scrap")));
+            // Its materials spent, building stops.
+            Assert.Equal((0, 0, false), (Count("Items/Wood"), Count("Items/Scrap"), CraftingMode.instance.buildingMode));
         }
 
         [Fact]
