@@ -318,8 +318,10 @@ public static class LoadManager
 
         Transform builtItemsParent = BuildingMode.instance.builtItemsParent;
         // Built items already in the scene are destroyed before the saved ones are created, so
-        // loading twice does not make duplicates.
+        // loading twice does not make duplicates. Destruction waits for the end of the frame, so
+        // they are taken off the parent now and the child indexes below are the new items'.
         AllObjects.DestroyInsideParent(builtItemsParent);
+        builtItemsParent.DetachChildren();
 
         foreach (BuiltItemData builtItemData in data.builtItemsData)
         {

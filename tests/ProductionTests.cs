@@ -134,7 +134,7 @@ namespace Tests
             Assert.Equal((2, 1, true), (Count("Items/Wood"), Count("Items/Scrap"), CraftingMode.instance.buildingMode));
             // Destroy clicked while the wall is still chosen ends placing: E only destroys.
             Do("click Crafting/Window/Destroy", "hover BuiltItems/WoodenWall(Clone)", "press E");
-            Assert.Empty(At("World/BuiltItems").transform.Cast<Transform>());
+            Assert.False(Exists("BuiltItems/WoodenWall(Clone)"));
             Assert.Equal((2, false), (Count("Items/Wood"), CraftingMode.instance.buildingMode));
             // Its materials come back as bubbles beside it.
             Assert.Equal(new[] { (102, 2), (101, 1) }, Drops(new Vector3(7, 1, -4), 1));
@@ -159,11 +159,11 @@ namespace Tests
         public void AGeneratorChargesTheBatteryThatAMachineAndALampDrawFrom()
         {
             Start();
-            var battery = At("Camp/Battery").GetComponent<Battery>();
+            var battery = At("BuiltItems/Battery").GetComponent<Battery>();
             var lamp = At("Camp/Lamp").GetComponent<LampInteraction>();
             // Charged from empty since the start; each user has taken its charge along a wire.
             Assert.Equal(100, battery.amount);
-            Assert.True(At("Camp/Furnace").GetComponent<EnergyUser>().hasEnergy && lamp.hasEnergy && At("Camp/WateringMachine").GetComponent<WateringMachineInteraction>().hasEnergy);
+            Assert.True(At("BuiltItems/Furnace").GetComponent<EnergyUser>().hasEnergy && lamp.hasEnergy && At("Camp/WateringMachine").GetComponent<WateringMachineInteraction>().hasEnergy);
             Assert.Equal(new[] { "Generator", "Lamp", "Furnace", "WateringMachine" }, ConnectionMap.instance.connections.Where(c => c.pointB == battery.gameObject).Select(c => c.pointA.name));
             // A lit lamp draws 20 a second, more than the generator gives, until the battery is empty.
             Do("hover Camp/Lamp", "press E", "wait 3");
@@ -175,7 +175,7 @@ namespace Tests
             Do("wait 3");
             Assert.True(battery.amount > drained);
             // Without the generator: 9 is short of the furnace's 10, so nothing is drawn; 10 is.
-            var furnace = At("Camp/Furnace").GetComponent<EnergyUser>();
+            var furnace = At("BuiltItems/Furnace").GetComponent<EnergyUser>();
             At("Camp/Generator").SetActive(false);
             (battery.amount, furnace.hasEnergy) = (9, false);
             Do("wait 2");
@@ -192,10 +192,10 @@ namespace Tests
             Do("hover Camp/TomatoSeeds", "press E", "hover Camp/CarrotSeeds", "press E", "hover Camp/EmptyBucket", "press E");
             int Slot(string item) => Inventory.instance.items.First(i => i.item == Resources.Load<Item>(item)).slotID + 1;
             // Two tomatoes, one watered from the well; then a carrot where the watering machine reaches.
-            Do("hover Camp/FarmPlot", "press E", "hover Camp/FarmPlot2", "press E", "wait 10.5");
-            Do("press Alpha3", "hover Camp/Well", "press E", "hover Camp/FarmPlot", "press E", "wait 63");
-            Do("hover Camp/FarmPlot", "press E", "hover Camp/FarmPlot2", "press E", $"press Alpha{Slot("FarmItems/CarrotSeeds")}", "press E", "wait 58");
-            Do("hover Camp/FarmPlot2", "press E");
+            Do("hover BuiltItems/FarmPlot", "press E", "hover BuiltItems/FarmPlot2", "press E", "wait 10.5");
+            Do("press Alpha3", "hover Camp/Well", "press E", "hover BuiltItems/FarmPlot", "press E", "wait 63");
+            Do("hover BuiltItems/FarmPlot", "press E", "hover BuiltItems/FarmPlot2", "press E", $"press Alpha{Slot("FarmItems/CarrotSeeds")}", "press E", "wait 58");
+            Do("hover BuiltItems/FarmPlot2", "press E");
             Assert.Equal((2, 1), (Count("FarmItems/Tomato"), Count("FarmItems/Carrot")));
             Do("hover Camp/CookingPot", $"press Alpha{Slot("FarmItems/Tomato")}", "press E", "press E", $"press Alpha{Slot("FarmItems/Carrot")}", "press E");
             Assert.Equal((0, 0), (Count("FarmItems/Tomato"), Count("FarmItems/Carrot")));
@@ -205,18 +205,26 @@ namespace Tests
         }
 
         [Fact]
-        public void APoweredFurnaceSmeltsOre()
+        public void APoweredFurnaceSmeltsOreAndItAndAPlantedPlotKeepTheirWorkThroughASave()
         {
             Start(("Items/MetalOre", 2));
-            var power = At("Camp/Furnace").GetComponent<EnergyUser>();
-            Assert.True(power.hasEnergy);
-            Do("hover Camp/Furnace", "press E");
-            Assert.Equal(1, Count("Items/MetalOre"));
+            Assert.True(At("BuiltItems/Furnace").GetComponent<EnergyUser>().hasEnergy);
+            Do("hover BuiltItems/Furnace", "press E", "hover Camp/TomatoSeeds", "press E", "press Alpha2", "hover BuiltItems/FarmPlot2", "press E");
+            Assert.Equal((1, 1), (Count("Items/MetalOre"), Count("FarmItems/TomatoSeeds")));
+            // The camp's furnace and plots stand as built pieces, so the save keeps the melt and the tomato.
+            SaveAndLoad();
+            var saved = OnlySave().craftingContainer;
+            Assert.Equal((1, true, 104), saved.furnacesData.Select(f => (f.indexID, f.isWorking, f.oreID)).Single());
+            Assert.Equal((3, true, 220), saved.farmsData.Where(f => f.isActive).Select(f => (f.indexID, f.isActive, f.seedID)).Single());
+            // The melt starts again on loading and takes 20 seconds.
             Do("wait 20.5");
-            Assert.True(At("Camp/Furnace/ReadyIcon").activeSelf);
-            Do("press E");
+            Assert.True(At("BuiltItems/Furnace(Clone)/ReadyIcon").activeSelf);
+            Do("hover BuiltItems/Furnace(Clone)", "press E");
             Assert.Equal(1, Count("Items/MetalBar"));
-            Assert.False(At("Camp/Furnace").transform.Find("ReadyIcon").gameObject.activeSelf);
+            Assert.False(At("BuiltItems/Furnace(Clone)").transform.Find("ReadyIcon").gameObject.activeSelf);
+            // Watered by the machine, the tomato ripens.
+            Do("wait 60", "hover FarmPlot(Clone)#2", "press E");
+            Assert.Equal(1, Count("FarmItems/Tomato"));
         }
 
         [Fact]
@@ -224,16 +232,16 @@ namespace Tests
         {
             Start();
             Do("hover Camp/CarrotSeeds", "press E", "hover Camp/EmptyBucket", "press E");
-            Do("hover Camp/FarmPlot", "press E", "hover Camp/FarmPlot2", "press E");
+            Do("hover BuiltItems/FarmPlot", "press E", "hover BuiltItems/FarmPlot2", "press E");
             Assert.Equal(0, Count("FarmItems/CarrotSeeds"));
             // After ten seconds both ask for water: the watering machine waters the plot in its reach.
             Do("wait 12.5");
-            Assert.Equal((true, false), (At("Camp/FarmPlot/WaterIcon").activeSelf, At("Camp/FarmPlot2").transform.Find("WaterIcon").gameObject.activeSelf));
+            Assert.Equal((true, false), (At("BuiltItems/FarmPlot/WaterIcon").activeSelf, At("BuiltItems/FarmPlot2").transform.Find("WaterIcon").gameObject.activeSelf));
             Do("press Alpha2", "hover Camp/Well", "press E");
             Assert.Equal(1, Count("Items/WaterBucket"));
-            Do("hover Camp/FarmPlot", "press E");
+            Do("hover BuiltItems/FarmPlot", "press E");
             Assert.Equal((0, 1), (Count("Items/WaterBucket"), Count("Items/EmptyBucket")));
-            Do("wait 46", "hover Camp/FarmPlot", "press E", "hover Camp/FarmPlot2", "press E");
+            Do("wait 46", "hover BuiltItems/FarmPlot", "press E", "hover BuiltItems/FarmPlot2", "press E");
             Assert.Equal(2, Count("FarmItems/Carrot"));
             int seeds = Count("FarmItems/CarrotSeeds");
             Do("press Alpha1", "hover Camp/SeedMaker", "press E");
@@ -260,7 +268,7 @@ namespace Tests
             Assert.Contains("Notification/Window/Text \"Pickaxe Required\"", Screen());
             Do("press Alpha4", "hover Camp/Rock", "hold Mouse0", "press E", "wait 3.5", "release Mouse0");
             // In fight mode a swing of the sword turned toward the crate breaks it.
-            Do("press Alpha2", "hover Camp/Furnace", "press G", "press Mouse0", "wait 0.3", "hover Camp/CookingPot", "wait 0.5");
+            Do("press Alpha2", "hover BuiltItems/Furnace", "press G", "press Mouse0", "wait 0.3", "hover Camp/CookingPot", "wait 0.5");
             string[] gathered = { "Camp/Tree", "Camp/Stump", "Camp/Rock", "Camp/Crate" };
             Assert.All(gathered, p => Assert.False(Exists(p)));
             Assert.True(Exists("Trunk"));

@@ -23,12 +23,28 @@ namespace Host
             // Around the camp's centre: angle in degrees from east, r metres out.
             Vector3 Around(float angle, float r) => new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), 0, Mathf.Sin(angle * Mathf.Deg2Rad)) * r;
             GameObject Place(string name, float angle, float r, float w = 0.8f, float h = 1) => Thing(Obj(name, camp, Around(angle, r)), w, h);
+            // The camp's battery, furnace and farm plots stand under BuiltItems as built pieces of their CraftingItem, so saves keep them.
+            void Built(string item, string name, float angle, float r = 2.3f)
+            {
+                var g = UnityEngine.Object.Instantiate(Asset<GameObject>("Prefabs/Crafting/" + item), camp.position + Around(angle, r), Quaternion.identity, world.transform.Find("BuiltItems"));
+                (g.name, g.GetComponent<BuiltItem>().craftingItem) = (name, Asset<CraftingItem>("CraftingItems/" + item));
+            }
             GameObject Loot(GameObject g) { g.AddComponent<DropRandomLoot>(); return g; }
             void Farm(GameObject g) => Add<FarmInteraction>(g, f =>
             {
                 (f.growPosition, f.emptyBucket) = (Obj("Grow", g.transform, new Vector3(0, 0.2f, 0)).transform, Asset<Item>("Items/EmptyBucket"));
                 (f.waterIcon, f.splashSounds) = (Hidden(Obj("WaterIcon", g.transform, new Vector3(0, 1.5f, 0))), Many<AudioClip>("Splash", 2));
             });
+            void Furnace(GameObject furnace)
+            {
+                furnace.AddComponent<Animator>();
+                var furnaceEnergy = furnace.AddComponent<EnergyUser>();
+                furnaceEnergy.requiredEnergy = 10;
+                Energy(furnaceEnergy, ConnectionType.EnergyUser);
+                var ready = Hidden(Obj("ReadyIcon", furnace.transform, new Vector3(0, 1.5f, 0)));
+                ready.AddComponent<SpriteRenderer>();
+                Add<FurnaceInteraction>(furnace, f => f.readyIcon = ready);
+            }
             void Chest(GameObject g, params InventoryItem[] items)
             {
                 g.AddComponent<CustomItemContainer>().items = new List<InventoryItem>(items);
@@ -43,6 +59,7 @@ namespace Host
             Battery(Piece("Battery", 0.6f, 1));
             Farm(Piece("FarmPlot", 0.9f, 0.2f));
             Chest(Piece("Chest", 0.8f, 0.8f));
+            Furnace(Piece("Furnace", 0.8f, 1));
             var preview = WorldPrefab("Preview", "Prefabs/Crafting/Preview");
             preview.layer = 2;
             preview.AddComponent<Rigidbody>().isKinematic = true;
@@ -102,7 +119,7 @@ namespace Host
             });
 
             // Energy: the generator charges the battery; the lamp, the furnace and the watering machine draw from it.
-            Battery(Place("Battery", 270, 3.6f, 0.6f));
+            Built("Battery", "Battery", 270, 3.6f);
             Generator(Place("Generator", 240, 3.6f));
             var lamp = Place("Lamp", 245, 2.3f, 0.5f, 1.6f);
             Obj("Glass", lamp.transform, new Vector3(0, 1.4f, 0)).AddComponent<MeshRenderer>();
@@ -110,20 +127,13 @@ namespace Host
             light.AddComponent<Light>();
             Add<LampInteraction>(lamp, l => (l.requiredEnergy, l.lightOb) = (20, light));
             Energy(lamp.AddComponent<EnergyItem>(), ConnectionType.EnergyUser);
-            var furnace = Place("Furnace", 275, 2.3f);
-            furnace.AddComponent<Animator>();
-            var furnaceEnergy = furnace.AddComponent<EnergyUser>();
-            furnaceEnergy.requiredEnergy = 10;
-            Energy(furnaceEnergy, ConnectionType.EnergyUser);
-            var ready = Hidden(Obj("ReadyIcon", furnace.transform, new Vector3(0, 1.5f, 0)));
-            ready.AddComponent<SpriteRenderer>();
-            Add<FurnaceInteraction>(furnace, f => f.readyIcon = ready);
+            Built("Furnace", "Furnace", 275);
             var machine = Add<WateringMachineInteraction>(Place("WateringMachine", 310, 2.3f, 0.6f), w => (w.requiredEnergy, w.wateringRadius) = (10, 2));
             Energy(machine.gameObject.AddComponent<EnergyItem>(), ConnectionType.EnergyUser);
 
             // Farm: one plot in the watering machine's reach, one out of it; the well fills buckets.
-            Farm(Place("FarmPlot", 25, 2.3f, 0.9f, 0.2f));
-            Farm(Place("FarmPlot2", 340, 2.3f, 0.9f, 0.2f));
+            Built("FarmPlot", "FarmPlot", 25);
+            Built("FarmPlot", "FarmPlot2", 340);
             Add<WellInteraction>(Place("Well", 60, 2.3f), w => w.waterBucket = Asset<Item>("Items/WaterBucket"));
             Add<SeedMakerInteraction>(Place("SeedMaker", 190, 2.3f));
 

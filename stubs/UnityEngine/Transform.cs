@@ -54,6 +54,7 @@ namespace UnityEngine
             if (wasActive != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject, !wasActive);
         }
         static float Div(float a, float b) => b == 0 ? a : a / b;
+        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
 
         public Vector3 localPosition { get => localPos; set { localPos = value; version++; } }
         public Quaternion localRotation { get => localRot; set { localRot = value.normalized; version++; } }
