@@ -51,10 +51,14 @@ namespace Tests
             // It walked to a patrol point on the ground, out of sight of the player.
             Assert.True(Vector3.Distance(robot.position, new Vector3(-40, 0, 90)) > 1 && robot.position.y == 0);
             Assert.Equal(100, Health);
-            Warp(robot.position - robot.forward * 6);
+            Warp(robot.position - new Vector3(0, 0, 6));
             Do("wait 3");
             Assert.InRange(Vector3.Distance(robot.position, Player.position), 1.2f, 1.6f);
-            Assert.Equal(85, Health);
+            // Standing at arm's length, it strikes with each swing of its arm.
+            Assert.Equal(new[] { 15, 15 }, Hits(2.4f));
+            // Walking into it keeps both on the ground.
+            Do("hold W", "wait 1", "release W");
+            Assert.True(Mathf.Abs(Player.position.y) < 0.01f && Mathf.Abs(robot.position.y) < 0.01f);
         }
 
         /// <summary>In fight mode, facing north below the melee robot's spawner, which sees the player.</summary>
@@ -66,24 +70,18 @@ namespace Tests
             return At("MeleeRobot(Clone)").transform;
         }
 
-        /// <summary>A swing timed so that the blade meets the coming robot while the hit window is open.</summary>
-        void Swing(Transform robot)
-        {
-            while (Vector3.Distance(robot.position, Player.position) > 2.9f) Do("frames 1");
-            Do("press Mouse0", "wait 1");
-        }
-
         [Fact]
         public void FightModeSwingsHitARobotUntilItDiesAndDropsItsLoot()
         {
             var robot = FacingTheMeleeRobot();
             var stats = robot.GetComponent<AgentStats>();
             Assert.True(FightMode.instance.isActive && At("Player/Shield").activeSelf);
-            // Hit as it comes, it reaches arm's length and strikes back; a step back lets it come again.
-            Swing(robot);
-            Assert.Equal((15, 85), (stats.currentHealth, Health));
-            Warp(Player.position - new Vector3(0, 0, 4));
-            Swing(robot);
+            // It comes to arm's length and stands; each swing at it hits.
+            Do("wait 3");
+            Assert.InRange(Vector3.Distance(robot.position, Player.position), 1.2f, 1.6f);
+            Do("press Mouse0", "wait 1");
+            Assert.Equal(15, stats.currentHealth);
+            Do("press Mouse0", "wait 1");
             Assert.True(stats == null);
             Assert.True(Inventory.instance.items[0].damaged < 100);
             // The loot bubble is picked up on touch once fight mode is off.
@@ -95,9 +93,7 @@ namespace Tests
         public void AKilledRobotLeavesTheChasersSoTheNextTutorialWindowOpensAndClosesAndTheDayAutosaves()
         {
             var robot = FacingTheMeleeRobot();
-            Swing(robot);
-            Warp(Player.position - new Vector3(0, 0, 4));
-            Swing(robot);
+            Do("wait 3", "press Mouse0", "wait 1", "press Mouse0", "wait 1");
             Assert.True(robot == null);
             Assert.Empty(SpawnerManager.instance.chasingEnemies);
             // The old book in the shed gives a skill point and its tutorial window.

@@ -17,7 +17,8 @@ namespace Host
             foreach (int l in new[] { 14, 15, 22, 23 }) Physics.IgnoreLayerCollision(16, l);
 
             // The player: the sword's hit collider in the right hand, the shield's collider, and the
-            // attack clips whose events open and close the hit window.
+            // attack clips whose events open and close the hit window: the hand is drawn back and out
+            // as a swing starts and sweeps forward through the window.
             var hand = player.transform.Find("RightHand");
             var blade = Obj("WeaponHitbox", hand, new Vector3(0, 0, 0.7f));
             blade.layer = 15;
@@ -26,8 +27,12 @@ namespace Host
             var shield = player.transform.Find("Shield").gameObject;
             shield.layer = 14;
             shield.AddComponent<BoxCollider>().size = new Vector3(0.9f, 1.4f, 0.2f);
+            var animator = player.GetComponent<Animator>();
             foreach (var attack in new[] { "Attack_1", "Attack_2" })
-                player.GetComponent<Animator>().AddClip(attack, 0.7f, "Attack", (0.25f, "EnableHitbox"), (0.7f, "FightReset"));
+            {
+                animator.AddClip(attack, 0.7f, "Attack", (0.25f, "EnableHitbox"), (0.7f, "FightReset"));
+                animator.AddChildMotion(attack, "RightHand", (0, new Vector3(0.8f, 1.2f, -0.2f)), (0.25f, new Vector3(0.8f, 1.2f, -0.2f)), (0.4f, hand.localPosition));
+            }
 
             // A shot: a colliding particle along its forward, carrying its damage.
             ParticleSystem Shot(Transform parent, Vector3 pos, bool enemyShot)
@@ -64,14 +69,18 @@ namespace Host
             Add<WheelAgentAI>(wheel, a => (a.viewRadius, a.ignoreRadius, a.startAttackDistance, a.endAttackDistance, a.shotPosition, a.viewMask) = (10, 12, 6, 9, muzzle.transform, (1 << 8) | (1 << 11) | (1 << 12) | (1 << 13)));
             Add<WheelAgentFight>(wheel, f => (f.damage, f.rotationSpeed, f.attackTime, f.shotParticle, f.HitSounds, f.HitParticles) = (20, 5, 1.5f, Shot(muzzle.transform, Vector3.zero, true), new AudioClip[0], new GameObject[0]));
             var melee = Robot("MeleeRobot", null, default, 40, 1, true);
-            // Its walk clip moves it: root motion forward at the agent's speed, scaled by the blend.
-            melee.AddComponent<Animator>().AddRootMotion("CanMove", 2.5f, "Speed");
+            // Its walk clip moves it: root motion forward at the agent's speed, scaled by the blend;
+            // standing, it swings its arm: drawn back, then thrust forward, each 1.2 s.
+            var meleeAnimator = melee.AddComponent<Animator>();
+            meleeAnimator.AddRootMotion("CanMove", 2.5f, "Speed");
             Add<AgentController>(melee, a => (a.viewRadius, a.maxPlayerDistance) = (8, 1.5f));
             Add<AgentFight>(melee, f => (f.damage, f.HitSounds, f.HitParticles) = (15, Many<AudioClip>("Punch", 2), new GameObject[0]));
             var arm = Obj("Arm", melee.transform, new Vector3(0, 1, 0.9f));
             arm.layer = 15;
             (arm.AddComponent<BoxCollider>().isTrigger, arm.GetComponent<BoxCollider>().size) = (true, new Vector3(0.6f, 0.6f, 0.8f));
             arm.AddComponent<AgentHit>();
+            meleeAnimator.AddClip("!CanMove", 1.2f);
+            meleeAnimator.AddChildMotion("!CanMove", "Arm", (0, new Vector3(0, 1, 0.2f)), (0.6f, new Vector3(0, 1, 0.2f)), (0.8f, arm.transform.localPosition));
             // Raiders: added plainly, since their target starts empty.
             var raider = Robot("RaidRobot", null, default, 40, 1, false);
             var gun = Obj("Gun", raider.transform, new Vector3(0, 1.5f, 0.6f));

@@ -3,7 +3,8 @@
 // nothing. Clips are art, so the scene code tells an Animator (AddClip) which state and which
 // animation events follow a trigger or a bool turning true; the Animator then calls those
 // methods on its object at their times, as Unity's animation events do. The scene gives the clips'
-// root motion (AddRootMotion) and the curves they write into float parameters (AddCurve) too.
+// root motion (AddRootMotion), the curves they write into float parameters (AddCurve) and how they
+// move a child (AddChildMotion) too.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +21,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        class Clip { public string parameter, tag; public float length; public (float time, string method)[] events; }
+        class Clip { public string parameter, tag; public float length; public (float time, string method)[] events; public readonly List<Move> moves = new List<Move>(); }
+        class Move { public string child; public Vector3 rest; public (float time, Vector3 position)[] keys; }
         class Playing { public Clip clip; public float elapsed; public int nextEvent; }
         class RootMotion { public string whileBool, speedFloat; public float metersPerSecond; }
         class Curve { public string parameter; public float period; public string[] speedFloats; }
@@ -41,7 +43,8 @@ namespace UnityEngine
 
         /// <summary>Scene data: when `parameter` (a trigger, or a bool turning true) is set, the
         /// state tagged `stateTag` runs for `length` seconds and calls each event's method on this
-        /// object at its time.</summary>
+        /// object at its time. A parameter written "!bool" names the state that bool stands for while
+        /// false: its clip plays over and over until the bool turns true.</summary>
         public void AddClip(string parameter, float length, string stateTag = null, params (float time, string method)[] events)
         {
             clips.Add(new Clip { parameter = parameter, length = length, tag = stateTag, events = events.OrderBy(e => e.time).ToArray() });
@@ -63,8 +66,22 @@ namespace UnityEngine
             curves.Add(new Curve { parameter = parameter, period = period, speedFloats = speedFloats });
         }
 
-        /// <summary>Enabling an Animator enters its default state afresh: clips added under "Entry" play.</summary>
-        void OnEnable() => StartClips("Entry");
+        /// <summary>Scene data: how the clips of `parameter` move the child at path `child` (a hand or
+        /// an arm through a swing, so that each swing touches anew): its local position at each key
+        /// time, in a straight line between keys; where it stands now while none of them plays.</summary>
+        public void AddChildMotion(string parameter, string child, params (float time, Vector3 position)[] keys)
+        {
+            var move = new Move { child = child, rest = transform.Find(child).localPosition, keys = keys };
+            foreach (var c in clips.Where(c => c.parameter == parameter)) c.moves.Add(move);
+        }
+
+        /// <summary>Enabling an Animator enters its default state afresh: clips added under "Entry"
+        /// play, and those of the bools that are false.</summary>
+        void OnEnable()
+        {
+            StartClips("Entry");
+            foreach (var p in clips.Select(c => c.parameter).Where(p => p.StartsWith("!") && !GetBool(p.Substring(1))).Distinct().ToArray()) StartClips(p);
+        }
 
         void StartClips(string parameter)
         {
@@ -90,8 +107,20 @@ namespace UnityEngine
                     string m = p.clip.events[p.nextEvent++].method;
                     gameObject.SendMessage(m);
                 }
-                if (p.elapsed >= p.clip.length) playing.Remove(p);
+                if (p.elapsed < p.clip.length) continue;
+                // A bool's "while false" clip starts over; any other ends.
+                if (p.clip.parameter.StartsWith("!")) (p.elapsed, p.nextEvent) = (p.elapsed - p.clip.length, 0);
+                else playing.Remove(p);
             }
+            foreach (var m in clips.SelectMany(c => c.moves)) transform.Find(m.child).localPosition = m.rest;
+            foreach (var p in playing) foreach (var m in p.clip.moves) transform.Find(m.child).localPosition = At(m.keys, p.elapsed);
+        }
+
+        static Vector3 At((float time, Vector3 position)[] keys, float t)
+        {
+            int i = Array.FindIndex(keys, k => k.time > t);
+            if (i <= 0) return keys[i < 0 ? keys.Length - 1 : 0].position;
+            return Vector3.Lerp(keys[i - 1].position, keys[i].position, (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
         }
 
         // After the state machine each frame: a script's OnAnimatorMove takes the root motion over
@@ -111,8 +140,8 @@ namespace UnityEngine
         {
             bool was = GetBool(name);
             parameters[name] = v;
-            if (v && !was) StartClips(name);
-            if (!v) playing.RemoveAll(p => p.clip.parameter == name);
+            if (v != was) StartClips(v ? name : "!" + name);
+            playing.RemoveAll(p => p.clip.parameter == (v ? "!" + name : name));
         }
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) ? v is bool b && b : triggers.Contains(name);
         public void SetFloat(string name, float v) => parameters[name] = v;

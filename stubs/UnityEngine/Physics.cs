@@ -121,8 +121,8 @@ namespace UnityEngine
             isGrounded = false;
             float half = height * 0.5f * Math.Abs(transform.lossyScale.y);
             Vector3 bottom = transform.TransformPoint(center) - Vector3.up * half;
-            // Stand on the highest solid surface under the feet within a step.
-            if (motion.y <= 0 && Physics.Raycast(bottom + Vector3.up * (half + stepOffset), Vector3.down, out RaycastHit g, half + stepOffset + skinWidth + 0.01f, ~0, QueryTriggerInteraction.Ignore, this))
+            // Stand on the highest solid surface under the feet within a step (not on one the ray starts inside).
+            if (motion.y <= 0 && Physics.Raycast(bottom + Vector3.up * stepOffset, Vector3.down, out RaycastHit g, stepOffset + skinWidth + 0.01f, ~0, QueryTriggerInteraction.Ignore, this))
             {
                 if (g.point.y >= bottom.y - skinWidth - 0.01f)
                 {
@@ -167,7 +167,8 @@ namespace UnityEngine
             foreach (var c in All())
             {
                 if (c == self || !InMask(c, mask) || c.isTrigger && q == QueryTriggerInteraction.Ignore) continue;
-                if (c is CharacterController && self == null && c.bounds.Contains(origin)) continue;
+                // A ray passes a controller it starts inside; a controller's ground ray, anything it starts inside.
+                if ((self != null || c is CharacterController) && c.bounds.Contains(origin)) continue;
                 if (c.RayHit(ray, max, out float d, out Vector3 n) && d < best)
                 {
                     best = d;

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.AI: a NavMeshAgent moves straight toward its destination at its
-// speed; NavMesh.SamplePosition answers the nearest point of the walkable ground.
+// speed, on the walkable ground; NavMesh.SamplePosition answers the nearest point of that
+// ground.
 
 namespace UnityEngine.AI
 {
@@ -57,7 +58,10 @@ namespace UnityEngine.AI
                 float left = Vector3.Distance(from, to) - stoppingDistance;
                 if (left > 0)
                 {
-                    Sim = Vector3.MoveTowards(from, to, Mathf.Min(speed * Time.deltaTime, left));
+                    Vector3 next = Vector3.MoveTowards(from, to, Mathf.Min(speed * Time.deltaTime, left));
+                    // On the walkable ground under it, whatever the height of its destination.
+                    if (NavMesh.SamplePosition(next, out NavMeshHit ground, 2, NavMesh.AllAreas)) next.y = ground.position.y;
+                    Sim = next;
                     Vector3 vel = Time.deltaTime > 0 ? (Sim - from) / Time.deltaTime : Vector3.zero;
                     if (updateRotation && vel.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(new Vector3(vel.x, 0, vel.z));
                 }
