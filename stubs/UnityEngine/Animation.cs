@@ -112,8 +112,10 @@ namespace UnityEngine
                 if (p.clip.parameter.StartsWith("!")) (p.elapsed, p.nextEvent) = (p.elapsed - p.clip.length, 0);
                 else playing.Remove(p);
             }
-            foreach (var m in clips.SelectMany(c => c.moves)) transform.Find(m.child).localPosition = m.rest;
-            foreach (var p in playing) foreach (var m in p.clip.moves) transform.Find(m.child).localPosition = At(m.keys, p.elapsed);
+            // A moved child stands where its playing clip puts it, else at rest; it is written only when that changes.
+            var at = clips.SelectMany(c => c.moves).GroupBy(m => m.child).ToDictionary(g => g.Key, g => g.First().rest);
+            foreach (var p in playing) foreach (var m in p.clip.moves) at[m.child] = At(m.keys, p.elapsed);
+            foreach (var (child, position) in at) { var t = transform.Find(child); if (t.localPosition != position) t.localPosition = position; }
         }
 
         static Vector3 At((float time, Vector3 position)[] keys, float t)
