@@ -11,6 +11,10 @@ public class AutoHideVegetation : MonoBehaviour {
     VegetationManager.instance.onVegetationnChangedCallabck += Refresh;
   }
 
+  private void OnDestroy() {
+    VegetationManager.instance.onVegetationnChangedCallabck -= Refresh;
+  }
+
   public void Refresh() {
     // Objects destroyed while inside never fire OnTriggerExit, so null colliders are dropped
     // before counting.

@@ -33,7 +33,10 @@ using UnityEngine.EventSystems;
             base.Initialization();
             slotList = customInventory.items;
 
-            // RefreshSlot follows inventory changes, and DisableSlot follows menu changes.
+            // RefreshSlot follows inventory changes, and DisableSlot follows menu changes, once
+            // however often ForceRefresh runs this.
+            Inventory.instance.onInventoryChangedCallback -= RefreshSlot;
+            Inventory.instance.onMenuChangeCallback -= DisableSlot;
             Inventory.instance.onInventoryChangedCallback += RefreshSlot;
             Inventory.instance.onMenuChangeCallback += DisableSlot;
 

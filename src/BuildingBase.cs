@@ -146,5 +146,6 @@ public class BuildingBase : MonoBehaviour {
 
   private void OnDestroy() {
     SaveSystemRefContainer.instance.RemoveFromContainer(this);
+    Oxygen.instance.onOxygenChangedCallback -= CheckCanActive;
   }
 }

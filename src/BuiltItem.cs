@@ -28,12 +28,14 @@ public class BuiltItem : MonoBehaviour
         {
             return _currentHealth;
         }
-        // Reaching 0 or less destroys the object right away from within the setter.
+        // Reaching 0 or less destroys the object right away from within the setter, once: hits
+        // that land before the deferred removal find it at 0 already.
         set
         {
+            bool wasAlive = _currentHealth > 0;
             _currentHealth = value;
 
-            if (_currentHealth <= 0)
+            if (wasAlive && _currentHealth <= 0)
             {
                 Destroy();
             }

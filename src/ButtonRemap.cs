@@ -74,7 +74,8 @@ public class ButtonRemap : MonoBehaviour, IPointerClickHandler, IPointerEnterHan
         string buttonName = string.Empty;
 
         ControllerMap controllerMap = GetControllerMap();
-        ActionElementMap actionElementMap = GetActionElementMap(controllerMap);
+        // With no such controller there is no map, and so no binding.
+        ActionElementMap actionElementMap = controllerMap != null ? GetActionElementMap(controllerMap) : null;
 
         // With no binding, and with Rewired's "None" name, the label shows "-".
         buttonName = actionElementMap != null ? actionElementMap.elementIdentifierName : string.Empty;
@@ -165,6 +166,8 @@ public class ButtonRemap : MonoBehaviour, IPointerClickHandler, IPointerEnterHan
     public void OnPointerClick(PointerEventData eventData)
     {
         ControllerMap controllerMap = GetControllerMap();
+        if (controllerMap == null)
+            return;
 
         int actionElementMapId = GetActionElementMapID(controllerMap);
 

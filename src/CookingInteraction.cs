@@ -116,9 +116,8 @@ public class CookingInteraction : Interactable
                 return;
             }
 
-            // The InventoryItem reference is stored before one is taken from the slot, so the list
-            // holds the slot's own entry object.
-            items.Add(slot.inventoryItem);
+            // The pot keeps its own entry for the one ingredient taken from the slot.
+            items.Add(new InventoryItem(slot.inventoryItem.item, 1, slot.inventoryItem.slotID, slot.inventoryItem.damaged));
             ItemManager.TakeOneFromSlot(slot);
 
         }

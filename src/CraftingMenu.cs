@@ -63,8 +63,8 @@ public class CraftingMenu : MonoBehaviour
         craftingMode = CraftingMode.instance;
 
         // Overwrites whatever is set in the inspector with every CraftingItem under
-        // Resources/CraftingItems.
-        craftingItems = Resources.LoadAll("CraftingItems", typeof(CraftingItem)).Cast<CraftingItem>().ToArray();
+        // Resources/CraftingItems, in the order of their ids.
+        craftingItems = Resources.LoadAll("CraftingItems", typeof(CraftingItem)).Cast<CraftingItem>().OrderBy(x => x.id).ToArray();
     }
 
     private void Update()
@@ -140,8 +140,8 @@ public class CraftingMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// The index still advances for blueprints that are not unlocked, so fewer than seven slots may
-    /// show at first.
+    /// The index advances only for generated slots, so blueprints that are not unlocked leave no
+    /// gap in the first page.
     /// </summary>
     public void GenerateSlots(CraftingCategory category)
     {
@@ -157,6 +157,7 @@ public class CraftingMenu : MonoBehaviour
                 {
                     GenerateSlot(item, newIndex);
                 }
+                else continue;
             }
             else
             {

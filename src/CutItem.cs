@@ -296,8 +296,7 @@ public class CutItem : Interactable, ISave, IDestroyInstant {
     #region Instant
 
     /// <summary>
-    /// Fells the tree at once with no tool, hits or wear; unlike Finish, this expects a trunk to be
-    /// assigned.
+    /// Fells the tree at once with no tool, hits or wear; as in Finish, the trunk is optional.
     /// </summary>
     public void InstantDestroy()
     {
@@ -309,8 +308,11 @@ public class CutItem : Interactable, ISave, IDestroyInstant {
         destroyedItem.transform.parent = null;
         destroyedItem.SetActive(true);
         
-        treeTrunk.transform.parent = null;
-        treeTrunk.SetActive(true);
+        if (treeTrunk != null)
+        {
+            treeTrunk.transform.parent = null;
+            treeTrunk.SetActive(true);
+        }
 
         Save();
         Destroy(gameObject);
@@ -330,7 +332,7 @@ public class CutItem : Interactable, ISave, IDestroyInstant {
     /// </summary>
     public void Load()
     {
-        if (!IsDug())
+        if (treeTrunk != null && !IsDug())
         {
             treeTrunk.transform.parent = null;
             treeTrunk.SetActive(true);

@@ -60,8 +60,8 @@ public class DayNightCycle : MonoBehaviour
     /// Normalised start of dusk: (0 + 600) / 1200 = 0.5.
     /// </summary>
     public const float startDuskTime = (startDayTime + dayTime) / gameDayTime;
-    public const float startNightTime = (startDuskTime + duskTime) / gameDayTime;
-    public const float startSunsetTime = (startNightTime + nightTime) / gameDayTime;
+    public const float startNightTime = startDuskTime + duskTime / gameDayTime;
+    public const float startSunsetTime = startNightTime + nightTime / gameDayTime;
 
     /*
      0 <= day <= 600 - day = normal

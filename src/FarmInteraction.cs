@@ -400,12 +400,13 @@ public class FarmInteraction : Interactable
         waterIcon.SetActive(false);
 
 
-        // The plant is destroyed first and showFood is still false here, so ShowFood creates the
-        // food model instead of only scaling it.
+        // The plant, seedling or food, is destroyed first and showFood is cleared, so ShowFood
+        // creates the food model instead of only scaling the destroyed one.
         if (currentPlant != null)
         {
             Destroy(currentPlant);
         }
+        showFood = false;
 
         currentFood = currentSeed.food;
         ShowFood(currentFood.prefab, 1);

@@ -151,7 +151,7 @@ public class FilterInteraction : Interactable, IShow
 
         foreach (var element in requiredItems)
         {
-            if (element.item.id == item.id)
+            if (element.item.id == item.id && element.currentAmount < element.requiredAmount)
             {
                 // Takes at most what is missing; inAmount is what the slot really gave, which may
                 // be less when the stack is smaller.
@@ -164,8 +164,7 @@ public class FilterInteraction : Interactable, IShow
                 ObjectPooler.instance.Spawn("Gears", pos);
                 audioSource.PlayOneShot(addSound);
 
-                // Only the first entry with a matching item is filled, so a duplicate item in the
-                // list would never be reached here.
+                // Only the first matching entry that is not yet full is filled, the one CanAdd chose.
                 return;
             }
 

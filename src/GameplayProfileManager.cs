@@ -67,8 +67,10 @@ public class GameplayProfileManager : MonoBehaviour
 
     private void Start()
     {
-        // Subscribes in Start, relying on GameplayManager.instance being set in its Awake.
+        // Subscribes in Start, relying on GameplayManager.instance being set in its Awake; the
+        // level chosen before the scene loaded may have been announced before this Start.
         GameplayManager.instance.OnDifficultyLevelChangeCallback += RefreshProfile;
+        RefreshProfile();
     }
 
     private void RefreshProfile()

@@ -14,7 +14,7 @@ public class GiveQuestShow : GiveQuestItem
     {
         base.Start();
         // Keeps showObject hidden until the item is given, unless it was restored as active.
-        if (!isActive)
+        if (!isActive && showObject != null)
             showObject.SetActive(false);
     }
 

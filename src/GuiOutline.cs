@@ -35,8 +35,7 @@ public static class GuiOutline {
         GUI.color = defaultColor;
         GUI.Label(rect, text, style);
 
-        // Reassigning the parameter does not restore the caller's style, so the caller's textColor
-        // stays inColor.
-        style = clone;
+        // The caller's style gets its own text colour back.
+        style.normal.textColor = clone.normal.textColor;
     }
 }

@@ -199,8 +199,10 @@ public static class LoadManager
     {
         foreach (var quest in QuestManager.instance.quests)
         {
-            // A quest with no saved entry gets null here, and reading isDone from it throws.
+            // A quest with no saved entry, e.g. one added after the save was made, keeps its state.
             var questData = data.FirstOrDefault((x) => x.questID == quest.id);
+            if (questData == null)
+                continue;
 
             quest.isDone = questData.isDone;
             for (int i = 0; i < quest.subquests.Length; i++)
@@ -340,9 +342,10 @@ public static class LoadManager
         var bases = GameObject.FindObjectsOfType<BuildingBase>();
         foreach (var baseID in data.activeBases)
         {
-            // FirstOrDefault returns null for an unknown base id, and setting isActive on it
-            // throws.
-            bases.FirstOrDefault((x) => x.baseID == baseID).isActive = true;
+            // An unknown base id is skipped, as in LoadBuildingBaseData.
+            BuildingBase baseObj = bases.FirstOrDefault((x) => x.baseID == baseID);
+            if (baseObj != null)
+                baseObj.isActive = true;
         }
 
         foreach (var farmData in data.farmsData)

@@ -129,5 +129,12 @@ public class LoadSlotMenu : MonoBehaviour, IPointerClickHandler, IPointerEnterHa
         MenuManager.instance.savePreviewAnimator.SetBool("Show", false);
     }
 
+    private void OnDestroy()
+    {
+        // The cached screenshot goes with the slot when the list is rebuilt.
+        if (texture != null)
+            Destroy(texture);
+    }
+
     #endregion 
 }

@@ -66,6 +66,8 @@ public class MenuManager : MonoBehaviour {
         // The newest save is loaded; with none the path is null and the game scene starts fresh.
         SaveSystem.savePath = SaveManager.GetLastSavePath();
 
+        // The fade-in may still be running; it would raise the music again.
+        StopAllCoroutines();
         StartCoroutine(EndMusic(1f));
 
         mainUI.SetActive(false);
@@ -79,6 +81,7 @@ public class MenuManager : MonoBehaviour {
     {
         SaveSystem.savePath = null;
 
+        StopAllCoroutines();
         StartCoroutine(EndMusic(1f));
 
         mainUI.SetActive(false);
@@ -95,6 +98,7 @@ public class MenuManager : MonoBehaviour {
     {
         SaveSystem.savePath = path;
 
+        StopAllCoroutines();
         StartCoroutine(EndMusic(1f));
 
         mainUI.SetActive(false);

@@ -37,7 +37,11 @@ public class MiniMapTarget : MonoBehaviour
 
     void ShowQuestTarget()
     {
-        if (!canShow || currentSubquest == null) return;
+        if (!canShow || currentSubquest == null)
+        {
+            questPointer.SetActive(false);
+            return;
+        }
 
         RotateToTarget(questTarget, questPointerCenter);
         ShowPointer(questPointer);

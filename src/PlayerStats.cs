@@ -350,6 +350,7 @@ public class PlayerStats : MonoBehaviour
     yield return new WaitForSeconds(2.5f);
 
     AsyncOperation operation = SceneManager.LoadSceneAsync("Dead");
+    operation.allowSceneActivation = false;
     FadeManager.instance.ShowFadeInEffect();
     yield return new WaitForSeconds(2.5f);
     operation.allowSceneActivation = true;

@@ -140,7 +140,10 @@ public class SaveData : MonoBehaviour
     {
         DataContainer data = new DataContainer();
         data = LoadData(path);
-        // This reads and parses the whole save file just to get the image path.
+        // This reads and parses the whole save file just to get the image path; an empty file has
+        // none.
+        if (data == null)
+            return null;
         return data.saveInfo.imagePath;
     }
 }

@@ -566,9 +566,17 @@ public static class SaveManager
         for (int i = 0; i < paths.Length; i++)
         {
             string json = File.ReadAllText(paths[i]);
-            // Unlike GetSaveList there is no try here, so a malformed save file throws out of this
-            // method.
-            DataContainer data = JsonUtility.FromJson<DataContainer>(json);
+            // As in GetSaveList, a malformed save file is skipped.
+            DataContainer data;
+            try
+            {
+                data = JsonUtility.FromJson<DataContainer>(json);
+            }
+            catch (Exception e)
+            {
+                Debug.Log(e.Message);
+                continue;
+            }
             if (data == null)
                 continue;
             dataList.Add(data);

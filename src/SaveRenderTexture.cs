@@ -22,7 +22,9 @@ public class SaveRenderTexture : MonoBehaviour {
     }
 
     public void SaveTexture(){
-        var bytes = toTexture2D(rt).EncodeToPNG();
+        Texture2D tex = toTexture2D(rt);
+        var bytes = tex.EncodeToPNG();
+        Destroy(tex);
         File.WriteAllBytes("C:/Users/Developer/Desktop/Render.png", bytes);
     }
 
@@ -33,7 +35,7 @@ public class SaveRenderTexture : MonoBehaviour {
 
         // ReadPixels reads from the active render texture, so it has to be set first.
         RenderTexture.active = rTex;
-        tex.ReadPixels(new Rect(0, 0, rTex.width, rTex.height), 0, 0);
+        tex.ReadPixels(new Rect(0, 0, Mathf.Min(x, rTex.width), Mathf.Min(y, rTex.height)), 0, 0);
         tex.Apply();
         return tex;
     }

@@ -133,4 +133,11 @@ public class SaveSlot : MonoBehaviour, IPointerClickHandler, IPointerEnterHandle
         border.color = normalColor;
         PauseMenu.instance.savePreviewAnimator.SetBool("Show", false);
     }
+
+    private void OnDestroy()
+    {
+        // The cached screenshot goes with the slot when the list is rebuilt.
+        if (texture != null)
+            Destroy(texture);
+    }
 }

@@ -39,6 +39,8 @@ public class ShowInteractionItems : MonoBehaviour {
     }
 
     void EndHighlight() {
+        // Drops colliders destroyed since the last frame held.
+        itemsAround.RemoveAll(item => item == null);
         foreach(Collider item in itemsAround) {
             item.GetComponent<Outline>().enabled = false;
         }

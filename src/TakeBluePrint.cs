@@ -35,8 +35,6 @@ public class TakeBlueprint  : Interactable, ISave
             audioSource.PlayOneShot(pickUpSound);
 
         AddNotification();
-        // EndInteraction already saves and destroys this object, and it runs again below.
-        EndInteraction();
         foreach (var text in showHelp)
         {
             TutorialManager.instance.ShowMessage(text);

@@ -41,7 +41,6 @@ public class TakeQuestItem : Interactable, IName, ISave
             audioSource.PlayOneShot(pickUpSound);
         }
         AddNotification();
-        EndInteraction();
         
         foreach(string s in showHelp)
         {

@@ -108,11 +108,11 @@ public class ThirdPersonCamera : MonoBehaviour
         if (PauseMenu.instance.pause) return;
 
         // GetButton is true while held, so holding a button starts another 45-degree turn as soon
-        // as the last one ends.
+        // as the last one ends. With both held, right wins.
         if (playerRewired.GetButton("CameraRight"))
             StartCoroutine(RotateToAngle(45f, rotationTime));
 
-        if (playerRewired.GetButton("CameraLeft"))
+        else if (playerRewired.GetButton("CameraLeft"))
             StartCoroutine(RotateToAngle(-45f, rotationTime));
 
     }
@@ -154,6 +154,9 @@ public class ThirdPersonCamera : MonoBehaviour
     public void CameraLerp()
     {
         StopAllCoroutines();
+        // A turn stopped here would leave its flag and its listeners waiting.
+        nextRotation = true;
+        onCameraRotateCallback?.Invoke(false);
         StartCoroutine(CameraLerpCoroutine(30));
     }
 

@@ -53,8 +53,9 @@ public class TutorialManager : MonoBehaviour
 
             if (message == null) return;
 
-            // Messages with a special id are shown once, tracked in HelpNotification's saved list.
-            if (message.useSpecialID && HelpNotification.instance.displayedMessages.Contains(message.id)) return;
+            // Messages with a special id are shown once, tracked in HelpNotification's saved list
+            // from their closing, and queued once until then.
+            if (message.useSpecialID && (HelpNotification.instance.displayedMessages.Contains(message.id) || currentMessages.Contains(message))) return;
 
             currentMessages.Add(message);
 

@@ -453,7 +453,7 @@ public class VideoSettings : MonoBehaviour
     private void ReadAmbientOcclusion()
     {
         // This assumes the first effect in the camera's profile is ambient occlusion.
-        bool isActive = Camera.main.gameObject.GetComponent<PostProcessVolume>().profile.settings[0].active;
+        bool isActive = Camera.main.gameObject.GetComponent<PostProcessVolume>().profile.settings[0].enabled.value;
         ambientOccluson.isOn = isActive;
     }
 

@@ -73,6 +73,7 @@ public class WheelAgentAI : AgentAI, IAgent
     public void SetPatrolTarget(Vector3 target)
     {
         if (chasePlayer) { return; }
+        agent.isStopped = false;
         agent.destination = target;
     }
 
@@ -108,9 +109,11 @@ public class WheelAgentAI : AgentAI, IAgent
     {
         if (!chasePlayer || attacking) { return; }
 
-        // The path is recomputed only after the player moves.
-        if (Compare.Vector(player.position, lastPlayerPositon)) { return; }
+        // The path is recomputed only after the player moves, or after an attack stopped the agent
+        // and reset its path.
+        if (Compare.Vector(player.position, lastPlayerPositon) && !agent.isStopped) { return; }
 
+        agent.isStopped = false;
         agent.destination = GetDestinationArea();
         lastPlayerPositon = player.position;
     }
@@ -137,9 +140,7 @@ public class WheelAgentAI : AgentAI, IAgent
     {
         if (!chasePlayer) { return; }
 
-        // Adds a local offset to the world position. This ignores rotation, so it is only exact
-        // when the enemy faces its default direction.
-        Vector3 from = transform.position + shotPosition.localPosition;
+        Vector3 from = shotPosition.position;
         Vector3 dest = PlayerController.instance.transform.position;
         // The cast is levelled at the shot height so that height differences do not tilt it.
         dest.y = from.y;

@@ -27,9 +27,10 @@ public class WorldGroundTrigger : MonoBehaviour {
     }
 
     /// <summary>
-    /// Any collider that enters teleports the player, not only the player itself.
+    /// Only the player (layer 11) falling in is teleported back.
     /// </summary>
     void OnTriggerEnter(Collider other) {
-        TeleportPlayer();
+        if (other.gameObject.layer == 11)
+            TeleportPlayer();
     }
 }

@@ -2,6 +2,7 @@
 // a camp's raid held off by a turret, and the boss of a raid day; played west of the start.
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -127,6 +128,10 @@ namespace Tests
             Assert.InRange(Vector3.Distance(robot.position, Player.position), 5, 6.1f);
             Assert.NotEmpty(bare);
             Assert.All(bare, h => Assert.InRange(h, 10, 19));
+            // Stepped back out of its range, the player is followed.
+            Warp(Player.position - new Vector3(0, 0, 4.5f));
+            Do("wait 2");
+            Assert.InRange(Vector3.Distance(robot.position, Player.position), 5, 6.1f);
             // With chest armour (10) on, the raised shield takes the shots: a quarter, less the
             // armour, or none at all.
             var screens = new List<string>();
@@ -174,8 +179,17 @@ namespace Tests
 
             // The next raider comes through the gate where the player stands, and shoots.
             Warp(camp + new Vector3(9, 0, 4));
-            Do("wait 6");
+            Do("wait 5");
             Assert.True(Health < 100);
+
+            // Two raiders' shots landing in the frame the turret breaks drop its materials once.
+            var shot = Object.FindObjectOfType<WheelAgentRaidFight>().shotParticle.gameObject;
+            var at = turret.transform.position;
+            turret.currentHealth = 1;
+            turret.gameObject.SendMessage("OnParticleCollision", shot);
+            turret.gameObject.SendMessage("OnParticleCollision", shot);
+            Do("frames 1");
+            Assert.Equal(2, Object.FindObjectsOfType<TakeItem>().Count(t => t.name == "Bubble" && (t.transform.position - at).magnitude < 2));
         }
 
         [Fact]

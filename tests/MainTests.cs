@@ -65,6 +65,14 @@ namespace Tests
             Assert.InRange(DayNightCycle.instance.currentTime - saved.currentTime.time, 0, 5 / 1200f);
             Assert.Null(GameObject.Find("World/Helmet"));
 
+            // A save made before a quest was added, naming a camp no longer there, loads whole.
+            saved.questContainer.questsData.RemoveAt(0);
+            saved.craftingContainer.activeBases.Add(99);
+            saved.displayedGuiMessages.Add(3);
+            File.WriteAllText(file, JsonUtility.ToJson(saved));
+            Do("press Escape", "click LoadList/SaveSlot(Clone)", "wait 5");
+            Assert.Equal(new[] { 1, 2, 3 }, HelpNotification.instance.displayedMessages);
+
             Do("press Escape", "click LoadList/SaveSlot(Clone)/Delete", "frames 1");
             Assert.Empty(Directory.GetFiles(Path.Combine(dataDir, "Saves")));
             Assert.DoesNotContain("LoadList/SaveSlot(Clone)", Screen());

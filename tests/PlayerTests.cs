@@ -116,7 +116,10 @@ namespace Tests
             Assert.Contains($"HUD/OxygenText \"{oxygen - 7} / 100\"", Screen());
 
             stats.currentOxygen = 2;
-            Do("wait 8");
+            // "Dead" switches in only once the fade has played over it.
+            Do("wait 5.5");
+            Assert.Equal("Main", SceneManager.GetActiveScene().name);
+            Do("wait 2.5");
             Assert.Equal(DeathType.Oxygen, PlayerStats.deathType);
             Assert.Equal("Dead", SceneManager.GetActiveScene().name);
             GameplayManager.currentDifficultyLevel = DifficultyLevel.Normal;
@@ -218,6 +221,7 @@ namespace Tests
         {
             NewGame();
             Take("SmallMeal", "ArmorPotion", "Helmet", "BackpackLamp");
+            int listeners = Inventory.instance.onInventoryChangedCallback.GetInvocationList().Length;
             PlayerStats.instance.currentHunger = 50;
             Do("click Inventory/Slots/Slot0 right", "frames 1");
             Assert.Equal(65, PlayerStats.instance.currentHunger);
@@ -229,6 +233,8 @@ namespace Tests
             Assert.NotNull(At("Player/Body/Helmet(Clone)").GetComponent<ArmorInfo>());
             Assert.Equal("Backpack Lamp", PlayerBackpackExtensions.instance.backpackInventory.items.Single().item.name);
             Assert.NotNull(At("Player/Backpack/BackpackItems/Lamp(Clone)"));
+            // The refreshed armour and backpack slots still follow the inventory once each.
+            Assert.Equal(listeners, Inventory.instance.onInventoryChangedCallback.GetInvocationList().Length);
 
             // In the character menu a click on a worn piece takes it off.
             Do("press I", "wait 0.5", "click ArmorSlots/Head", "frames 1");

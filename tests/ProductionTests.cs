@@ -241,7 +241,10 @@ namespace Tests
             Assert.Equal(1, Count("Items/WaterBucket"));
             Do("hover BuiltItems/FarmPlot", "press E");
             Assert.Equal((0, 1), (Count("Items/WaterBucket"), Count("Items/EmptyBucket")));
-            Do("wait 46", "hover BuiltItems/FarmPlot", "press E", "hover BuiltItems/FarmPlot2", "press E");
+            // Past half growth, the console grows both at once: each shows its carrot.
+            Do("wait 30", "press Escape", "press BackQuote", "type Console/Input growallnow", "press Return", "press Escape", "frames 1");
+            Assert.True(Exists("FarmPlot/Carrot(Clone)") && Exists("FarmPlot2/Carrot(Clone)"));
+            Do("hover BuiltItems/FarmPlot", "press E", "hover BuiltItems/FarmPlot2", "press E");
             Assert.Equal(2, Count("FarmItems/Carrot"));
             int seeds = Count("FarmItems/CarrotSeeds");
             Do("press Alpha1", "hover Camp/SeedMaker", "press E");

@@ -12,7 +12,6 @@ namespace UnityEngine.Rendering.PostProcessing
     public class PostProcessEffectSettings : ScriptableObject
     {
         public BoolParameter enabled = new BoolParameter { value = true };
-        public bool active = true;
     }
     public class AmbientOcclusion : PostProcessEffectSettings { }
     public class ColorGrading : PostProcessEffectSettings
