@@ -122,7 +122,7 @@ namespace UnityEngine
             float half = height * 0.5f * Math.Abs(transform.lossyScale.y);
             Vector3 bottom = transform.TransformPoint(center) - Vector3.up * half;
             // Stand on the highest solid surface under the feet within a step (not on one the ray starts inside).
-            if (motion.y <= 0 && Physics.Raycast(bottom + Vector3.up * stepOffset, Vector3.down, out RaycastHit g, stepOffset + skinWidth + 0.01f, ~0, QueryTriggerInteraction.Ignore, this))
+            if (motion.y <= 0 && Physics.Raycast(bottom + Vector3.up * stepOffset, Vector3.down, out RaycastHit g, stepOffset + skinWidth + 0.01f, Physics.AllLayers, QueryTriggerInteraction.Ignore, this))
             {
                 if (g.point.y >= bottom.y - skinWidth - 0.01f)
                 {

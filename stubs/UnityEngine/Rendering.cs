@@ -147,7 +147,7 @@ namespace UnityEngine
         // startLifetime; the first solid collider on its way gets OnParticleCollision(system's
         // object), and the system's object gets OnParticleCollision(that collider's object).
         [SerializeField] internal bool collides;
-        [SerializeField] internal int collidesWith = ~0;
+        [SerializeField] internal int collidesWith = Physics.AllLayers;
         [SerializeField] internal float lifetime = 5, speed = 5;
         public CollisionModule collision => new CollisionModule(this);
         void Collide()
