@@ -104,8 +104,7 @@ namespace UnityEngine
                 p.elapsed += dt;
                 while (p.nextEvent < p.clip.events.Length && p.clip.events[p.nextEvent].time <= p.elapsed + 1e-5f)
                 {
-                    string m = p.clip.events[p.nextEvent++].method;
-                    gameObject.SendMessage(m);
+                    gameObject.SendMessage(p.clip.events[p.nextEvent++].method);
                 }
                 if (p.elapsed < p.clip.length) continue;
                 // A bool's "while false" clip starts over; any other ends.

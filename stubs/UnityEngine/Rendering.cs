@@ -131,8 +131,7 @@ namespace UnityEngine
         }
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
-            Ray r = ScreenPointToRay(p);
-            return r.GetPoint(p.z);
+            return ScreenPointToRay(p).GetPoint(p.z);
         }
         public Vector3 WorldToViewportPoint(Vector3 w) { Vector3 s = WorldToScreenPoint(w); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
     }
