@@ -63,10 +63,9 @@ public class AgentController : AgentAI, IAgent
             velocity = smoothPosition / Time.deltaTime;
         }
 
-        // Despite the name, this is true when the player is at least maxPlayerDistance away, which
-        // is what allows moving.
-        bool playerNearby = Vector3.Distance(PlayerController.instance.transform.position, transform.position) >= maxPlayerDistance;
-        bool shouldMove = velocity.magnitude > 0.5f && agent.remainingDistance > agent.radius + agent.stoppingDistance && playerNearby;
+        // True when the player is at least maxPlayerDistance away, which is what allows moving.
+        bool playerFarEnough = Vector3.Distance(PlayerController.instance.transform.position, transform.position) >= maxPlayerDistance;
+        bool shouldMove = velocity.magnitude > 0.5f && agent.remainingDistance > agent.radius + agent.stoppingDistance && playerFarEnough;
         // A value of 1 means the agent is moving at its full nav speed. The footstep sounds read
         // this Speed parameter.
         float animationSpeed = velocity.magnitude / agent.speed;

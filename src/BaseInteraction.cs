@@ -69,8 +69,8 @@ public class BaseInteraction : Interactable{
     else { canActive = false; }
 
     // The sign shows only for a camp that is unlocked but not yet switched on.
-    bool move = (!isActive && canActive);
-    sign.SetActive(move);
+    bool showSign = (!isActive && canActive);
+    sign.SetActive(showSign);
   }
 
   private void CheckCampQuest() {

@@ -190,7 +190,7 @@ public class BuiltItem : MonoBehaviour
         };
 
         int i = 0;
-        foreach (RequiredItems para in items)
+        foreach (RequiredItems requiredItem in items)
         {
             Vector3 position = pos + posOffset[i];
             GameObject drop = ObjectPooler.instance.SpawnPermanent("DropCrafting", position, Quaternion.identity);
@@ -199,13 +199,13 @@ public class BuiltItem : MonoBehaviour
             drop.SetActive(false);
 
             TakeItem takeItem = drop.transform.GetChild(0).GetComponent<TakeItem>();
-            takeItem.itemPackage.item = para.item;
-            takeItem.itemPackage.amount = para.amount;
+            takeItem.itemPackage.item = requiredItem.item;
+            takeItem.itemPackage.amount = requiredItem.amount;
             takeItem.itemPackage.damaged = 100;
 
-            if (para.item.sprite != null)
+            if (requiredItem.item.sprite != null)
             {
-                takeItem.transform.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>().sprite = para.item.sprite;
+                takeItem.transform.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>().sprite = requiredItem.item.sprite;
             }
 
             drop.SetActive(true);

@@ -178,9 +178,9 @@ public class CharacterMenu : MonoBehaviour
 
     void SetSeedInfo(InventoryItem item)
     {
-        Seed food = (Seed)item.item;
+        Seed seed = (Seed)item.item;
         // Growing time is shown in seconds, e.g. "30 sec".
-        timeText.text = food.growingTime.ToString() + " sec";
+        timeText.text = seed.growingTime.ToString() + " sec";
 
         seedInfo.SetActive(true);
     }

@@ -220,9 +220,8 @@ public class ConsoleManager : MonoBehaviour
         if (currentBase == null)
             return;
 
-        // Despite the name, this value is in seconds, as the printed text says.
-        int minutes = (int)(currentBase.targetAttackTime - currentBase.timeInsideBase);
-        consoleScreen.text += "\n> " + minutes + " seconds";
+        int seconds = (int)(currentBase.targetAttackTime - currentBase.timeInsideBase);
+        consoleScreen.text += "\n> " + seconds + " seconds";
     }
 
     private void StopTime()
@@ -390,8 +389,8 @@ public class ConsoleManager : MonoBehaviour
         position.y += 10 + itemPosition;
         GameObject obj =ObjectPooler.instance.SpawnPermanent("DropItem", position, Quaternion.identity); 
         int count = item.stackable ? 10 : 1;
-        ItemPackage slot = new ItemPackage(item, count, 100);
-        obj.GetComponent<TakeItem>().itemPackage = slot;
+        ItemPackage package = new ItemPackage(item, count, 100);
+        obj.GetComponent<TakeItem>().itemPackage = package;
         itemPosition++;
     }
 }

@@ -184,7 +184,7 @@ public class CraftingMenu : MonoBehaviour
 
     private bool IsCraftingAvailable()
     {
-        BuildingBase currentBase = isPlayerInBase();
+        BuildingBase currentBase = FindPlayerBase();
         if(currentBase == null)
         {
             AddNotification("You can't build here!", 13);
@@ -205,15 +205,15 @@ public class CraftingMenu : MonoBehaviour
     /// Returns the first base whose radius strictly contains the player. If bases overlap, the
     /// result depends on FindObjectsOfType order.
     /// </summary>
-    private BuildingBase isPlayerInBase() 
+    private BuildingBase FindPlayerBase() 
     {
         BuildingBase[] bases = FindObjectsOfType<BuildingBase>();
-        Vector3 playerObj = PlayerController.instance.transform.position;
+        Vector3 playerPos = PlayerController.instance.transform.position;
         
         foreach (BuildingBase building in bases)
         {
             float radius = building.radius;
-            if (Vector3.Distance(playerObj, building.transform.position) < radius)
+            if (Vector3.Distance(playerPos, building.transform.position) < radius)
             {
                 return building;
             }
@@ -224,10 +224,10 @@ public class CraftingMenu : MonoBehaviour
 
     private void CanStillCraft()
     {
-        Vector3 playerObj = PlayerController.instance.transform.position;
+        Vector3 playerPos = PlayerController.instance.transform.position;
 
         float radius = currentBase.radius;
-        if(Vector3.Distance(playerObj, currentBase.transform.position) > radius)
+        if(Vector3.Distance(playerPos, currentBase.transform.position) > radius)
         {
             AddNotification("You left the camp!", 11);
             crafting = false;
