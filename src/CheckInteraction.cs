@@ -48,10 +48,9 @@ public class CheckInteraction : MonoBehaviour {
     
     // Distance calculation
     public bool CalculateDistance() {
-        float distance = interactionDistance; 
         Vector3 playerPos = PlayerController.instance.transform.position;
         Vector3 closestPoint = currentTarget.GetComponent<Collider>().ClosestPointOnBounds(playerPos);
-        bool closeEnoght = Vector3.Distance(closestPoint, playerPos) <= distance;
+        bool closeEnoght = Vector3.Distance(closestPoint, playerPos) <= interactionDistance;
         
         if(currentTarget.HasComponent<CutItem>() && closeEnoght) {
             closeEnoght = InteractionCalculation.instance.CheckCutInteraction(currentTarget);

@@ -48,8 +48,7 @@ public class CloseTutorialWindow : MonoBehaviour, IPointerDownHandler, IPointerE
             if (time <= closeTime)
             {
                 // Fill grows linearly, e.g. 0.3 s of 0.6 s fills the bar to 0.5.
-                float value = (time / closeTime);
-                barImage.fillAmount = value;
+                barImage.fillAmount = time / closeTime;
 
             }
             else

@@ -212,8 +212,7 @@ public class CraftingMenu : MonoBehaviour
         
         foreach (BuildingBase building in bases)
         {
-            float radius = building.radius;
-            if (Vector3.Distance(playerPos, building.transform.position) < radius)
+            if (Vector3.Distance(playerPos, building.transform.position) < building.radius)
             {
                 return building;
             }
@@ -226,8 +225,7 @@ public class CraftingMenu : MonoBehaviour
     {
         Vector3 playerPos = PlayerController.instance.transform.position;
 
-        float radius = currentBase.radius;
-        if(Vector3.Distance(playerPos, currentBase.transform.position) > radius)
+        if(Vector3.Distance(playerPos, currentBase.transform.position) > currentBase.radius)
         {
             AddNotification("You left the camp!", 11);
             crafting = false;
