@@ -35,7 +35,7 @@ public class BedInteraction : Interactable {
     }
     
     bool CheckTime() {
-        if(DayNightCycle.instance.currentTime >= 0.5f) {
+        if(DayNightCycle.instance.currentTime >= DayNightCycle.startDuskTime) {
             return true;
         } else {
             return false;
