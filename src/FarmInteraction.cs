@@ -143,13 +143,13 @@ public class FarmInteraction : Interactable
         ObjectPooler.instance.Spawn("Poof", pos);
     }
 
-    void GrowStart(GameObject item)
+    void GrowStart(GameObject prefab)
     {
         isActive = true;
         showFood = false;
         canTake = false;
 
-        currentPlant = Instantiate(item, growPosition.position, RandomRotation());
+        currentPlant = Instantiate(prefab, growPosition.position, RandomRotation());
         currentPlant.transform.SetParent(this.transform, true);
         StartCoroutine(StartGrowing());
     }
@@ -248,7 +248,7 @@ public class FarmInteraction : Interactable
         }
     }
 
-    void ShowFood(GameObject item, float scale)
+    void ShowFood(GameObject prefab, float scale)
     {
         // The seedling is swapped for the food model only once; after that only the scale changes.
         if (showFood)
@@ -258,7 +258,7 @@ public class FarmInteraction : Interactable
         }
 
         Destroy(currentPlant);
-        currentPlant = Instantiate(item, growPosition.position, RandomRotation());
+        currentPlant = Instantiate(prefab, growPosition.position, RandomRotation());
         currentPlant.transform.SetParent(this.transform, true);
         currentPlant.transform.localScale = Vector3.one * scale;
         showFood = true;
@@ -268,18 +268,18 @@ public class FarmInteraction : Interactable
     {
         Item item = currentSeed;
         // Returns 0 to 2 seeds; Random.Range with ints excludes the upper bound.
-        int widgetAmount = Random.Range(0, 3);
-        if (widgetAmount == 0)
+        int seedAmount = Random.Range(0, 3);
+        if (seedAmount == 0)
         {
             return;
         }
 
         int outAmount = 0;
-        if (ItemManager.CanAddItem(inventory.slotsParent, item, widgetAmount, out outAmount))
+        if (ItemManager.CanAddItem(inventory.slotsParent, item, seedAmount, out outAmount))
         {
-            string text = "+" + widgetAmount + " " + item.GetName();
+            string text = "+" + seedAmount + " " + item.GetName();
             notification.AddNotification(text, item.icon);
-            inventory.AddItemToInventory(item, widgetAmount, 100);
+            inventory.AddItemToInventory(item, seedAmount, 100);
         }
         else
         {
@@ -287,16 +287,16 @@ public class FarmInteraction : Interactable
             // bubble. Example: 2 seeds with room for 1 gives +1 and 1 dropped.
             if (outAmount > 0)
             {
-                widgetAmount -= outAmount;
+                seedAmount -= outAmount;
                 string text = "+" + outAmount + " " + item.GetName();
                 notification.AddNotification(text, item.icon);
                 inventory.AddItemToInventory(item, outAmount, 100);
             }
 
-            if (widgetAmount > 0)
+            if (seedAmount > 0)
             {
                 Vector3 pos = Inventory.instance.dropItemPosition.position;
-                DropManager.instance.DropBubble(item, widgetAmount, pos);
+                DropManager.instance.DropBubble(item, seedAmount, pos);
             }
         }
     }
