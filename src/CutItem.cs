@@ -69,7 +69,7 @@ public class CutItem : Interactable, ISave, IDestroyInstant {
         InteractionInfo.instance.isDragging = false;
     }
 
-    IEnumerator TakeCoroutine()
+    IEnumerator CutCoroutine()
     {
         // The hit count resets on each attempt, so an interrupted chop starts over.
         hits = hitsToDestroy;
@@ -246,7 +246,7 @@ public class CutItem : Interactable, ISave, IDestroyInstant {
         }
 
         circle.circleBar.color = circle.progressColor;
-        StartCoroutine(TakeCoroutine());
+        StartCoroutine(CutCoroutine());
     }
 
     void SetBarProgress()

@@ -66,7 +66,7 @@ public class DigItem : Interactable, ISave {
         InteractionInfo.instance.isDragging = false;
     }
 
-    IEnumerator TakeCoroutine()
+    IEnumerator DigCoroutine()
     {
         // The hit count resets on each attempt, so an interrupted dig starts over.
         hits = hitsToDestroy;
@@ -217,7 +217,7 @@ public class DigItem : Interactable, ISave {
         }
 
         circle.circleBar.color = circle.progressColor;
-        StartCoroutine(TakeCoroutine());
+        StartCoroutine(DigCoroutine());
     }
 
     void SetBarProgress()
