@@ -153,12 +153,12 @@ public class DayNightCycle : MonoBehaviour
 
         // A full day is one full turn of the sun's yaw. For example, t = 0.25 gives 90 degrees.
         float hour = (t * 360) % 360;
-        float root;
+        float pitch;
 
         // The pitch stays between 30 and 70 degrees while the curve stays within 0..1.
-        root = 30 + (40 * shadowLength.Evaluate(t));
+        pitch = 30 + (40 * shadowLength.Evaluate(t));
 
-        sun.transform.localRotation = Quaternion.Euler(new Vector3(root, hour, 0));
+        sun.transform.localRotation = Quaternion.Euler(new Vector3(pitch, hour, 0));
 
         SetIntensity();
         SetShadowsIntesity();
