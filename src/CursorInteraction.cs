@@ -43,10 +43,9 @@ public class CursorInteraction : MonoBehaviour
     }
 
     void SetCursor() {
-        CursorType cursor = _currentCursor;
         // change cursor for each situation
         Cursor.visible = true;
-        switch(cursor) {
+        switch(_currentCursor) {
             case CursorType.Normal:
                 // Hotspots are pixel offsets into each texture.
                 Cursor.SetCursor(mainCursor, new Vector2(15, 9), cursorMode);

@@ -72,9 +72,7 @@ public class CustomSlot : Slot, IBeginDragHandler,IDragHandler,IEndDragHandler,I
     void SetSlot(int? listIndex)
 
     {
-        var pos = listIndex.Value;
-
-        inventoryItem = customInventory.items[pos];
+        inventoryItem = customInventory.items[listIndex.Value];
 
         icon.texture = inventoryItem.item.icon;
 

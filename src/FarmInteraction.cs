@@ -315,9 +315,7 @@ public class FarmInteraction : Interactable
     {
         // Random yaw of 0 to 359 whole degrees, since the int overload is used.
         float random = Random.Range(0, 360);
-        var rot = Quaternion.Euler(new Vector3(0, random, 0));
-
-        return rot;
+        return Quaternion.Euler(new Vector3(0, random, 0));
     }
 
     // Save

@@ -166,9 +166,7 @@ public class FurnaceInteraction : Interactable, IEnergyUser
             return;
         }
 
-        int itemId = item.id;
-
-        switch (itemId)
+        switch (item.id)
         {
             case 105:
                 AchievementsManager.instance.UnlockAchievement("ACH_SMELTER");

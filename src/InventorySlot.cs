@@ -68,9 +68,7 @@ public class InventorySlot : Slot, IBeginDragHandler,IDragHandler,IEndDragHandle
     void SetSlot(int? listIndex)
 
     {
-        var pos = listIndex.Value;
-
-        inventoryItem = playerInventory.items[pos];
+        inventoryItem = playerInventory.items[listIndex.Value];
 
         icon.texture = inventoryItem.item.icon;
 
