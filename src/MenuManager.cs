@@ -175,21 +175,21 @@ public class MenuManager : MonoBehaviour {
     /// </summary>
     public void GenerateLoadMenu()
     {
-        List<DataContainer> contain = SaveManager.GetSaveList();
+        List<DataContainer> saveList = SaveManager.GetSaveList();
 
         AllObjects.DestroyInsideParent(slotParent);
 
-        for (int i = 0; i < contain.Count; i++)
+        for (int i = 0; i < saveList.Count; i++)
         {
             GameObject createdSlot = Instantiate(slotPrefab, slotParent, false);
 
             LoadSlotMenu loadSlotMenu = createdSlot.GetComponent<LoadSlotMenu>();
 
             // The slot label is built from the save info; the index is passed as 1-based.
-            loadSlotMenu.SetDescription(i + 1, contain[i]);
+            loadSlotMenu.SetDescription(i + 1, saveList[i]);
 
-            loadSlotMenu.path = contain[i].saveInfo.path;
-            loadSlotMenu.imagePath = contain[i].saveInfo.imagePath;
+            loadSlotMenu.path = saveList[i].saveInfo.path;
+            loadSlotMenu.imagePath = saveList[i].saveInfo.imagePath;
         }
     }
 

@@ -25,8 +25,8 @@ public class PlayerShield : MonoBehaviour
         {
             // Defense is a percentage: with 40 defense, 20 damage becomes (int)(20 * 0.25 * 0.6) =
             // 3.
-            float i = 1f - PlayerArmor.instance.defense / 100f;
-            int dmg = (int)(attack.damage * 0.25f * i);
+            float armorFactor = 1f - PlayerArmor.instance.defense / 100f;
+            int dmg = (int)(attack.damage * 0.25f * armorFactor);
             stats.currentHealth -= dmg;
             Vector3 pos = PlayerController.instance.transform.position;
             // The popup is shown 2.2 units above the player's position.

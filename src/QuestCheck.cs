@@ -120,9 +120,9 @@ public static class QuestCheck
     private static void SetSubquestCamp(Subquest subquest)
     {
         SubquestCamp camp = (SubquestCamp)subquest;    
-        BuildingBase t = FindCamp(camp.base_id);
+        BuildingBase buildingBase = FindCamp(camp.base_id);
 
-        if (t.isActive)
+        if (buildingBase.isActive)
             SetSubquestDone();
     }
 

@@ -32,9 +32,9 @@ public class RecipeMenu : MonoBehaviour
     /// </summary>
     private void HideAll()
     {
-        foreach(RecipeSubmenu i in submenus)
+        foreach(RecipeSubmenu submenu in submenus)
         {
-            i.menu.SetActive(false);
+            submenu.menu.SetActive(false);
         }
     }
 
@@ -45,11 +45,11 @@ public class RecipeMenu : MonoBehaviour
     {
         HideAll();
 
-        foreach(RecipeSubmenu i in submenus)
+        foreach(RecipeSubmenu submenu in submenus)
         {
-            if(i.category == category)
+            if(submenu.category == category)
             {
-                i.menu.SetActive(true);
+                submenu.menu.SetActive(true);
                 return;
             }
         }
