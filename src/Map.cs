@@ -125,10 +125,10 @@ public class Map : MonoBehaviour
     /// </summary>
     float CalculateMapScale()
     {
-        Vector2 worldCenter = new Vector2(world1.position.x, world1.position.z);
-        Vector2 worldPos = new Vector2(world2.position.x, world2.position.z);
+        Vector2 world1Pos = new Vector2(world1.position.x, world1.position.z);
+        Vector2 world2Pos = new Vector2(world2.position.x, world2.position.z);
 
-        float worldDistance = Vector2.Distance(worldCenter, worldPos);
+        float worldDistance = Vector2.Distance(world1Pos, world2Pos);
         float mapDistance = Vector2.Distance(map1.localPosition, map2.localPosition);
 
         return worldDistance / mapDistance;

@@ -285,9 +285,9 @@ public class PlayerController : MonoBehaviour
 		}
 		else
 		{
-			float velocityX = running ? ( currentSpeed / runSpeed ) : ( currentSpeed / walkSpeed ) * walkAnimPercent;
+			float velocityY = running ? ( currentSpeed / runSpeed ) : ( currentSpeed / walkSpeed ) * walkAnimPercent;
 			
-			animator.SetFloat("VelocityY", velocityX, speedSmoothTime, Time.deltaTime);
+			animator.SetFloat("VelocityY", velocityY, speedSmoothTime, Time.deltaTime);
 			animator.SetFloat("VelocityX", 0);
 		}
 	}

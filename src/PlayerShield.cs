@@ -16,12 +16,12 @@ public class PlayerShield : MonoBehaviour
     private void OnParticleCollision(GameObject other)
     {
         AttackInfo attack = other.GetComponent<AttackInfo>();
-        bool healOrDamage = UnityEngine.Random.value > 0.5f;
+        bool takeDamage = UnityEngine.Random.value > 0.5f;
        
         if (attack == null) return;
         if (!attack.enemyShot) return;
 
-        if (healOrDamage)
+        if (takeDamage)
         {
             // Defense is a percentage: with 40 defense, 20 damage becomes (int)(20 * 0.25 * 0.6) =
             // 3.
