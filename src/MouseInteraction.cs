@@ -71,8 +71,7 @@ public class MouseInteraction : CheckInteraction
             // Example: a chest named "Chest" with tag "Tools" shows "Chest (Tools)".
             if (!string.IsNullOrEmpty(chest.tagChest) && chest.canSetTag)
             {
-                var tag = chest.tagChest;
-                text += " (" + tag + ")";
+                text += " (" + chest.tagChest + ")";
             }            
         }
 

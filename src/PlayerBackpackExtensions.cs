@@ -26,7 +26,7 @@ public class PlayerBackpackExtensions : MonoBehaviour
 		{
 			// A hard cast: an entry that is not a BackpackItem throws here.
 			BackpackItem backpackItem = (BackpackItem)item.item;
-			var temp = Instantiate(backpackItem.itemPrefab, itemParent, false);
+			Instantiate(backpackItem.itemPrefab, itemParent, false);
 		}
 		
 		if(PlayerMenu.instance.characterWindow.activeSelf)
