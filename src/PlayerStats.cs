@@ -203,7 +203,7 @@ public class PlayerStats : MonoBehaviour
     {
       // 7 seconds per hunger point, scaled by the profile. A multiplier of 2 drains one point
       // every 14 seconds.
-      yield return new WaitForSeconds((7f * (float)gameplayProfile.hungerTimeMultiplier));
+      yield return new WaitForSeconds((7f * gameplayProfile.hungerTimeMultiplier));
       currentHunger--;
       // Hunger clamps at 0, so Die is called again on every tick after that. The isDead guard in
       // Die ignores the repeats.
