@@ -50,65 +50,65 @@ public class SaveSystemRefContainer : MonoBehaviour
         // into the earliest list.
         if (item is FilterInteraction)
         {
-            FilterInteraction fItem = (FilterInteraction)item;
-            if (!oxygenFilters.Contains(fItem))
+            FilterInteraction filter = (FilterInteraction)item;
+            if (!oxygenFilters.Contains(filter))
             {
-                oxygenFilters.Add(fItem);
+                oxygenFilters.Add(filter);
             }
         }else if (item is SwitchInteraction)
         {
-            SwitchInteraction fItem = (SwitchInteraction)item;
-            if (!switchInteractions.Contains(fItem))
+            SwitchInteraction switchInteraction = (SwitchInteraction)item;
+            if (!switchInteractions.Contains(switchInteraction))
             {
-                switchInteractions.Add(fItem);
+                switchInteractions.Add(switchInteraction);
             }
         }
         else if (item is GiveQuestItem)
         {
-            GiveQuestItem fItem = (GiveQuestItem)item;
-            if (!giveQuestItems.Contains(fItem))
+            GiveQuestItem giveQuestItem = (GiveQuestItem)item;
+            if (!giveQuestItems.Contains(giveQuestItem))
             {
-                giveQuestItems.Add(fItem);
+                giveQuestItems.Add(giveQuestItem);
             }
         }
         else if (item is TeleportMachineInteraction)
         {
-            TeleportMachineInteraction fItem = (TeleportMachineInteraction)item;
-            if (!teleportMachineInteractions.Contains(fItem))
+            TeleportMachineInteraction teleportMachine = (TeleportMachineInteraction)item;
+            if (!teleportMachineInteractions.Contains(teleportMachine))
             {
-                teleportMachineInteractions.Add(fItem);
+                teleportMachineInteractions.Add(teleportMachine);
             }
         }
         else if (item is BuildingBase)
         {
-            BuildingBase fItem = (BuildingBase)item;
-            if (!buildingBases.Contains(fItem))
+            BuildingBase buildingBase = (BuildingBase)item;
+            if (!buildingBases.Contains(buildingBase))
             {
-                buildingBases.Add(fItem);
+                buildingBases.Add(buildingBase);
             }
         }
         else if (item is CookingInteraction)
         {
-            CookingInteraction fItem = (CookingInteraction)item;
-            if (!cookingInteractions.Contains(fItem))
+            CookingInteraction cookingInteraction = (CookingInteraction)item;
+            if (!cookingInteractions.Contains(cookingInteraction))
             {
-                cookingInteractions.Add(fItem);
+                cookingInteractions.Add(cookingInteraction);
             }
         }
         else if (item is ChestInteraction)
         {
-            ChestInteraction fItem = (ChestInteraction)item;
-            if (!chestInteractions.Contains(fItem))
+            ChestInteraction chest = (ChestInteraction)item;
+            if (!chestInteractions.Contains(chest))
             {
-                chestInteractions.Add(fItem);
+                chestInteractions.Add(chest);
             }
         }
         else if (item is Spawner)
         {
-            Spawner fItem = (Spawner)item;
-            if (!spawners.Contains(fItem))
+            Spawner spawner = (Spawner)item;
+            if (!spawners.Contains(spawner))
             {
-                spawners.Add(fItem);
+                spawners.Add(spawner);
             }
         }
     }
@@ -121,66 +121,66 @@ public class SaveSystemRefContainer : MonoBehaviour
     {
         if (item is FilterInteraction)
         {
-            FilterInteraction fItem = (FilterInteraction)item;
-            if (oxygenFilters.Contains(fItem))
+            FilterInteraction filter = (FilterInteraction)item;
+            if (oxygenFilters.Contains(filter))
             {
-                oxygenFilters.Remove(fItem);
+                oxygenFilters.Remove(filter);
             }
         }
         else if (item is SwitchInteraction)
         {
-            SwitchInteraction fItem = (SwitchInteraction)item;
-            if (switchInteractions.Contains(fItem))
+            SwitchInteraction switchInteraction = (SwitchInteraction)item;
+            if (switchInteractions.Contains(switchInteraction))
             {
-                switchInteractions.Remove(fItem);
+                switchInteractions.Remove(switchInteraction);
             }
         }
         else if (item is GiveQuestItem)
         {
-            GiveQuestItem fItem = (GiveQuestItem)item;
-            if (giveQuestItems.Contains(fItem))
+            GiveQuestItem giveQuestItem = (GiveQuestItem)item;
+            if (giveQuestItems.Contains(giveQuestItem))
             {
-                giveQuestItems.Remove(fItem);
+                giveQuestItems.Remove(giveQuestItem);
             }
         }
         else if (item is TeleportMachineInteraction)
         {
-            TeleportMachineInteraction fItem = (TeleportMachineInteraction)item;
-            if (teleportMachineInteractions.Contains(fItem))
+            TeleportMachineInteraction teleportMachine = (TeleportMachineInteraction)item;
+            if (teleportMachineInteractions.Contains(teleportMachine))
             {
-                teleportMachineInteractions.Remove(fItem);
+                teleportMachineInteractions.Remove(teleportMachine);
             }
         }
         else if (item is BuildingBase)
         {
-            BuildingBase fItem = (BuildingBase)item;
-            if (buildingBases.Contains(fItem))
+            BuildingBase buildingBase = (BuildingBase)item;
+            if (buildingBases.Contains(buildingBase))
             {
-                buildingBases.Remove(fItem);
+                buildingBases.Remove(buildingBase);
             }
         }
         else if (item is CookingInteraction)
         {
-            CookingInteraction fItem = (CookingInteraction)item;
-            if (cookingInteractions.Contains(fItem))
+            CookingInteraction cookingInteraction = (CookingInteraction)item;
+            if (cookingInteractions.Contains(cookingInteraction))
             {
-                cookingInteractions.Remove(fItem);
+                cookingInteractions.Remove(cookingInteraction);
             }
         }
         else if (item is ChestInteraction)
         {
-            ChestInteraction fItem = (ChestInteraction)item;
-            if (chestInteractions.Contains(fItem))
+            ChestInteraction chest = (ChestInteraction)item;
+            if (chestInteractions.Contains(chest))
             {
-                chestInteractions.Remove(fItem);
+                chestInteractions.Remove(chest);
             }
         }
         else if (item is Spawner)
         {
-            Spawner fItem = (Spawner)item;
-            if (spawners.Contains(fItem))
+            Spawner spawner = (Spawner)item;
+            if (spawners.Contains(spawner))
             {
-                spawners.Remove(fItem);
+                spawners.Remove(spawner);
             }
         }
     }
