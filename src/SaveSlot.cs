@@ -118,10 +118,10 @@ public class SaveSlot : MonoBehaviour, IPointerClickHandler, IPointerEnterHandle
         if (texture != null && !autosave)
         {
             // Multiplying by 1f forces float division; a 1920x1080 image gives 1.777.
-            float aspectRadio = 1f * texture.width / texture.height;
+            float aspectRatio = 1f * texture.width / texture.height;
             if (PauseMenu.instance.aspectRatioFitter != null)
             {
-                PauseMenu.instance.aspectRatioFitter.aspectRatio = aspectRadio;
+                PauseMenu.instance.aspectRatioFitter.aspectRatio = aspectRatio;
             }
             LoadMenu.instance.imagePreview.texture = texture;
             PauseMenu.instance.savePreviewAnimator.SetBool("Show", true);

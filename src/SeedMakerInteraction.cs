@@ -109,8 +109,8 @@ public class SeedMakerInteraction : Interactable
             if (amountAdded > 0)
             {
                 amount -= amountAdded;
-                string text1 = "+" + amountAdded + " " + item.GetName();
-                notification.AddNotification(text1, item.icon);           
+                string text = "+" + amountAdded + " " + item.GetName();
+                notification.AddNotification(text, item.icon);           
                 inventory.AddItemToInventory(item, amountAdded, 100);
             }       
 

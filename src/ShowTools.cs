@@ -30,13 +30,13 @@ public class ShowTools : MonoBehaviour
         // While the building gun shows, -1 stands for no selected slot.
         int slotID = BuildingGun.instance.show ? -1 : inventoryNavigation.selectedSlotID;
 
-        foreach(var i in inventory.items)
+        foreach(var inventoryItem in inventory.items)
         {
-            if (i.slotID == slotID) 
+            if (inventoryItem.slotID == slotID) 
                 continue;
 
             // Duplicates of a tool just set the same object active again.
-            switch (i.item.id)
+            switch (inventoryItem.item.id)
             {
                 case 1: 
                     pickaxe.SetActive(true);

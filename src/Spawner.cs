@@ -105,8 +105,8 @@ public class Spawner : MonoBehaviour
         // Up to 30 random points within patrolRadius are tried. Each is snapped to a NavMesh
         // within 1 unit. If all miss, the method returns false and the current target stays.
         for (int i = 0; i < 30; i++) {
-            if (NavMesh.SamplePosition(center + Random.insideUnitSphere * patrolRadius, out NavMeshHit position, 1.0f, NavMesh.AllAreas)) {
-                result = position.position;
+            if (NavMesh.SamplePosition(center + Random.insideUnitSphere * patrolRadius, out NavMeshHit hit, 1.0f, NavMesh.AllAreas)) {
+                result = hit.position;
                 return true;
             }
         }

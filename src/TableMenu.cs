@@ -144,10 +144,10 @@ public class TableMenu : MonoBehaviour {
 			// Add item or drop item
 
 			// Search for slot - > Inventory
-			int freeSlot = 0;
-			// freeSlot is needed only for the out parameter; the item itself is added through
+			int fits = 0;
+			// fits is needed only for the out parameter; the item itself is added through
 			// AddItemToInventory.
-			if (ItemManager.CanAddItem(inventory.slotsParent, reward, 1, out freeSlot)) {
+			if (ItemManager.CanAddItem(inventory.slotsParent, reward, 1, out fits)) {
 				inventory.AddItemToInventory(reward, 1, 100);
 			} else {
 				DropTablePackage(reward);

@@ -28,9 +28,9 @@ public class TakeAllButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
 
         //Notification
 
-        string itemName = LanguageManager.GetNotification("Take All", 44);
+        string text = LanguageManager.GetNotification("Take All", 44);
 
-        NotificationInteraction.instance.SetInfoSlotText(transform.position, itemName);
+        NotificationInteraction.instance.SetInfoSlotText(transform.position, text);
 
         selectedButton.SetActive(true);
 

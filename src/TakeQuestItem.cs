@@ -86,23 +86,23 @@ public class TakeQuestItem : Interactable, IName, ISave
 
     void CheckCurrentSubquest()
     {
-        Subquest currentQuest = QuestCheck.GetCurrentSubquest();
+        Subquest subquest = QuestCheck.GetCurrentSubquest();
 
-        if(currentQuest == null)
+        if(subquest == null)
         {
             return;
         }
 
         // This is an exact type match, so a subclass of SubquestTake is not treated as a take
         // subquest.
-        if(currentQuest.GetType() != typeof(SubquestTake))
+        if(subquest.GetType() != typeof(SubquestTake))
         {
             return;
         }
 
         // Items are matched by id, not by reference, so any item asset with the same id completes
         // the subquest.
-        if(((SubquestTake)currentQuest).item.id == item.id)
+        if(((SubquestTake)subquest).item.id == item.id)
         {
             QuestCheck.SetSubquestDone();
         }
