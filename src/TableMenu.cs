@@ -21,7 +21,7 @@ public class TableMenu : MonoBehaviour {
 	/// Count of slots built for the current type by GenerateMenu; the page counter divides it by
 	/// six.
 	/// </summary>
-	int allItems = 1;
+	int itemCount = 1;
 
 	[Header("Selected Item")]
 	public TextMeshProUGUI nameTop;
@@ -222,7 +222,7 @@ public class TableMenu : MonoBehaviour {
 				slotId++;
 			}
 		}
-		allItems = slotId;
+		itemCount = slotId;
 		SetPageStart();
 	}
 
@@ -396,7 +396,7 @@ public class TableMenu : MonoBehaviour {
 
 	private int CountPages() {
 		// Rounds up, e.g. 7 items / 6 = 1.17, giving 2 pages; 0 items gives 0 pages.
-		return System.Decimal.ToInt32(System.Math.Ceiling(System.Decimal.Divide(allItems, 6)));
+		return System.Decimal.ToInt32(System.Math.Ceiling(System.Decimal.Divide(itemCount, 6)));
 	}
 
 	private int GetCurrentPage() {
