@@ -18,8 +18,7 @@ public class SaveData : MonoBehaviour
     private static DataContainer LoadData(string path)
     {
         string file = File.ReadAllText(path);
-        DataContainer data = JsonUtility.FromJson<DataContainer>(file);
-        return data;
+        return JsonUtility.FromJson<DataContainer>(file);
     }
 
     /// <summary>

@@ -59,8 +59,7 @@ public static class SaveManager
     public static StatsData GetStatsData()
     {
         // Achievement statistics are assembled by the achievements manager itself.
-        AchievementsManager instance = AchievementsManager.instance;
-        return instance.GetStatsData();
+        return AchievementsManager.instance.GetStatsData();
     }
 
     /// <summary>
@@ -537,9 +536,8 @@ public static class SaveManager
             {
                 if (d.saveInfo.autosave)
                 {
-                    DataContainer newdata = d;
                     dataList.Remove(d);
-                    dataList.Insert(0, newdata);
+                    dataList.Insert(0, d);
                     break;
                 }
             }
