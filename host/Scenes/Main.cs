@@ -1,7 +1,8 @@
 // Scene "Main" as its scene file would hold it (world, player, camera, HUD and notices, menus,
-// managers, pools), and the small scenes "Dead" and "EndProlog". The jobs' objects are built in
-// other files by static methods named MainJob*, which BuildMain runs one after another; they
-// reach the skeleton through the static fields below.
+// managers, pools), and the small scenes "Dead" and "EndProlog". The other objects are built in
+// other files by the static methods MainExtras, MainFight, MainPlayerStart, MainProduction and
+// MainQuests, which BuildMain runs one after another; they reach the skeleton through the static
+// fields below.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,11 +45,11 @@ namespace Host
             MainManagers();
             MainPools();
             EventSystemObject();
-            MainJobExtras();
-            MainJobFight();
-            MainJobPlayer();
-            MainJobProduction();
-            MainJobQuests();
+            MainExtras();
+            MainFight();
+            MainPlayerStart();
+            MainProduction();
+            MainQuests();
             // Made last, so that its Start restores a save after every other object has started.
             newSaveButton.onClick.AddListener(Obj("SaveSystem").AddComponent<SaveSystem>().NewSave);
         }

@@ -1,4 +1,4 @@
-// Scene "Main", jobs 36-41: pick-ups the achievement counters count, the developer console's
+// Scene "Main": pick-ups the achievement counters count, the developer console's
 // command list, the end of the prologue, the JSON export of crafting items and the walker.
 using System.Linq;
 using UnityEngine;
@@ -7,7 +7,7 @@ namespace Host
 {
     public static partial class Scenes
     {
-        static void MainJobExtras()
+        static void MainExtras()
         {
             // A clearing west of the start: gathered plants and scrap, and the way out of the prologue.
             var area = Obj("Clearing", world.transform, new Vector3(-8, 0, 0)).transform;

@@ -1,4 +1,4 @@
-// Scene "Main", jobs 32-35: the player's sword hitbox, shield and attack clips; two enemy spawners
+// Scene "Main": the player's sword hitbox, shield and attack clips; two enemy spawners
 // west of the start (a shooting wheel robot and a melee robot, pooled as "Enemy" and "EnemyMelee");
 // a raider camp further west (its area, marker, switch, lights, raid spawner with the "EnemyRaid"
 // pool, a generator charging a battery) and the turret it can build; a boss spawner with its robot.
@@ -9,7 +9,7 @@ namespace Host
 {
     public static partial class Scenes
     {
-        static void MainJobFight()
+        static void MainFight()
         {
             // Project settings: camp areas (9) see only the player (11); enemy sight (16) ignores the
             // shield (14), hit colliders (15) and other view triggers.

@@ -1,4 +1,4 @@
-// Scene "Main", jobs 7-15 (the player): the prefabs the items name (held weapons and radar,
+// Scene "Main" (the player): the prefabs the items name (held weapons and radar,
 // armour meshes, the backpack lamp), pick-ups beside the start, the desert's border, a tutorial
 // trigger at the edge of a valley below the oxygen line, and the inventory's restack button, drop
 // area and the select handlers of the armour and backpack slots.
@@ -8,7 +8,7 @@ namespace Host
 {
     public static partial class Scenes
     {
-        static void MainJobPlayer()
+        static void MainPlayerStart()
         {
             foreach (var w in new[] { "Pickaxe", "Axe", "Shovel", "Sword" }) Prefab(w, "Prefabs/Weapons/" + w);
             foreach (var a in new[] { "Helmet", "ChestArmor", "LegArmor", "Boots" }) Prefab(a, "Prefabs/Armor/" + a).AddComponent<SkinnedMeshRenderer>();

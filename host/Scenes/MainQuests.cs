@@ -1,4 +1,4 @@
-// Scene "Main", jobs 25-31: the quest line's places. The crash site west of the start (the old
+// Scene "Main": the quest line's places. The crash site west of the start (the old
 // part, the stranger, the generator, the switch and its door, the oxygen filter and scrap for
 // it), the shed south of it (bed, sign, wreck, skill book, blueprint, lever and gate, the door
 // to the station), the teleport station far to the north-east (exit door, teleport machine, a
@@ -13,7 +13,7 @@ namespace Host
 {
     public static partial class Scenes
     {
-        static void MainJobQuests()
+        static void MainQuests()
         {
             var root = Obj("Quests", world.transform).transform;
             T Asset<T>(string path) where T : UnityEngine.Object => Resources.Load<T>(path);

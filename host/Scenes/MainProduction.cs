@@ -1,9 +1,9 @@
-// Scene "Main", jobs 16-24: a camp east of the start (its area, map marker, switch and grid) with a
+// Scene "Main": a camp east of the start (its area, map marker, switch and grid) with a
 // chest, a workbench, a cooking pot, a generator charging a battery that a lamp, a furnace and a
 // watering machine draw from, two farm plots, a well, a seed maker, a pickaxe, seeds and a bucket,
 // and things to gather (a tree, a stump, a rock, a crate); the crafting items' prefabs, the
 // building menu's tabs and destroy button, the chest's take-all button, the cooking recipes and
-// the player's chop and dig clips. The raider camp (MainJobFight) shares its base, battery and
+// the player's chop and dig clips. The raider camp (MainFight) shares its base, battery and
 // generator helpers.
 using System;
 using System.Collections.Generic;
@@ -14,7 +14,7 @@ namespace Host
 {
     public static partial class Scenes
     {
-        static void MainJobProduction()
+        static void MainProduction()
         {
             T Asset<T>(string path) where T : UnityEngine.Object => Resources.Load<T>(path);
             var camp = Obj("Camp", world.transform, new Vector3(10, 0, 0)).transform;
@@ -157,7 +157,7 @@ namespace Host
             crate.AddComponent<CrushItem>();
         }
 
-        // ---- shared with the raider camp (MainJobFight) ----
+        // ---- shared with the raider camp (MainFight) ----
         /// <summary>A camp's base. Entering the camp (layer 9, its trigger added by the caller) shows its
         /// map marker and activates the base; raiders come from the base, or from the gate that raid()
         /// makes along with the base's light; the switch turns the base on and its lamp with it.</summary>
