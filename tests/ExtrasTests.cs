@@ -1,4 +1,4 @@
-// Scene "Main", jobs 36-41: achievement counters, the developer console, the end of the prologue,
+// Scene "Main": achievement counters, the developer console, the end of the prologue,
 // the language switch, the export of crafting items and the walker.
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Scene "Main", jobs 32-35: fight mode against a robot, a spawner's robot that hunts the player,
+// Scene "Main": fight mode against a robot, a spawner's robot that hunts the player,
 // a camp's raid held off by a turret, and the boss of a raid day; played west of the start.
 using System.Collections.Generic;
 using System.IO;

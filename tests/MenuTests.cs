@@ -1,4 +1,4 @@
-// The main menu's jobs (JOBS.md 1-6), played through the host's "Menu" scene.
+// The main menu, played through the host's "Menu" scene.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Scene "Main", jobs 7-15: the player moves, reads the tutorial, survives, sees the day go by,
+// Scene "Main": the player moves, reads the tutorial, survives, sees the day go by,
 // picks up, arranges and uses items, and opens the player menu.
 using System.IO;
 using System.Linq;

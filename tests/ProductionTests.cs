@@ -1,5 +1,5 @@
-// Scene "Main", jobs 16-24 (chests, crafting, building, energy, cooking, smelting, farming,
-// gathering), played at the camp east of the start.
+// Scene "Main": chests, crafting, building, energy, cooking, smelting, farming and
+// gathering, played at the camp east of the start.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Scene "Main", jobs 25-31: the quest line, the stranger, the world objects, the oxygen filter,
+// Scene "Main": the quest line, the stranger, the world objects, the oxygen filter,
 // the bed, the map and the teleports, played at the crash site west of the start, the shed south
 // of it, the teleport station and the camp east of the start.
 using System;

@@ -1,6 +1,6 @@
-// Scene "Main": the rules the jobs rest on (save numbering, language fallbacks, cooking, materials
-// across stacks, damage taken, pick-ups that do not fit, waits across a save), through the first
-// commit's own code.
+// Scene "Main": the rules the game rests on (save numbering, language fallbacks, cooking, materials
+// across stacks, damage taken, pick-ups that do not fit, waits across a save), through the game's
+// own code.
 using System.IO;
 using System.Linq;
 using UnityEngine;
