@@ -62,7 +62,7 @@ namespace Tests
             Assert.Equal(97, PlayerStats.instance.currentHunger);
             Assert.Equal("Small Meal 3", string.Join(" ", Inventory.instance.items.Select(i => i.item.name + " " + i.amount)));
             Assert.Equal((5, "Backpack Lamp"), (PlayerArmor.instance.defense, PlayerBackpackExtensions.instance.backpackInventory.items.Single().item.name));
-            Assert.InRange(DayNightCycle.instance.currentTime - saved.currentTime.time, 0, 5 / 1200f);
+            Assert.InRange(DayNightCycle.instance.currentTime - saved.currentTime.time, 0, 5 / DayNightCycle.gameDayTime);
             Assert.Null(GameObject.Find("World/Helmet"));
 
             // A save made before a quest was added, naming a camp no longer there, loads whole.

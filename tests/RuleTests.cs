@@ -31,7 +31,7 @@ namespace Tests
             Assert.Equal(new[] { "save.json", "save1.json", "save2.json" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(f => f));
             var auto = JsonUtility.FromJson<DataContainer>(File.ReadAllText(Path.Combine(dir, "save2.json")));
             Assert.True(auto.saveInfo.autosave);
-            Assert.Equal(600, auto.currentTime.time * 1200, 0);
+            Assert.Equal(600, auto.currentTime.time * DayNightCycle.gameDayTime, 0);
             Assert.False(JsonUtility.FromJson<DataContainer>(File.ReadAllText(Path.Combine(dir, "save1.json"))).saveInfo.autosave);
         }
 
